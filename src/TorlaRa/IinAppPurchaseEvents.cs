@@ -1,0 +1,10 @@
+namespace TorlaRa
+{
+    /// <summary>
+    /// Implementers receive the SKU of each successful purchase.
+    /// </summary>
+    public interface IinAppPurchaseEvents
+    {
+        void PurchaseSuccessful(string SKU);
+    }
+}

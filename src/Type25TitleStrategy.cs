@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Type 25 sets only its UI; every other hook keeps the default.
+/// </summary>
+public class Type25TitleStrategy : StrategyPattern {
+    	public override void SetUI() {
+            Debug.Log("Set Pop UI");
+            Singleton<Context>.Instance.SetUpUIType25();
+    	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Type 4 sets only its UI; every other hook keeps the default.
+/// </summary>
+public class Type4TitleStrategy : StrategyPattern {
+    	public override void SetUI() {
+            Debug.Log("Set Pop UI");
+            Singleton<Context>.Instance.SetUpUIType4();
+    	}
+}
