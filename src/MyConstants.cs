@@ -73,6 +73,20 @@ public class MyConstants : MonoBehaviour
 	public static readonly string HEART_LAST_TIMER_OPEN = "CupCakeLastTimerOpen";
 	public static readonly string HEART_IS_TIMER_STARTED = "CupCakeTimerStarted";
 	
+	public static readonly string STARTER_LAST_TIMER_OPEN = "StarterLastTimerOpen";
+	public static readonly string STARTER_IS_TIMER_STARTED = "StarterTimerStarted";
+	
+	public static readonly string IS_INFINITE_LIVES_ACTIVE = "IsInfiniteLivesActive";
+	
 	public static readonly string SOUNDS_VOLUME ="SoundsVolume";
 	public static readonly string MUSIC_VOLUME ="MusicVolume";
+
+	/// <summary>
+	/// Values of TargetTypeProgressUpdateEnum: OnComboCompletion reports progress once per fully
+	/// served customer.
+	/// </summary>
+	public static class TargetTypeProgressUpdate
+	{
+		public const int OnComboCompletion = 3;
+	}
 }

@@ -1158,7 +1158,7 @@ public class SelectionManager : Singleton<SelectionManager>
         AchievementsPanel.SetActive(false);
     }
 
-    void SnapScrollRect()
+    public void SnapScrollRect()
     {
         // Only past level 8 is the list scrolled. Example: at level 50 with a SnapFactor of 5 and
         // TotalLevels of 110, the position is (50 - 5) / 110, about 0.41.

@@ -16,13 +16,13 @@ public class SplashScript : MonoBehaviour {
     void Start() {
         SelectionManager.canBringEventPopUp = true;
         // IsFirstTime reads false only before it has ever been set. The first launch stores
-        // NewCustomer as false, and every later launch stores it as true.
+        // NewCustomer as true, and every later launch stores it as false.
         if (!MyUtils.GetBool("IsFirstTime")) {
             MyUtils.SetBool("IsFirstTime", true);
-            MyUtils.SetBool("NewCustomer", false);
+            MyUtils.SetBool("NewCustomer", true);
         }
         else {
-            MyUtils.SetBool("NewCustomer", true);
+            MyUtils.SetBool("NewCustomer", false);
         }
         Analytics.CustomEvent("SplashStarted");
         Firebase.Analytics.FirebaseAnalytics.LogEvent("SplashScreen"
