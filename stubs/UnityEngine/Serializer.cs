@@ -8,6 +8,8 @@
 //   "components": [ {"type": "Loading", "sceneName": "SelectionScreen", "fill": "Fill"} ],
 //   "children": [ ... ] } ]}
 // A reference is written as the name (or path a/b) of another object of the scene.
+// {"prefab": "Name"} stands for the object described in Scenes/Prefabs/Name.json, as a prefab
+// instance does in a Unity scene.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -23,9 +25,11 @@ namespace UnityEngine
 
         // ---- scene descriptions -------------------------------------------------------------------
 
+        static readonly JsonDocumentOptions Options = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
+
         internal static List<GameObject> LoadScene(string json)
         {
-            using JsonDocument doc = JsonDocument.Parse(json, new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true });
+            using JsonDocument doc = JsonDocument.Parse(json, Options);
             List<GameObject> created = new List<GameObject>();
             List<(Component, JsonElement)> pending = new List<(Component, JsonElement)>();
             List<GameObject> roots = new List<GameObject>();
@@ -42,6 +46,11 @@ namespace UnityEngine
 
         static GameObject Create(JsonElement e, Transform parent, List<GameObject> created, List<(Component, JsonElement)> pending)
         {
+            if (e.TryGetProperty("prefab", out JsonElement prefab))
+            {
+                string file = System.IO.Path.Combine(AppContext.BaseDirectory, "Scenes", "Prefabs", prefab.GetString() + ".json");
+                e = JsonDocument.Parse(System.IO.File.ReadAllText(file), Options).RootElement;
+            }
             GameObject go = new GameObject(e.GetProperty("name").GetString());
             go.activeSelfFlag = !e.TryGetProperty("active", out JsonElement a) || a.GetBoolean();
             if (e.TryGetProperty("tag", out JsonElement tag)) go.tag = tag.GetString();
