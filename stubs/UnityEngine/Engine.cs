@@ -47,7 +47,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in objects.ToArray()) go.destroyed = true;
             objects.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear();
-            pendingScene = null; pendingOperation = null; QuitRequested = false; Running = true;
+            pendingScene = null; pendingOperation = null; pressed = null; QuitRequested = false; Running = true;
             Time.Reset();
             Input.Clear();
         }
@@ -89,6 +89,7 @@ namespace UnityEngine
             pendingDestroy.Clear();
             if (pendingOperation != null && pendingOperation.progress < 0.9f) pendingOperation.progress = 0.9f;
             else if (pendingScene != null) LoadSceneNow(pendingScene);
+            Release();
             Input.EndFrame();
         }
 
@@ -338,13 +339,26 @@ namespace UnityEngine
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
 
-        /// <summary>A tap on an object: OnMouseDown then OnMouseUp on its behaviours.</summary>
+        static GameObject pressed;
+
+        /// <summary>A tap on an object: OnMouseDown on its behaviours now; the button stays down
+        /// through the next frame (Input.GetMouseButtonDown), and OnMouseUp follows at that frame's end.</summary>
         public static void Tap(GameObject go)
         {
             List<Collider2D> colliders = go.components.OfType<Collider2D>().ToList();
             if (colliders.Count > 0 && !colliders.Any(c => c.enabled)) { Debug.Log("(" + go.name + " can't be tapped now)"); return; }
+            Release();
             foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList())
                 if (mb.isActiveAndEnabled) CallMethod(mb, "OnMouseDown", null, true);
+            pressed = go;
+            Input.mouseDown = true;
+        }
+
+        static void Release()
+        {
+            GameObject go = pressed;
+            pressed = null;
+            if (go == null) return;
             foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList())
                 if (mb.isActiveAndEnabled) CallMethod(mb, "OnMouseUp", null, true);
         }

@@ -64,9 +64,10 @@ namespace UnityEngine
             done = true;
         }
 
-        public bool isDone { get { return done; } }
+        /// <summary>A pending download is given up to 20 ms of real time per look, as a frame lasts that long in Unity.</summary>
+        public bool isDone { get { if (!done) download.Wait(20); return done; } }
         public float progress { get { return progressValue; } }
-        public override bool keepWaiting { get { return !done; } }
+        public override bool keepWaiting { get { return !isDone; } }
         public string error { get { return done ? errorText : null; } }
 
         /// <summary>As in Unity, a local file is waited for, and a web download that is not done yet gives nothing.</summary>

@@ -85,7 +85,7 @@ namespace UnityEngine
         public GameObject(string name)
         {
             this.name = name;
-            transform = new Transform();
+            transform = new RectTransform();
             transform.Attach(this);
             components.Add(transform);
             Engine.Register(this);
@@ -172,7 +172,7 @@ namespace UnityEngine
         public void SendMessage(string methodName, object value)
         {
             foreach (Component c in components.ToArray())
-                if (c is MonoBehaviour mb && !c.destroyed) Engine.CallMethod(mb, methodName, value);
+                if (c is MonoBehaviour mb && !c.destroyed) Engine.CallMethod(mb, methodName, value, true);
         }
     }
 

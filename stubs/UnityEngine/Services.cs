@@ -151,10 +151,14 @@ namespace UnityEngine
             releaseNext.Add(key);
         }
 
-        internal static void Clear() { down.Clear(); held.Clear(); up.Clear(); releaseNext.Clear(); }
+        // A tap holds the left button down for the frame that follows it (Engine.Tap).
+        internal static bool mouseDown;
+
+        internal static void Clear() { down.Clear(); held.Clear(); up.Clear(); releaseNext.Clear(); mouseDown = false; }
 
         internal static void EndFrame()
         {
+            mouseDown = false;
             up.Clear();
             foreach (KeyCode k in down) releaseNext.Add(k);
             down.Clear();
@@ -167,7 +171,7 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
         public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
         public static Vector3 mousePosition { get { return Vector3.zero; } }
         public static int touchCount { get { return 0; } }
         public static Touch GetTouch(int index) { return new Touch(); }
