@@ -4,7 +4,9 @@
 //   call <Component> <Method> [arg]   a button press      tap <object>   OnMouseDown on it
 //   wait <seconds>                    run frames          key <KeyCode>  press a key
 //   show [object]                     the scene's active objects         quit
-// After each command it prints what changed on screen.
+//   set <object> <value>              types into an input field, moves a slider, picks a dropdown option
+// After each command it prints what changed on screen. The game's servers are GAME_SERVER, or else
+// a stand-in that serves stubs/server on 127.0.0.1 while the player runs.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,6 +20,10 @@ public static class Program
     {
         string data = Environment.GetEnvironmentVariable("GAME_DATA") ?? "data";
         Console.WriteLine("Data folder: " + Path.GetFullPath(data));
+        string server = Environment.GetEnvironmentVariable("GAME_SERVER");
+        using StaticFileServer standIn = server == null ? new StaticFileServer() : null;
+        StaticFileServer.PointGameAt(server ?? standIn.Address);
+        Console.WriteLine("Server: " + (server ?? standIn.Address + " (stand-in serving stubs/server)"));
         typeof(SplashScript).Assembly.GetTypes();
         Engine.Start(data, "Splash");
         Dictionary<string, string> before = Snapshot();
@@ -36,8 +42,13 @@ public static class Program
                 {
                     case "wait": Engine.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture)); break;
                     case "call":
-                        MonoBehaviour target = Engine.FindBehaviour(words[1]) ?? throw new ArgumentException("No " + words[1] + " in the scene");
-                        Engine.Call(target, words[2], words.Length > 3 ? words[3] : null);
+                        if (words[2] == "SetActive" && Engine.FindBehaviour(words[1]) == null && Engine.Find(words[1]) != null)
+                            Engine.Find(words[1]).SetActive(bool.Parse(words[3]));
+                        else Engine.Call(Target(words[1]), words[2], words.Length > 3 ? words[3] : null);
+                        Engine.Frame(0.02f);
+                        break;
+                    case "set":
+                        Set(Engine.Find(words[1]) ?? throw new ArgumentException("No object " + words[1]), string.Join(" ", words.Skip(2)));
                         Engine.Frame(0.02f);
                         break;
                     case "tap":
@@ -69,6 +80,26 @@ public static class Program
         return 0;
     }
 
+    /// <summary>A component by its type's name, or the one on a named object: object/Component.</summary>
+    static MonoBehaviour Target(string name)
+    {
+        int slash = name.LastIndexOf('/');
+        MonoBehaviour found = slash < 0 ? Engine.FindBehaviour(name)
+            : Engine.ComponentsOf(Engine.Find(name.Substring(0, slash)) ?? throw new ArgumentException("No object " + name.Substring(0, slash)))
+                .OfType<MonoBehaviour>().FirstOrDefault(c => c.GetType().Name == name.Substring(slash + 1));
+        return found ?? throw new ArgumentException("No " + name + " in the scene");
+    }
+
+    /// <summary>The player's input on a control: an input field's text, a slider's value, a dropdown's option (by its text).</summary>
+    static void Set(GameObject go, string value)
+    {
+        if (go.GetComponent<InputField>() is InputField field) field.text = value;
+        else if (go.GetComponent<Slider>() is Slider slider) slider.value = float.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
+        else if (go.GetComponent<Dropdown>() is Dropdown dropdown && dropdown.options.Any(o => o.text == value))
+            dropdown.value = dropdown.options.FindIndex(o => o.text == value);
+        else throw new ArgumentException("Can't set " + go.name + " to " + value);
+    }
+
     static void Show(string name)
     {
         Console.WriteLine("Scene: " + Engine.SceneName);
@@ -91,6 +122,11 @@ public static class Program
                 if (c is Image image && image.fillAmount < 1f) details += " fill " + image.fillAmount.ToString("0.00");
                 if (c is Image shown && !shown.enabled) details += " (image off)";
                 if (c is Slider slider) details += " value " + slider.value.ToString("0.00");
+                if (c is Button button && !button.interactable) details += " (button off)";
+                if (c is InputField field) details += " input \"" + field.text + "\"";
+                if (c is Dropdown dropdown && dropdown.options.Count > 0)
+                    details += " \"" + dropdown.options[dropdown.value].text + "\" of " + string.Join(", ", dropdown.options.Select(o => o.text));
+                if (c is AudioSource audio && !Engine.IsPlaceholder(go)) details += " volume " + audio.volume.ToString("0.00") + (audio.isPlaying ? " playing" : "");
             }
             if (Engine.IsPlaceholder(go) && details == "") continue;
             string key = Engine.PathOf(go);

@@ -258,7 +258,7 @@ public class CommonManager:Singleton<CommonManager>
         goCC.custOffset = offset;
         // This overwrites the start position set above, with x at 10 or -10 depending on
         // custOffset.
-        if (goCC.custOffset == 11)
+        if (goCC.custOffset == 15)
         {
             go.transform.localPosition = new Vector3(10f, y, 0f);
         }

@@ -178,6 +178,7 @@ public class Context : Singleton<Context>
 	public void SetUpUIType11() // timed coins without trashing
 	{
 		targetImg.sprite = goalFirstBoxSprites[0];
+		TimerGO.SetActive(true);
 		NoTrashGO.SetActive(true);
 	}
 	public void SetUpUIType12() // coins without burning
@@ -209,13 +210,13 @@ public class Context : Singleton<Context>
 	}
 	public void SetUpUIType16() // timed coins without burning
 	{
-		targetImg.sprite = goalFirstBoxSprites[2];
+		targetImg.sprite = goalFirstBoxSprites[0];
 		TimerGO.SetActive(true);
 		DontBurnFood.SetActive(true);
 	}
 	public void SetUpUIType17() // timed dishes without burning
 	{
-		targetImg.sprite = goalFirstBoxSprites[0];
+		targetImg.sprite = goalFirstBoxSprites[2];
 		TimerGO.SetActive(true);
 		DontBurnFood.SetActive(true);
 	}

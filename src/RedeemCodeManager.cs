@@ -17,7 +17,7 @@ public class RedeemCodeManager : MonoBehaviour
 
 
 
-    string path = "http://downloads.example/KitchenStationChef/GameState/";
+    public static string path = "http://downloads.example/KitchenStationChef/GameState/";
     public const string NO_INTERNET_CONNECTION = "NO INTERNET CONNECTION,PLEASE RETRY.";
     public const string BLANK_MSG = " ";
     public const string NO_FILE_EXISTS = "WRONG CODE,PLEASE TRY AGAIN.";
@@ -41,6 +41,7 @@ public class RedeemCodeManager : MonoBehaviour
         if(fileNameToRead.Contains(" "))
         {
             ShowText.text = "SPACE FOUND";
+            submit.interactable = true;
         }
         else
         {
@@ -160,7 +161,7 @@ public class RedeemCodeManager : MonoBehaviour
 
         try
         {
-            ShowText.text = RedeemCodeManager.FILE_DOWNLOADED;
+            ShowText.text = RedeemCodeManager.FILE_DOWNLOADING;
             var myHttpWebRequest = (HttpWebRequest)WebRequest.Create(URL);
             var myHttpWebResponse = (HttpWebResponse)myHttpWebRequest.GetResponse();
             return true;

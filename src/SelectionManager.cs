@@ -854,8 +854,7 @@ public class SelectionManager : Singleton<SelectionManager>
         }
         else if (MyConstants.CATEGORY == MyConstants.CATEGORY_BREAKFAST)
         {
-            // Breakfast upgrades are compared with the burger store's item count.
-            if (CurrencyController.Instance.MaxUpgradeCountBreakfast >= Singleton<StoreManager>.Instance.burgerStoreRoot.childCount)
+            if (CurrencyController.Instance.MaxUpgradeCountBreakfast >= Singleton<StoreManager>.Instance.breakfastStoreRoot.childCount)
             {
                 UpgradeParent.SetActive(false);
             }

@@ -45,7 +45,7 @@ namespace UnityEngine
         /// <summary>Drops every object and the clocks: a fresh player process.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in objects.ToArray()) go.destroyed = true;
+            foreach (GameObject go in objects.ToArray()) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
             objects.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear();
             pendingScene = null; pendingOperation = null; pressed = null; QuitRequested = false; Running = true;
             Time.Reset();
@@ -277,7 +277,7 @@ namespace UnityEngine
             }
             foreach (GameObject go in objects.Where(o => o.transform.parent == null && !o.keptOnLoad && o.placeholderOwner == null).ToList())
                 Destroy(go, true);
-            foreach (GameObject go in objects.Where(o => o.placeholderOwner != null && o.placeholderOwner.destroyed).ToList())
+            foreach (GameObject go in objects.Where(o => (object)o.placeholderOwner != null && o.placeholderOwner.destroyed).ToList())
                 Destroy(go, true);
             sceneCounter++;
             SceneName = name;

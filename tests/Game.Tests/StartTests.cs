@@ -48,7 +48,7 @@ public class StartTests
         Engine.Run(5.1f);
         run.Call("MainMenuManager", "PlayClicked");
         Assert.False(Engine.Find("LoadingScreen").activeSelf);
-        Engine.Run(0.3f);
+        Engine.Run(0.28f);
         Assert.True(Engine.Find("LoadingScreen").activeSelf);
         Assert.Equal("Donut", MyConstants.ASSET_LOADING_SCREEN);
         Engine.Run(0.2f);
