@@ -75,7 +75,7 @@ namespace UnityEngine
                 if (!mb.destroyed && mb.started && mb.isActiveAndEnabled) CallMethod(mb, "Update", null, true);
             foreach (Invocation inv in invokes.ToList())
             {
-                if (!invokes.Contains(inv) || Time.time + 1e-5f < inv.at) continue;
+                if (!invokes.Contains(inv) || Time.time + 1e-3f < inv.at) continue;
                 if (inv.target.destroyed) { invokes.Remove(inv); continue; }
                 if (inv.repeat >= 0) inv.at += Math.Max(inv.repeat, 1e-4f); else invokes.Remove(inv);
                 CallMethod(inv.target, inv.method, null);

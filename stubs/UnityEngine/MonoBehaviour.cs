@@ -71,7 +71,7 @@ namespace UnityEngine
         internal bool Step()
         {
             if (done) return false;
-            if (waitUntil >= 0 && Time.time < waitUntil) return true;
+            if (waitUntil >= 0 && Time.time + 1e-3f < waitUntil) return true;
             if (waitFor != null && !waitFor.done) return true;
             if (waitOperation != null && !waitOperation.isDone) return true;
             waitUntil = -1; waitFor = null; waitOperation = null;

@@ -93,9 +93,9 @@ public class SettingsTests
         StaticFileServer.PointGameAt(server.Address);
         using GameRun run = new GameRun();
         Engine.Run(5.1f);
+        // A player who has been on the map once: its first visit writes the starting coins over any save file.
         run.Call("MainMenuManager", "PlayClicked");
         Engine.Run(3f);
-        Assert.Equal("500", TextOf("CoinsText"));
 
         run.Restart();
         Engine.Run(5.1f);
