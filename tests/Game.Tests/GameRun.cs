@@ -16,6 +16,7 @@ public sealed class GameRun : IDisposable
     {
         typeof(SplashScript).Assembly.GetTypes();
         Console.SetOut(output);
+        StaticFileServer.PointGameAt("http://127.0.0.1:9");
         Engine.Start(DataFolder, scene);
     }
 

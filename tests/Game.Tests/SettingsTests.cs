@@ -89,9 +89,9 @@ public class SettingsTests
     [Fact]
     public void RedeemCodeReplacesTheSaveFileFromTheServerAndTheMapShowsItsCoins()
     {
+        using GameRun run = new GameRun();
         using StaticFileServer server = new StaticFileServer();
         StaticFileServer.PointGameAt(server.Address);
-        using GameRun run = new GameRun();
         Engine.Run(5.1f);
         // A player who has been on the map once: its first visit writes the starting coins over any save file.
         run.Call("MainMenuManager", "PlayClicked");
