@@ -321,8 +321,8 @@ public class Context : Singleton<Context>
 			int val = 0;
 			Debug.Log("ING " + _ing.name);
 			int upgradeIndex = StoreController.Instance.StoreItemArray[_ing.GetComponent<ID_Holder>().ID].CurrentUpgradeLevel;
-			// With an upgrade, each child adds the parent ingredient's upgrade amount rather than
-			// its own, so two children at level 1 amount 5 give 5 + 5 + 5 = 15.
+			// With an upgrade, each child adds its own item's amount at the parent ingredient's
+			// upgrade level, looked up by the child's ID.
 			if (upgradeIndex > 0)
 			{
 				val += StoreController.Instance.StoreItemArray[_ing.GetComponent<ID_Holder>().ID].upgrade[upgradeIndex - 1].subItem[0].amount;
@@ -331,7 +331,7 @@ public class Context : Singleton<Context>
 				{
 					if (_ing.gameObject.transform.GetChild(j).GetComponent<ID_Holder>())
 					{
-						val += StoreController.Instance.StoreItemArray[_ing.GetComponent<ID_Holder>().ID].upgrade[upgradeIndex - 1].subItem[0].amount;
+						val += StoreController.Instance.StoreItemArray[_ing.gameObject.transform.GetChild(j).GetComponent<ID_Holder>().ID].upgrade[upgradeIndex - 1].subItem[0].amount;
 					}
 				}
 			}

@@ -302,7 +302,6 @@ public class EventSelectionManager : Singleton<EventSelectionManager>
                 else if (videoResult == "rewardEnergy" && PlayerPrefs.GetInt(MyConstants.HEARTS) < 5)
                 {
                     videoResult = string.Empty;
-                    PlayerPrefs.SetInt(MyConstants.HEARTS, PlayerPrefs.GetInt(MyConstants.HEARTS) + 1);
                     CurrencyController.Instance.SaveCurrency();
                     CurrencyController.Instance.AddLife();
 
@@ -412,7 +411,6 @@ public class EventSelectionManager : Singleton<EventSelectionManager>
         {
 
             videoResult = string.Empty;
-            PlayerPrefs.SetInt(MyConstants.HEARTS, PlayerPrefs.GetInt(MyConstants.HEARTS) + 1);
             CurrencyController.Instance.AddLife();
             CurrencyController.Instance.SaveCurrency();
             if (PlayerPrefs.GetInt(MyConstants.HEARTS) >= 5)

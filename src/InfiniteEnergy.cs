@@ -73,11 +73,12 @@ public class InfiniteEnergy : Singleton<InfiniteEnergy>
 
 
     /// <summary>
-    /// Only the flag is set here; timeRemaining is not written and durationInSec is not read.
+    /// Sets the flag and starts the countdown at durationInSec.
     /// </summary>
     public void ActiveInfiniteLives(float durationInSec)
     {
         PlayerPrefs.SetInt(MyConstants.IS_INFINITE_LIVES_ACTIVE, 1);
+        timeRemaining = durationInSec;
 
 
         CurrencyController.Instance.SaveHearts(false);

@@ -67,11 +67,11 @@ public class MyConstants : MonoBehaviour
 	public static readonly string EVENT_LAST_TIMER_OPEN = "EventLastTimerOpen";
 	public static readonly string EVENT_IS_TIMER_STARTED = "EventTimerStarted";
 	
-	public static readonly string BONUS_LEVEL_LAST_TIMER_OPEN = "CupCakeLastTimerOpen";
-	public static readonly string BONUS_LEVEL_IS_TIMER_STARTED = "CupCakeTimerStarted";
+	public static readonly string BONUS_LEVEL_LAST_TIMER_OPEN = "BonusLevelLastTimerOpen";
+	public static readonly string BONUS_LEVEL_IS_TIMER_STARTED = "BonusLevelTimerStarted";
 	
-	public static readonly string HEART_LAST_TIMER_OPEN = "CupCakeLastTimerOpen";
-	public static readonly string HEART_IS_TIMER_STARTED = "CupCakeTimerStarted";
+	public static readonly string HEART_LAST_TIMER_OPEN = "HeartLastTimerOpen";
+	public static readonly string HEART_IS_TIMER_STARTED = "HeartTimerStarted";
 	
 	public static readonly string STARTER_LAST_TIMER_OPEN = "StarterLastTimerOpen";
 	public static readonly string STARTER_IS_TIMER_STARTED = "StarterTimerStarted";

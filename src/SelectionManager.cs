@@ -587,10 +587,8 @@ public class SelectionManager : Singleton<SelectionManager>
             if (PlayerPrefs.GetInt(MyConstants.HEARTS) < 5)
             {
                 videoResult = string.Empty;
-                // The PlayerPrefs heart count and CurrencyController.AddLife are both updated
-                // here, so both stores move together by one.
-                PlayerPrefs.SetInt(MyConstants.HEARTS, PlayerPrefs.GetInt(MyConstants.HEARTS) + 1);
 
+                // CurrencyController.AddLife adds the one heart to the saved count.
                 CurrencyController.Instance.AddLife();
                 CurrencyController.Instance.SaveCurrency();
 

@@ -63,9 +63,8 @@ public class StarterPackTimerScript : MonoBehaviour
 
                 t_tmpl = t_tmpl + ((int)t / 60).ToString("00") + "m ";
 
-                // t is a float here, so "00" rounds the seconds instead of cutting off the
-                // fraction.
-                t_tmpl = t_tmpl + (t % 60).ToString("00") + "s";
+                // The fraction is cut off, so 59.6 s left shows 59s, not 60s.
+                t_tmpl = t_tmpl + ((int)t % 60).ToString("00") + "s";
 
                 timerText.text = t_tmpl;
 

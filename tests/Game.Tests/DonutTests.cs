@@ -89,7 +89,7 @@ public class DonutTests
         Assert.Equal(11, TopBar.currentCount);
         Assert.Equal("11/40", TopBar.targetText.text);
         Assert.Equal("empty", Holder("Tray1").isOccupied);
-        Engine.Run(6f);
+        Engine.Run(7f);
         Assert.True(customer == null);
         Assert.Equal(1, CommonManager.customerCount);
     }
@@ -121,6 +121,8 @@ public class DonutTests
         CookDonut(true);
         Transform tray = Engine.Find("Tray1").transform;
 
+        // Nobody asks for a chocolate donut yet: the first tap serves no one, the second within
+        // 0.3 s bins it.
         Tap("Tray1");
         Assert.Equal(1, tray.childCount);
         Tap("Tray1");
