@@ -309,6 +309,7 @@ public class AdditionalTutorialController : Singleton<AdditionalTutorialControll
 
     public void StartTimeToUpgradeTut()
     {
+        if (MyUtils.GetBool("TimeToUpgradeTut")) return;
         isTimeToUpgradeTutActive = true;
         // PlayBtn is locked at once, while the popup appears 0.7 s later.
         PlayBtn.interactable = false;
@@ -329,7 +330,7 @@ public class AdditionalTutorialController : Singleton<AdditionalTutorialControll
         PlayBtn.interactable = true;
         TimeToUpgradeTransparent.enabled = false;
         UpgradePop.SetActive(false);
-        // No flag is read in this method. It is only written here on finish.
+        // Written on finish and read by StartTimeToUpgradeTut, so the tutorial shows once.
         MyUtils.SetBool("TimeToUpgradeTut", true);
     }
 

@@ -17,7 +17,7 @@ public class BonusLevelTimerScript : MonoBehaviour {
     void Start()
     {
         // Arriving back from gameplay, or after a failed or completed level, clears the finished
-        // flag and saves it, so the countdown below starts over.
+        // flag and saves it; Update sets it again while the countdown has run out.
         if(SelectionManager.isLandFromGp == "Gp" || SelectionManager.isLevelFailed == "failed" || SelectionManager.isLevelFailed == "completed")
         {
             buildingBtn.interactable = false;
@@ -39,10 +39,11 @@ public class BonusLevelTimerScript : MonoBehaviour {
         {
             Debug.Log("HERE ENABLING IMAGE");
             GetComponent<Image>().enabled = true;
-            if (!CurrencyController.Instance.IsBonusLevelTimerFinished)
+            if (!MyUtils.GetBool(KEY_2) || SelectionManager.isLevelFailed == "completed")
             {
-                // This runs on every Start while the flag is unset, so the start time is reset to
-                // now each time the scene loads.
+                // The countdown starts once, when the building opens, and again after a bonus
+                // level has been played ("completed"), as the cupcake timer does on collecting.
+                SelectionManager.isLevelFailed = "empty";
                 ChestClick(MyConstants.BONUS_LEVEL_IS_TIMER_STARTED, MyConstants.BONUS_LEVEL_LAST_TIMER_OPEN, 4f);
             }
         }
@@ -121,8 +122,8 @@ public class BonusLevelTimerScript : MonoBehaviour {
         if (secondsLeft < 0)
         {
             CurrencyController.Instance.IsBonusLevelTimerFinished = true;
-            // The finished state is saved, so Start skips restarting the countdown until a return
-            // from gameplay clears it.
+            // The finished state is saved; Start restarts the countdown only after a bonus level
+            // has been played.
             CurrencyController.Instance.SaveCurrency();
             if (CurrencyController.Instance.IsBonusLevelTimerFinished)
             {

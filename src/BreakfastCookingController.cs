@@ -136,7 +136,7 @@ public class BreakfastCookingController : MonoBehaviour
                                 }
                                 else if (!GamePlayTutorialController.Instance.isEggTutorialActive && !GamePlayTutorialController.Instance.isPanCakeTutorialActive)
                                 {
-                                    GamePlayTutorialController.Instance.ChangeToAddToastTut(GamePlayTutorialController.Instance.serveOrderTutorial);
+                                    GamePlayTutorialController.Instance.ChangeToAddToastTut(GamePlayTutorialController.Instance.putInTrayTutorial);
                                 }
                                 // The loop stops at the first tray that accepts the item, so one
                                 // tap fills only one tray.

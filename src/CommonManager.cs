@@ -437,8 +437,7 @@ public class CommonManager:Singleton<CommonManager>
 
     public void LevelFailPopupDisable()
     {
-        // The loading screen art follows the category. On this fail path a steak level keeps
-        // whatever value was set before.
+        // The loading screen art follows the category.
         if (MyConstants.CATEGORY == MyConstants.CATEGORY_DONUT)
         {
             MyConstants.ASSET_LOADING_SCREEN = "Donut";
@@ -451,6 +450,10 @@ public class CommonManager:Singleton<CommonManager>
         else if (MyConstants.CATEGORY == MyConstants.CATEGORY_BREAKFAST)
         {
             MyConstants.ASSET_LOADING_SCREEN = "Breakfast";
+        }
+        else if (MyConstants.CATEGORY == MyConstants.CATEGORY_STEAK)
+        {
+            MyConstants.ASSET_LOADING_SCREEN = "Steak";
         }
         // Time scale is reset before loading so the next scene does not start with the game slowed
         // or stopped.
@@ -564,7 +567,7 @@ public class CommonManager:Singleton<CommonManager>
             CurrencyController.Instance.AddCoinsChristmas(TopBarController.temp_CurrentCount);
         }
         testTxt.text = testTxt.text + " ==> 32 ";
-        if (MyConstants.CATEGORY != MyConstants.CATEGORY_CHRISTMAS)
+        if (MyConstants.CATEGORY != MyConstants.CATEGORY_CHRISTMAS && !BonusLevelController.Instance.isBonusLevel)
         {
             if (LevelManager.Instance.levels[MyConstants.LEVEL_NO - 1].subLevel[MyConstants.SUB_LEVEL_NO].haveCommentCard)
             {
@@ -710,7 +713,8 @@ public class CommonManager:Singleton<CommonManager>
         customerOrderCount = 0;
         Singleton<TopBarController>.Instance.CountDown += 30;
         MyConstants.COUNT_DOWN += 30;
-        CurrencyController.Instance.ExtraTimerCount -= 1;
+        // Paid from the boost (0 spoons) or from the spoons, not from both.
+        if (spoons == 0) CurrencyController.Instance.ExtraTimerCount -= 1;
         CurrencyController.Instance.Spoons -= spoons;
         // This flag later grants the out-of-timer achievement when the level is won.
         isOutOfTimerBoostEnable = true;
@@ -734,7 +738,7 @@ public class CommonManager:Singleton<CommonManager>
         // Update requires CountDown > 0.
         Singleton<TopBarController>.Instance.CountDown += 3;
         MyConstants.COUNT_DOWN += 3;
-        CurrencyController.Instance.ExtraCustomerCount -= 1;
+        if (spoons == 0) CurrencyController.Instance.ExtraCustomerCount -= 1;
         CurrencyController.Instance.Spoons -= spoons;
         isOutOfCustomerBoostEnable = true;
         canCreateNewCustomer = true;

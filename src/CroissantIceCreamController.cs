@@ -206,7 +206,7 @@ public class CroissantIceCreamController : MonoBehaviour
                     // through the bin controller.
                     if (!_CommonTimerController.isToastTimer)
                     {
-                        holder[i].GetComponent<BreakfastOrderController>().itemToDestroyOnServe = t.gameObject;
+                        holder[i].GetComponent<CroissantOrderController>().itemToDestroyOnServe = t.gameObject;
                         holder[i].GetComponent<HolderInfo>().deliveryQueueItemsContentOfHolder.Add(t.GetComponent<IngredientController>().factoryID);
                     }
                     else

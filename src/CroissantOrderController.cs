@@ -34,7 +34,7 @@ public class CroissantOrderController : MonoBehaviour
     public Vector3 currentCustomerPos;
     public GameObject currentCustomer;
     public List<GameObject> TempIngredients;
-    public BreakfastIceCreamController _BreakfastIceCreamController;
+    public CroissantIceCreamController _BreakfastIceCreamController;
     public string tutorialSTR;
     public int count;
 

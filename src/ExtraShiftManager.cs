@@ -76,11 +76,11 @@ public class ExtraShiftManager : Singleton<ExtraShiftManager>
                 if (Category2MaxLevels <= count)
                 {
                     // Same flow as the donut category; indices count from child 0 of levelsRoot,
-                    // not from the category's first level.
+                    // so the pick starts after the previous category's levels.
                     if (!MyUtils.GetBool("isOneTimeCategory2"))
                     {
                         MyUtils.SetBool("isOneTimeCategory2", true);
-                        int r = Random.Range(0, Category2MaxLevels - 1);
+                        int r = Random.Range(Category1MaxLevels, Category2MaxLevels - 1);
                         CurrencyController.Instance.ExtraShiftBurgerIndex = r;
                         levelsRoot.transform.GetChild(r).transform.GetChild(1).gameObject.SetActive(true);
                     }
@@ -91,7 +91,7 @@ public class ExtraShiftManager : Singleton<ExtraShiftManager>
 
                     else if (CurrencyController.Instance.IsExtraShiftBurgerPlayed && MyUtils.GetBool("isOneTimeCategory2"))
                     {
-                        int r = Random.Range(0, Category2MaxLevels - 1);
+                        int r = Random.Range(Category1MaxLevels, Category2MaxLevels - 1);
                         CurrencyController.Instance.ExtraShiftBurgerIndex = r;
                         levelsRoot.transform.GetChild(r).transform.GetChild(1).gameObject.SetActive(true);
                         CurrencyController.Instance.IsExtraShiftBurgerPlayed = false;
@@ -104,7 +104,7 @@ public class ExtraShiftManager : Singleton<ExtraShiftManager>
                     if (!MyUtils.GetBool("isOneTimeCategory3"))
                     {
                         MyUtils.SetBool("isOneTimeCategory3", true);
-                        int r = Random.Range(0, Category3MaxLevels - 1);
+                        int r = Random.Range(Category2MaxLevels, Category3MaxLevels - 1);
                         CurrencyController.Instance.ExtraShiftBreakfastIndex = r;
                         levelsRoot.transform.GetChild(r).transform.GetChild(1).gameObject.SetActive(true);
                     }
@@ -115,7 +115,7 @@ public class ExtraShiftManager : Singleton<ExtraShiftManager>
 
                     else if (CurrencyController.Instance.IsExtraShiftBreakfastPlayed && MyUtils.GetBool("isOneTimeCategory3"))
                     {
-                        int r = Random.Range(0, Category3MaxLevels - 1);
+                        int r = Random.Range(Category2MaxLevels, Category3MaxLevels - 1);
                         CurrencyController.Instance.ExtraShiftBreakfastIndex = r;
                         levelsRoot.transform.GetChild(r).transform.GetChild(1).gameObject.SetActive(true);
                         CurrencyController.Instance.IsExtraShiftBreakfastPlayed = false;
@@ -127,7 +127,7 @@ public class ExtraShiftManager : Singleton<ExtraShiftManager>
                     if (!MyUtils.GetBool("isOneTimeCategory4"))
                     {
                         MyUtils.SetBool("isOneTimeCategory4", true);
-                        int r = Random.Range(0, Category4MaxLevels - 1);
+                        int r = Random.Range(Category3MaxLevels, Category4MaxLevels - 1);
                         CurrencyController.Instance.ExtraShiftSteakIndex = r;
                         levelsRoot.transform.GetChild(r).transform.GetChild(1).gameObject.SetActive(true);
                     }
@@ -138,7 +138,7 @@ public class ExtraShiftManager : Singleton<ExtraShiftManager>
 
                     else if (CurrencyController.Instance.IsExtraShiftSteakPlayed && MyUtils.GetBool("isOneTimeCategory4"))
                     {
-                        int r = Random.Range(0, Category4MaxLevels - 1);
+                        int r = Random.Range(Category3MaxLevels, Category4MaxLevels - 1);
                         CurrencyController.Instance.ExtraShiftSteakIndex = r;
                         levelsRoot.transform.GetChild(r).transform.GetChild(1).gameObject.SetActive(true);
                         CurrencyController.Instance.IsExtraShiftSteakPlayed = false;

@@ -25,8 +25,8 @@ public class GamePlayBoostController : Singleton<GamePlayBoostController>
     public  List<float> patienceList;
     
     /// <summary>
-    /// Shared by all three boost types and never reset in this class. After the first boost is
-    /// spent, later ones in the same or later calls set their flag without taking a count.
+    /// Taken from each ticked boost's isPermenantSelection before it is charged, so each boost is
+    /// paid once, on the first resume after it is ticked, and later resumes take nothing more.
     /// </summary>
     bool onlyOnce;
     public ParticleSystem dazzlingParticles;
@@ -131,6 +131,7 @@ public class GamePlayBoostController : Singleton<GamePlayBoostController>
             if (boostInfo[_i].isTickSprEnable)
             {
                 boostInfo[_i].BoostBtn.interactable = false;
+                onlyOnce = boostInfo[_i].isPermenantSelection;
                 boostInfo[_i].isPermenantSelection = true;
 
                 if (boostInfo[_i].TAG == BurnProofer)

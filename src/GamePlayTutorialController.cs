@@ -64,6 +64,8 @@ public class GamePlayTutorialController : MonoBehaviour
 
     public void PlayIntroductionTutorial()
     {
+        // The static flags outlive a level left partway through a tutorial, so they start cleared.
+        isTutorialActive = isComboTutorialActive = isTrashTapActive = false;
         if (MyConstants.LEVEL_NO == 1 && MyConstants.SUB_LEVEL_NO == 0 && MyConstants.CATEGORY != MyConstants.CATEGORY_CHRISTMAS)
         {
             // The saved flag is set as soon as the tutorial starts, not when it finishes, so
@@ -842,8 +844,8 @@ public class GamePlayTutorialController : MonoBehaviour
     }
 
     /// <summary>
-    /// This finish unlocks the steak bin, the bisque pots and coffee, but does not touch
-    /// cheeseCakeOvenColls; those were already enabled in ChangeToCheeseCakeBinTut.
+    /// This finish unlocks the steak bin, the bisque pots, the cake ovens (the tapped oven
+    /// turned its collider off) and coffee.
     /// </summary>
     public void ChangeToFinishCheeseCakeTutorial()
     {
@@ -851,6 +853,10 @@ public class GamePlayTutorialController : MonoBehaviour
         for (int i = 0; i < bisquePotColls.Length; i++)
         {
             bisquePotColls[i].enabled = true;
+        }
+        for (int i = 0; i < cheeseCakeOvenColls.Length; i++)
+        {
+            cheeseCakeOvenColls[i].enabled = true;
         }
         isSteakGPTutorialActive = false;
         isCoffeeTutorialActive = false;
@@ -913,6 +919,7 @@ public class GamePlayTutorialController : MonoBehaviour
 
     public void ChangeToOnionBinTutorial()
     {
+        putInTrayTutorial.SetActive(false);
         putInTraySteakFill.SetActive(false);
         onionBinFill.GetComponent<Animator>().SetTrigger("circleFill");
         currentTutorial = "onion";

@@ -1032,7 +1032,7 @@ public class SelectionManager : Singleton<SelectionManager>
     {
 
         //---Load X Scene
-        if (MyConstants.LEVEL_NO >= 1 && MyConstants.LEVEL_NO <=10 || MyConstants.LEVEL_NO >= 111 && MyConstants.LEVEL_NO <= 113)
+        if (MyConstants.LEVEL_NO >= 1 && MyConstants.LEVEL_NO <=10 || MyConstants.LEVEL_NO >= 111 && MyConstants.LEVEL_NO <= 113 || BonusLevelController.Instance.isBonusLevel)
         {
             LoadingScreenPanel.SetActive(true);
         }

@@ -102,8 +102,7 @@ public class StarsController : MonoBehaviour
             SaveStars();
         }
 
-        // Once set, this flag is never cleared in the code shown, so after a load SaveStars
-        // returns early and writes nothing.
+        // Set while the file is read, so SaveStars writes nothing partway through a load.
         InLoading = true;
 
         XmlDocument xmlDocument = new XmlDocument();
@@ -126,7 +125,7 @@ public class StarsController : MonoBehaviour
                 }
             }
         }
-
+        InLoading = false;
     }
 
     /// <summary>
@@ -154,13 +153,17 @@ public class StarsController : MonoBehaviour
                     starsInPanelGO.GetComponent<Image>().sprite = starsInPanelSPR[0];
                     tiersInPanelGO.GetComponent<Image>().sprite = tiersInPanelSPR[0];
 
-
+                    // Counted afresh on each pass, so the counts never run past the levels and a
+                    // tier the file keeps as silver or gold shows its star again.
+                    starsRoot.GetChild(i).gameObject.GetComponent<Stars>().SilverCount = 0;
+                    starsRoot.GetChild(i).gameObject.GetComponent<Stars>().GoldCount = 0;
+                    starsRoot.GetChild(i).gameObject.GetComponent<Stars>().SilverUpgraded = false;
+                    starsRoot.GetChild(i).gameObject.GetComponent<Stars>().GoldUpgraded = false;
 
                     for (int j = 0; j < starsRoot.GetChild(i).gameObject.GetComponent<Stars>().LevelRange.Length; j++)
                     {
                         Level levelScript = starsRoot.GetChild(i).gameObject.GetComponent<Stars>().LevelRange[j].gameObject.GetComponent<Level>();
-                        // A SubLevelNo above 1 counts toward silver. Each call adds again for
-                        // every qualifying level until SilverUpgraded is set.
+                        // A SubLevelNo above 1 counts toward silver.
                         if (levelScript.SubLevelNo > 1 && !starsRoot.GetChild(i).gameObject.GetComponent<Stars>().SilverUpgraded)
                         {
                             starsRoot.GetChild(i).gameObject.GetComponent<Stars>().SilverCount++;

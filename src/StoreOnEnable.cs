@@ -28,6 +28,7 @@ public class StoreOnEnable : MonoBehaviour {
 	/// </summary>
 	public void RecommentItems (GameObject store) {
 		isFound = false;
+		currentCheck = 0;
 		for (int j = 0; j < 3; j++) {
 			for (int i = 0; i < store.transform.childCount; i++) {
 				for (int k = 0; k < StoreController.Instance.StoreItemArray.Length; k++) {
@@ -35,8 +36,6 @@ public class StoreOnEnable : MonoBehaviour {
 						// Strictly greater, so an item at exactly its unlock level is not
 						// recommended.
 						if (CurrencyController.Instance.CurrentLevel > StoreController.Instance.StoreItemArray [k].UnlockInLevel) {
-							// currentCheck is a field never reset, so later calls start from the
-							// last level reached.
 							if (currentCheck < StoreController.Instance.StoreItemArray [k].upgrade.Length) {
 								if (StoreController.Instance.StoreItemArray [k].CurrentUpgradeLevel == currentCheck) {
 									store.transform.GetChild (i).GetComponent <StoreItems> ().recommendObj.SetActive (true);

@@ -21,6 +21,11 @@ public class TempScript : MonoBehaviour
 		DestroyImmediate(this.StarController);
 		DestroyImmediate(this.DataController);
 		DestroyImmediate(this.LevelsInfoController);
+		// On a later visit the map's own copies have already destroyed themselves for the kept
+		// ones, so the kept ones are destroyed too.
+		if (global::StoreController.Instance != null) DestroyImmediate(global::StoreController.Instance.gameObject);
+		if (DataControl.Instance != null) DestroyImmediate(DataControl.Instance.gameObject);
+		if (LevelInfoController.Instance != null) DestroyImmediate(LevelInfoController.Instance.gameObject);
 		SceneManager.LoadScene("SelectionScreenParis");
 	}
 

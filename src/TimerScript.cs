@@ -64,13 +64,13 @@ public class TimerScript : MonoBehaviour
 			float secondsLeft = (PlayerPrefs.GetFloat("TimerValue") - (float)m) / 1000.0f;
 
 			string r = "";
-			// For example, 3725.4 seconds shows as "1h 02m 05s"; only hours and minutes are
-			// truncated to whole numbers.
+			// For example, 3725.4 seconds shows as "1h 02m 05s"; each part is truncated to whole
+			// numbers.
 			r += ((int)secondsLeft / 3600).ToString() + "h ";
 			secondsLeft -= ((int)secondsLeft / 3600) * 3600;
 			r += ((int)secondsLeft / 60).ToString("00") + "m ";
-			// Seconds are rounded rather than truncated by the format, so 59.6 shows as "60".
-			r += (secondsLeft % 60).ToString("00") + "s";
+			// The fraction is cut off, so 59.6 s shows as "59", not "60".
+			r += ((int)secondsLeft % 60).ToString("00") + "s";
 		
 
 			timerText.text = r;

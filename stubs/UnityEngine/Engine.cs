@@ -48,6 +48,7 @@ namespace UnityEngine
             foreach (GameObject go in objects.ToArray()) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
             objects.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear();
             pendingScene = null; pendingOperation = null; pressed = null; QuitRequested = false; Running = true;
+            WWW.ForgetNetwork();
             Time.Reset();
             Input.Clear();
         }

@@ -25,13 +25,27 @@ namespace UnityEngine
         string errorText;
         AssetBundle bundle;
         bool bundleLoaded;
+        readonly float madeAt = Time.realtimeSinceStartup;
+        readonly TaskCompletionSource<bool> connection = new TaskCompletionSource<bool>();
+        static WWW lastWebRequest;
 
         /// <summary>Starts the download at once, in the background.</summary>
         public WWW(string url)
         {
             this.url = url;
             download = Task.Run(Download);
+            if (!url.StartsWith("file://", StringComparison.OrdinalIgnoreCase)) lastWebRequest = this;
         }
+
+        /// <summary>Whether the latest web request reached its server (waiting up to 2 s for it to connect):
+        /// this machine's network is the game's servers, so Application.internetReachability answers from it.</summary>
+        internal static bool NetworkReachable()
+        {
+            WWW last = lastWebRequest;
+            return last == null || !last.connection.Task.Wait(2000) || last.connection.Task.Result;
+        }
+
+        internal static void ForgetNetwork() { lastWebRequest = null; }
 
         async Task Download()
         {
@@ -42,6 +56,7 @@ namespace UnityEngine
                 else
                 {
                     using HttpResponseMessage response = await client.GetAsync(uri, HttpCompletionOption.ResponseHeadersRead, cancel.Token);
+                    connection.TrySetResult(true);
                     long? length = response.Content.Headers.ContentLength;
                     using Stream stream = await response.Content.ReadAsStreamAsync(cancel.Token);
                     MemoryStream buffer = new MemoryStream();
@@ -59,21 +74,23 @@ namespace UnityEngine
             catch (Exception e)
             {
                 errorText = e.Message;
+                connection.TrySetResult(!(e is HttpRequestException));
             }
             progressValue = 1f;
             done = true;
         }
 
-        /// <summary>A pending download is given up to 20 ms of real time per look, as a frame lasts that long in Unity.</summary>
-        public bool isDone { get { if (!done) download.Wait(20); return done; } }
-        public float progress { get { return progressValue; } }
+        /// <summary>As in Unity, a download is not done in the frame that made it; after that a pending download
+        /// is given up to 20 ms of real time per look, as a frame lasts that long in Unity.</summary>
+        public bool isDone { get { if (Time.realtimeSinceStartup == madeAt) return false; if (!done) download.Wait(20); return done; } }
+        public float progress { get { return Time.realtimeSinceStartup == madeAt ? 0f : progressValue; } }
         public override bool keepWaiting { get { return !isDone; } }
         public string error { get { return done ? errorText : null; } }
 
         /// <summary>As in Unity, a local file is waited for, and a web download that is not done yet gives nothing.</summary>
         bool WaitUntilDoneIfPossible()
         {
-            if (done) return true;
+            if (done && Time.realtimeSinceStartup != madeAt) return true;
             if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
             {
                 download.Wait();

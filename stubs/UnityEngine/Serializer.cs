@@ -7,7 +7,8 @@
 //   "position": [x, y, z], "scale": [x, y, z],
 //   "components": [ {"type": "Loading", "sceneName": "SelectionScreen", "fill": "Fill"} ],
 //   "children": [ ... ] } ]}
-// A reference is written as the name (or path a/b) of another object of the scene.
+// A reference is written as the name (or path a/b) of another object of the scene. A component
+// with a field named type gives it as a second "type", after the one that names the component.
 // {"prefab": "Name"} stands for the object described in Scenes/Prefabs/Name.json, as a prefab
 // instance does in a Unity scene.
 using System;
@@ -37,8 +38,9 @@ namespace UnityEngine
                 roots.Add(Create(e, null, created, pending));
             foreach ((Component c, JsonElement e) in pending)
             {
+                bool named = false;   // the first "type" names the component; a second one is its field "type"
                 foreach (JsonProperty p in e.EnumerateObject())
-                    if (p.Name != "type") Assign(c, p.Name, p.Value, created);
+                    if (p.Name == "type" && !named) named = true; else Assign(c, p.Name, p.Value, created);
                 if (c is MonoBehaviour) Placeholders(c, c.gameObject.name, c.gameObject);
             }
             return roots;
@@ -62,7 +64,7 @@ namespace UnityEngine
             {
                 foreach (JsonElement ce in comps.EnumerateArray())
                 {
-                    Type type = FindType(ce.GetProperty("type").GetString());
+                    Type type = FindType(ce.EnumerateObject().First(p => p.Name == "type").Value.GetString());
                     pending.Add((AddRaw(go, type), ce));
                 }
             }

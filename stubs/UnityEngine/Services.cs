@@ -46,7 +46,11 @@ namespace UnityEngine
         public static string persistentDataPath { get { return dataFolder; } }
         public static string dataPath { get { return dataFolder + "/Data"; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+        /// <summary>Not reachable while the latest web request could not connect to its server (WWW.NetworkReachable).</summary>
+        public static NetworkReachability internetReachability
+        {
+            get { return WWW.NetworkReachable() ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; }
+        }
         public static string version { get { return "1.0"; } }
 
         internal static void SetDataFolder(string folder)

@@ -5,10 +5,11 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The donut kitchen, reached as a player reaches it: splash, main menu, map, level 1. Its first
-/// shift has 6 customers, who order a donut, a chocolate donut, a juice, a chocolate donut and a
-/// juice, a donut and a juice, and a chocolate donut; the goal is 40 coins. A donut costs 10, the
-/// chocolate 5 more, a juice 8; a donut cooks in 4 s and burns 5 s later.
+/// The donut kitchen, reached as a player reaches it: splash, main menu, map, level 1, by a player
+/// who has seen its tutorial. Its first shift has 6 customers, who order a chocolate donut, a juice,
+/// a donut, a chocolate donut and a juice, a donut and a juice, and a chocolate donut; the goal is
+/// 40 coins. A donut costs 10, the chocolate 5 more, a juice 8; a donut cooks in 4 s and burns 5 s
+/// later.
 /// </summary>
 public class DonutTests
 {
@@ -17,6 +18,7 @@ public class DonutTests
         Engine.Run(5.1f);
         run.Call("MainMenuManager", "PlayClicked");
         Engine.Run(1f);
+        MyUtils.SetBool("isTutorialActive", true);
         run.Call("SelectionManager", "LevelClicked", "Level1");
         run.Call("SelectionManager", "PlayClicked");
         Engine.Run(1f);
@@ -78,16 +80,17 @@ public class DonutTests
     {
         using GameRun run = new GameRun();
         StartLevel1(run);
-        WaitFor(() => Wanting("donut") != null);
-        CustomerController customer = Wanting("donut");
-        CookDonut(false);
+        WaitFor(() => Wanting("chocolate donut") != null);
+        CustomerController customer = Wanting("chocolate donut");
+        CookDonut(true);
         Engine.Run(14f);
         Assert.InRange(customer.patienceBarFillFG.fillAmount, 0.26f, 0.49f);
 
         Tap("Tray1");
-        // 10 for the donut, and the tip: 10 / 5 coins times the patience left (under half), rounded up.
-        Assert.Equal(11, TopBar.currentCount);
-        Assert.Equal("11/40", TopBar.targetText.text);
+        // 15 for the chocolate donut, and the tip: 15 / 5 coins times the patience left (under
+        // half), rounded up.
+        Assert.Equal(17, TopBar.currentCount);
+        Assert.Equal("17/40", TopBar.targetText.text);
         Assert.Equal("empty", Holder("Tray1").isOccupied);
         Engine.Run(7f);
         Assert.True(customer == null);
@@ -118,11 +121,11 @@ public class DonutTests
     {
         using GameRun run = new GameRun();
         StartLevel1(run);
-        CookDonut(true);
+        CookDonut(false);
         Transform tray = Engine.Find("Tray1").transform;
 
-        // Nobody asks for a chocolate donut yet: the first tap serves no one, the second within
-        // 0.3 s bins it.
+        // Nobody asks for a plain donut yet: the first tap serves no one, the second within 0.3 s
+        // bins it.
         Tap("Tray1");
         Assert.Equal(1, tray.childCount);
         Tap("Tray1");
@@ -162,7 +165,7 @@ public class DonutTests
         using GameRun run = new GameRun();
         StartLevel1(run);
         int coins = CurrencyController.Instance.Coins;
-        foreach (string order in new[] { "donut", "chocolate donut", "juice", "chocolate donut", "juice", "donut", "juice", "chocolate donut" })
+        foreach (string order in new[] { "chocolate donut", "juice", "donut", "chocolate donut", "juice", "donut", "juice", "chocolate donut" })
             Serve(order);
         WaitFor(() => Engine.Find("LevelCompleteDetails").activeInHierarchy, 20f);
         Engine.Run(1.5f);

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -17,13 +18,24 @@ public sealed class GameRun : IDisposable
         typeof(SplashScript).Assembly.GetTypes();
         Console.SetOut(output);
         StaticFileServer.PointGameAt("http://127.0.0.1:9");
+        NewLaunch();
         Engine.Start(DataFolder, scene);
     }
 
     public string Output { get { return output.ToString(); } }
 
     /// <summary>Starts the player again on the same data folder.</summary>
-    public void Restart(string scene = "Splash") { Engine.Start(DataFolder, scene); }
+    public void Restart(string scene = "Splash") { NewLaunch(); Engine.Start(DataFolder, scene); }
+
+    /// <summary>
+    /// A start is a new launch: the kitchens' tutorial flags, which stay on across scenes until
+    /// their tutorial ends, start off as in a new process.
+    /// </summary>
+    static void NewLaunch()
+    {
+        foreach (FieldInfo f in typeof(GamePlayTutorialController).GetFields(BindingFlags.Public | BindingFlags.Static))
+            if (f.FieldType == typeof(bool)) f.SetValue(null, false);
+    }
 
     public void Call(string component, string method, string argument = null)
     {

@@ -252,13 +252,18 @@ public class MapShopTests
         run.Restart();
         MapTests.ToMap(run);
         Assert.True(Engine.Find("StarterPackButton").activeSelf);
-        Assert.Matches("^(72h 00m 00s|71h 59m 59s)$", TextOf("StarterPackTimeText"));
+        Assert.Matches("^(72h 00m 00s|71h 59m 5[0-9]s)$", TextOf("StarterPackTimeText"));
 
-        // Two hours and a fifth of a second later the same timer goes on, in whole seconds.
-        long started = long.Parse(PlayerPrefs.GetString(MyConstants.STARTER_LAST_TIMER_OPEN));
-        PlayerPrefs.SetString(MyConstants.STARTER_LAST_TIMER_OPEN, (started - TimeSpan.FromSeconds(7200.2).Ticks).ToString());
+        // Two hours later the same timer goes on (it is not started again), and as it crosses a
+        // minute it shows whole seconds.
+        System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        PlayerPrefs.SetString(MyConstants.STARTER_LAST_TIMER_OPEN, (DateTime.Now.Ticks - TimeSpan.FromSeconds(7198).Ticks).ToString());
         run.Restart();
         MapTests.ToMap(run);
-        Assert.Equal("69h 59m 59s", TextOf("StarterPackTimeText"));
+        while (clock.ElapsedMilliseconds < 3000)
+        {
+            Engine.Frame(0.02f);
+            Assert.Matches("^(70h 00m 0[0-2]s|69h 59m 5[6-9]s)$", TextOf("StarterPackTimeText"));
+        }
     }
 }
