@@ -65,7 +65,9 @@ public class GamePlayTutorialController : MonoBehaviour
     public void PlayIntroductionTutorial()
     {
         // The static flags outlive a level left partway through a tutorial, so they start cleared.
-        isTutorialActive = isComboTutorialActive = isTrashTapActive = false;
+        isTutorialActive = isComboTutorialActive = isTrashTapActive = isBreakfastTutorialActive = false;
+        isSteakGPTutorialActive = isSteakTutorialActive = isBisqueTutorialActive = isCheeseCakeTutorialActive = isCoffeeTutorialActive = isParsleyBisqueTutorialActive
+            = isSOFTutorialActive = isOnionTutorialActive = isFriesTutorialActive = isFishTutorialActive = isGreenTutorialActive = false;
         if (MyConstants.LEVEL_NO == 1 && MyConstants.SUB_LEVEL_NO == 0 && MyConstants.CATEGORY != MyConstants.CATEGORY_CHRISTMAS)
         {
             // The saved flag is set as soon as the tutorial starts, not when it finishes, so

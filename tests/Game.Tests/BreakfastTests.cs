@@ -144,6 +144,26 @@ public class BreakfastTests
     }
 
     [Fact]
+    public void ABreakfastTutorialLeftPartwayIsNotShownAgainAndCustomersComeNextTime()
+    {
+        using GameRun run = new GameRun();
+        StartLevel(run, 32);
+        Engine.Run(2f);
+        Assert.True(Shown("BreakfastIntroTutorial"));
+        run.Call("CommonManager", "QuitPanelOKClicked", "QuitOkButton");
+        Engine.Run(1f);
+        Assert.Equal("SelectionScreen", Engine.SceneName);
+
+        run.Call("SelectionManager", "LevelClicked", "Level32");
+        run.Call("SelectionManager", "PlayClicked");
+        Engine.Run(1f);
+        Assert.Equal("BreakfastGamePlay", Engine.SceneName);
+        Engine.Run(3f);
+        Assert.False(Shown("BreakfastIntroTutorial"));
+        Assert.NotEmpty(CommonManager.Instance.CurrentlyAvailableCustomers);
+    }
+
+    [Fact]
     public void APanCakeLeftOnTheStoveCooksThenBurnsAndATapBinsIt()
     {
         using GameRun run = new GameRun();

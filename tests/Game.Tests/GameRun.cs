@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -27,14 +30,36 @@ public sealed class GameRun : IDisposable
     /// <summary>Starts the player again on the same data folder.</summary>
     public void Restart(string scene = "Splash") { NewLaunch(); Engine.Start(DataFolder, scene); }
 
+    static List<(FieldInfo, object)> firstValues;
+
     /// <summary>
-    /// A start is a new launch: the kitchens' tutorial flags, which stay on across scenes until
-    /// their tutorial ends, start off as in a new process.
+    /// A start is a new launch: the game's static fields start as in a new process (the values
+    /// they had before the first start), and the host points the game's servers where it pointed
+    /// them before.
     /// </summary>
     static void NewLaunch()
     {
-        foreach (FieldInfo f in typeof(GamePlayTutorialController).GetFields(BindingFlags.Public | BindingFlags.Static))
-            if (f.FieldType == typeof(bool)) f.SetValue(null, false);
+        string server = APPCONSTANTS.SERVER_URL;
+        if (firstValues == null)
+        {
+            firstValues = new List<(FieldInfo, object)>();
+            foreach (Type type in typeof(SplashScript).Assembly.GetTypes())
+            {
+                if (type.ContainsGenericParameters) continue;
+                RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+                foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsLiteral && !f.IsInitOnly) firstValues.Add((f, f.GetValue(null)));
+            }
+        }
+        foreach ((FieldInfo f, object value) in firstValues) f.SetValue(null, Fresh(value));
+        StaticFileServer.PointGameAt(server);
+    }
+
+    static object Fresh(object value)
+    {
+        if (value is Array array) return array.Clone();
+        if (value is ICollection && value.GetType().IsGenericType) return Activator.CreateInstance(value.GetType(), value);
+        return value;
     }
 
     public void Call(string component, string method, string argument = null)

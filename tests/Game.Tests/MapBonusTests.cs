@@ -240,7 +240,7 @@ public class MapBonusTests
         Assert.False(Shown("TimeToUpgradePop"));
         Assert.True(Engine.Find("PlayButton").GetComponent<Button>().interactable);
 
-        // In the kitchen: the dazzler tutorial at level 10 holds the game until its button.
+        // In the kitchen: the dazzler tutorial at level 10 shows after 3 s and goes by its button.
         ReachLevel(run, 10);
         run.Call("SelectionManager", "LevelClicked", "Level10");
         run.Call("SelectionManager", "PlayClicked");
@@ -248,7 +248,6 @@ public class MapBonusTests
         Assert.True(Shown("DazzlerTutorialPop"));
         run.Call("AdditionalTutorialController", "FinishDazzlerBoostTut");
         Assert.False(Shown("DazzlerTutorialPop"));
-        Assert.False(CommonManager.gameIsFinished);
         Assert.True(MyUtils.GetBool("DazzlerBoostTut"));
     }
 

@@ -99,6 +99,25 @@ public class SteakTests
     }
 
     [Fact]
+    public void QuittingTheTutorialHalfwayLeavesTheLevelPlayableNextTime()
+    {
+        using GameRun run = new GameRun();
+        StartSteakLevel(run, tutorialSeen: false);
+        run.Call("GamePlayTutorialController", "ChangeToSteakBinTutorial", "SteakIntroTutorial");
+        Tap("SteakBin");
+        run.Call("CommonManager", "QuitPanelOKClicked", "QuitOkButton");
+        Engine.Run(1f);
+        Assert.Equal("SelectionScreen", Engine.SceneName);
+
+        run.Call("SelectionManager", "LevelClicked", "Level71");
+        run.Call("SelectionManager", "PlayClicked");
+        Engine.Run(1f);
+        Assert.False(Engine.Find("SteakIntroTutorial").activeSelf);
+        WaitFor(() => Wanting("steak") != null, 10f);
+        Assert.True(Tappable("CakeOven1"));
+    }
+
+    [Fact]
     public void ASteakCooksGoesOnAPlateAndItsCustomerPaysForIt()
     {
         using GameRun run = new GameRun();
