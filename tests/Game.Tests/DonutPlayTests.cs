@@ -209,7 +209,7 @@ public class DonutPlayTests
     }
 
     [Fact]
-    public void TheFirstLevelOneTeachesServingStepByStepOnce()
+    public void TheFirstLevelOneTeachesServingStepByStep()
     {
         using GameRun run = new GameRun();
         MapTests.ToMap(run);
@@ -242,8 +242,8 @@ public class DonutPlayTests
         Assert.False(Active("ServeOrderAgainTutorial"));
         Assert.False(Engine.Find("GameplayTutorial").GetComponent<Image>().enabled);
         Assert.Equal(23, TopBarController.Instance.currentCount - DonutGpManager.totalMoneyMade);
-        // The shift goes on: customers come by themselves.
-        WaitFor(() => CommonManager.Instance.CurrentlyAvailableCustomers.Count(c => !c.isLeaving) > 0, 10f);
+        // The shift goes on: after the tutorial's two, the other four customers come by themselves.
+        WaitFor(() => TopBarController.Instance.CountDown < 4, 10f);
     }
 
     [Fact]

@@ -190,6 +190,31 @@ public class DonutTests
     }
 
     [Fact]
+    public void ServingFiveCustomersIsAnnouncedOnTheMapOnceAndTheCountIsKept()
+    {
+        using GameRun run = new GameRun();
+        StartLevel1(run);
+        foreach (string order in new[] { "chocolate donut", "juice", "donut", "chocolate donut", "juice", "donut", "juice", "chocolate donut" })
+            Serve(order);
+        WaitFor(() => Engine.Find("LevelCompleteDetails").activeInHierarchy, 20f);
+        Engine.Run(1.5f);
+        run.Call("CommonManager", "LevelCompletePopupDisable");
+        WaitFor(() => Engine.SceneName == "SelectionScreen" && Engine.Find("AchievementNotification").activeSelf, 10f);
+        Assert.Equal("5 customers served", Engine.Find("AchievementText").GetComponent<Text>().text);
+        Engine.Run(2.6f);
+        run.Call("SelectionManager", "CloseAchievementNotificationPanel");
+        Engine.Run(6f);
+        Assert.False(Engine.Find("AchievementNotification").activeSelf);
+
+        run.Restart();
+        Engine.Run(5.1f);
+        run.Call("MainMenuManager", "PlayClicked");
+        Engine.Run(6f);
+        Assert.False(Engine.Find("AchievementNotification").activeSelf);
+        Assert.Equal(6, AchievementController.Instance.AchivementsArray[3].CurrentTarget);
+    }
+
+    [Fact]
     public void CustomersWhoAllWalkOutFailTheLevelAndCostAHeart()
     {
         using GameRun run = new GameRun();

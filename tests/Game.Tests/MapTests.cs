@@ -119,29 +119,4 @@ public class MapTests
         Engine.Run(0.5f);
         AssertKitchen(run, "BurgerLoadingScreen", "BurgerGamePlay");
     }
-
-    [Fact]
-    public void AnAchievementCountedOnTheMapIsAnnouncedOnceAndKept()
-    {
-        using GameRun run = new GameRun();
-        ToMap(run);
-        CurrencyController.Instance.UpdateAchievements(8, 1000);
-
-        run.Restart();
-        ToMap(run);
-        Engine.Run(4.2f);
-        Assert.True(Engine.Find("AchievementNotification").activeSelf);
-        Assert.Equal("1000 coins spent on upgrades", Engine.Find("AchievementText").GetComponent<Text>().text);
-        Engine.Run(2.6f);
-        run.Call("SelectionManager", "CloseAchievementNotificationPanel");
-        Engine.Run(6f);
-        Assert.False(Engine.Find("AchievementNotification").activeSelf);
-
-        run.Restart();
-        ToMap(run);
-        Engine.Run(6f);
-        Assert.False(Engine.Find("AchievementNotification").activeSelf);
-        Assert.Equal(1000, AchievementController.Instance.AchivementsArray[7].CurrentTarget);
-        Assert.True(AchievementController.Instance.AchivementsArray[7].IsNotifyAchievement);
-    }
 }
