@@ -230,7 +230,8 @@ public class CupCakesController : Singleton<CupCakesController>
                 {
                     Debug.Log("Cup Cakes Length ::: " + _cupCakeDetails.Length);
                     ((Text)_cupCakeDetails[Count_ + 1].IncrementQuantityCountTxt).gameObject.SetActive(true);
-                    SpoonsReqTxt.text = (_cupCakeDetails[Count_ + 1].SpoonCount).ToString();
+                    // The current tier's spoons, which UpgradeCupCakeLayOut charges for the next tier.
+                    SpoonsReqTxt.text = (_cupCakeDetails[Count_].SpoonCount).ToString();
                 }
             }
             ProductionCountTxt.text = "Every "+_cupCakeDetails[Count_].ProductionTime+" Hours";

@@ -84,7 +84,11 @@ namespace UnityEngine
             foreach (Coroutine c in coroutines.ToList())
             {
                 if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) c.Stop();
-                if (!c.Step()) coroutines.Remove(c);
+                try
+                {
+                    if (!c.Step()) coroutines.Remove(c);
+                }
+                catch (Exception e) { Debug.LogException(e); c.Stop(); coroutines.Remove(c); }
             }
             foreach (Object o in pendingDestroy.ToList()) Destroy(o, true);
             pendingDestroy.Clear();

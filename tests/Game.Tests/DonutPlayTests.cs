@@ -247,6 +247,27 @@ public class DonutPlayTests
     }
 
     [Fact]
+    public void TheFirstLevelTwoTeachesAComboAndTheJuiceMachineGoesOnAfter()
+    {
+        using GameRun run = new GameRun();
+        MapTests.ToMap(run);
+        Reach(run, 2);
+        Play(run, "Level2");
+        Engine.Run(2f);
+        Assert.True(Active("ComboIntroTutorial"));
+        run.Call("GamePlayTutorialController", "ChangeToServeFirstOrder", "ComboIntroTutorial");
+        WaitFor(() => Active("ComboServeFirstTutorial") && Seated("donut") != null, 10f);
+        Tap("Tray2");
+        Assert.True(Active("ComboServeSecondTutorial"));
+        Tap("Tray1");
+        Assert.True(Active("ComboServeThirdTutorial"));
+        Tap("JuiceHolder1");
+        Assert.False(GamePlayTutorialController.isComboTutorialActive);
+        Assert.Equal(10, _ComboController.Instance.ComboBonus);
+        WaitFor(() => Engine.Find("JuiceHolder1").GetComponent<HolderInfo>().isOccupied == "full", 10f);
+    }
+
+    [Fact]
     public void ATutorialLeftPartwayIsNotShownAgainAndTheLevelPlaysWithoutIt()
     {
         using GameRun run = new GameRun();

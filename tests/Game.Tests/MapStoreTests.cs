@@ -147,8 +147,8 @@ public class MapStoreTests
         Assert.True(Shown("StoreItem0/Recommended"));
         StoreOnEnable store = Engine.Find("DonutStorePanel").GetComponent<StoreOnEnable>();
 
-        // A look over items that are all at their top level finds none; the next look, over a
-        // shelf with items not yet upgraded, still finds the first of them.
+        // A look that finds nothing to recommend (a shelf without items) leaves the next look
+        // starting again from items not yet upgraded.
         store.RecommentItems(Engine.Find("DonutStoreCoins"));
         Engine.Find("StoreItem0/Recommended").SetActive(false);
         store.RecommentItems(Engine.Find("DonutStoreShelf"));
@@ -288,10 +288,11 @@ public class MapStoreTests
         run.Call("CupCakesController", "LoadCupCakeLayOut");
         Assert.Equal("2", TextOf("CupCakesBeforeUpgrade"));
         Assert.Equal("3", TextOf("CupCakesAfterUpgrade"));
-        Assert.Equal("20", TextOf("CupCakesSpoonsNeeded"));
+        Assert.Equal("10", TextOf("CupCakesSpoonsNeeded"));
         run.Call("CupCakesController", "UpgradeCupCakeLayOut");
         Assert.Equal(0, CurrencyController.Instance.Spoons);
         Assert.Equal("3", TextOf("CupCakesBeforeUpgrade"));
+        Assert.Equal("20", TextOf("CupCakesSpoonsNeeded"));
         Assert.Equal(2, CurrencyController.Instance.CupCakeDeliveryCount);
         run.Call("CupCakesController", "UpgradeCupCakeLayOut");
         Assert.Equal(2, CurrencyController.Instance.CurrentCupCakeUpgradeCount);
