@@ -69,8 +69,13 @@ public static class Program
             {
                 Console.WriteLine("! " + e.Message);
             }
-            if (Engine.SceneName != scene) Console.WriteLine("Scene: " + Engine.SceneName);
             Dictionary<string, string> after = Snapshot();
+            if (Engine.SceneName != scene)
+            {
+                Console.WriteLine("Scene: " + Engine.SceneName + " (" + after.Count + " objects shown; show lists them)");
+                before = after;
+                continue;
+            }
             foreach (KeyValuePair<string, string> kv in after)
                 if (!before.TryGetValue(kv.Key, out string old) || old != kv.Value) Console.WriteLine("  + " + kv.Key + kv.Value);
             foreach (string gone in before.Keys.Where(k => !after.ContainsKey(k)))
