@@ -112,9 +112,9 @@ public class ValentineCookingController : MonoBehaviour
                 {
                     // A follow-on ingredient goes inside the stack that is already on the tray and
                     // uses that stack's Animator, so a first item must have been served before.
-                    t = Instantiate(holderInfoo.servingGO, holderInfoo.GetComponent<BreakfastOrderController>().itemToDestroyOnServe.transform.GetChild(0).transform);
+                    t = Instantiate(holderInfoo.servingGO, holderInfoo.GetComponent<ValentineOrderController>().itemToDestroyOnServe.transform.GetChild(0).transform);
                     Debug.Log("T1 : " + t.name);
-                    holderInfoo.GetComponent<BreakfastOrderController>().animator = holderInfoo.GetComponent<BreakfastOrderController>().itemToDestroyOnServe.transform.GetChild(0).GetComponent<Animator>();
+                    holderInfoo.GetComponent<ValentineOrderController>().animator = holderInfoo.GetComponent<ValentineOrderController>().itemToDestroyOnServe.transform.GetChild(0).GetComponent<Animator>();
                 }
                 else if (isServedWithPlate)
                 {

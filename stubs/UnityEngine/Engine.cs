@@ -49,6 +49,7 @@ namespace UnityEngine
             objects.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear();
             pendingScene = null; pendingOperation = null; pressed = null; QuitRequested = false; Running = true;
             WWW.ForgetNetwork();
+            AssetBundle.UnloadAllAssetBundles(true);
             Time.Reset();
             Input.Clear();
         }

@@ -175,6 +175,12 @@ namespace UnityEngine
             return bundle;
         }
 
+        /// <summary>Unloads every loaded bundle (the engine does at a new start: a fresh process).</summary>
+        public static void UnloadAllAssetBundles(bool unloadAllObjects)
+        {
+            foreach (AssetBundle bundle in loaded.ToArray()) bundle.Unload(unloadAllObjects);
+        }
+
         public string[] GetAllScenePaths() { return (string[])scenes.Clone(); }
 
         public Object LoadAsset(string name)

@@ -73,7 +73,7 @@ public class MapShopTests
         run.Call("InfiniteEnergy", "ActiveInfiniteLives", "60");
         Engine.Run(1.1f);
         Assert.True(Engine.Find("InfinitePanel").activeSelf);
-        Assert.Equal("00:59", TextOf("InfiniteTimeText"));
+        Assert.Matches("^00:5[89]$", TextOf("InfiniteTimeText"));   // the real time since the last save counts too
         Engine.Run(60f);
         Assert.False(Engine.Find("InfinitePanel").activeSelf);
         Assert.Equal(0, PlayerPrefs.GetInt(MyConstants.IS_INFINITE_LIVES_ACTIVE));
@@ -81,7 +81,7 @@ public class MapShopTests
         run.Call("InfiniteEnergy", "ActiveInfiniteLives", "30");
         Engine.Run(1.1f);
         Assert.True(Engine.Find("InfinitePanel").activeSelf);
-        Assert.Equal("00:29", TextOf("InfiniteTimeText"));
+        Assert.Matches("^00:2[89]$", TextOf("InfiniteTimeText"));
     }
 
     [Fact]

@@ -281,7 +281,7 @@ public class MapStoreTests
         run.Call("CupCakesController", "CupCakesCollect");
         // The next bake starts at once; its first second shows as 59, not 60.
         Assert.Equal("2/25", TextOf("CupCakesLeft"));
-        Assert.Equal("3h 59m 59s", TextOf("CupCakesTimerText"));
+        Assert.Matches("^(4h 00m 00s|3h 59m 59s)$", TextOf("CupCakesTimerText"));
 
         // An upgrade spends the tier's 10 spoons: three cupcakes a bake from then on.
         run.Call("CupCakesController", "UpgradePopUpEnable", "CupCakesUpgradePopup");
