@@ -42,13 +42,12 @@ public class MapStoreTests
         }
     }
 
-    /// <summary>Presses a store item, and the popup's Upgrade button if asked.</summary>
-    static void Item(GameRun run, int id, bool upgrade = false)
+    /// <summary>Presses a store item, then its popup's Upgrade button.</summary>
+    static void Upgrade(GameRun run, int id)
     {
         Press("StoreItem" + id + "/StoreItems", "ItemClicked", "StoreItem" + id);
         Engine.Run(0.6f);
-        if (upgrade) run.Call("StoreManager", "PopupUpgradeClicked", "UpgradeItemButton");
-        else run.Call("StoreManager", "PopupDisable", "UpgradeItemButton");
+        run.Call("StoreManager", "PopupUpgradeClicked", "UpgradeItemButton");
         Engine.Run(1f);
     }
 
@@ -74,8 +73,8 @@ public class MapStoreTests
         Engine.Run(1f);
         Assert.Equal("300", TextOf("DonutStoreCoins"));
         Assert.Equal("500", TextOf("StoreItem6/Cost"));
-        Item(run, 0, true);
-        Item(run, 1, true);
+        Upgrade(run, 0);
+        Upgrade(run, 1);
         Assert.Equal("50", TextOf("CoinsText"));
 
         // Too few coins, too low a level: the popup says so and offers no Upgrade.
@@ -100,11 +99,11 @@ public class MapStoreTests
         run.Call("SelectionManager", "UpgradeClicked");
         Assert.Equal("500", TextOf("StoreItem6/Cost"));
         Assert.Equal("400", TextOf("StoreItem0/Cost"));
-        Item(run, 6, true);
+        Upgrade(run, 6);
         Assert.True(Shown("StoreItem6/Stars"));
         Assert.False(Shown("StoreItem6/Cost"));
         Assert.Equal(1, CurrencyController.Instance.MaxUpgradeCountDonut);
-        Item(run, 8, true);
+        Upgrade(run, 8);
         Assert.Equal("350", TextOf("CoinsText"));
         run.Call("StoreManager", "DisableStore");
 
