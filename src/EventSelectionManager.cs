@@ -435,6 +435,9 @@ public class EventSelectionManager : Singleton<EventSelectionManager>
             // Setting LevelNo through the property also rewrites the "Level N" label.
             LevelNo = MyConstants.LEVEL_NO;
             MyConstants.CATEGORY = _level.LevelCategory;
+            // Event levels have only sub-level 0 and are never bonus levels, whatever New York set.
+            MyConstants.SUB_LEVEL_NO = 0;
+            BonusLevelController.Instance.isBonusLevel = false;
             // Only sub-levels 0 to 2 read level data. Any other sub-level shows the find-a-job
             // panel instead of targets. The LevelManager index is LEVEL_NO - 1 because level IDs
             // start at 1.

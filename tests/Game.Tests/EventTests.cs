@@ -243,6 +243,38 @@ public class EventTests
     }
 
     [Fact]
+    public void AShiftOrBonusLevelLookedAtInNewYorkDoesNotCarryIntoTheEvent()
+    {
+        using GameRun run = new GameRun();
+        MapTests.ToMap(run);
+        // Level 1's first shift is won, level 11 reached, and the bonus building has opened.
+        Currency.CurrentLevel = 11;
+        Currency.SaveCurrency();
+        LevelInfoController.Instance.levels[0].SubLevelNo = 1;
+        DataControl.Instance.SaveGame();
+        run.Restart();
+        MapTests.ToMap(run);
+        PlayerPrefs.SetString(MyConstants.BONUS_LEVEL_IS_TIMER_STARTED, DateTime.Now.AddHours(-4).AddSeconds(-5).Ticks.ToString());
+        run.Restart();
+        MapTests.ToMap(run);
+        run.Call("SelectionManager", "LevelClicked", "Level1");
+        run.Call("SelectionManager", "ClosePopup", "LevelPopup");
+        Engine.Run(1f);
+        run.Call("BonusLevelTimerScript", "BonusLevelBuildingClicked");
+        run.Call("SelectionManager", "ClosePopup", "LevelPopup");
+        Engine.Run(1f);
+
+        run.Call("SelectionManager", "BringEventPopUp", "false");
+        run.Call("SelectionManager", "LoadChristmasGamePlay");
+        Engine.Run(1f);
+        run.Call("EventSelectionManager", "LevelClicked", "EventLevel1");
+        Assert.Equal("40", Engine.Find("GoalText").GetComponent<Text>().text);
+        run.Call("EventSelectionManager", "PlayClicked");
+        Engine.Run(1f);
+        WaitFor(() => Wanting("roast chicken") != null);
+    }
+
+    [Fact]
     public void TheEventClockCountsDownAndClosesTheEventWhenItEnds()
     {
         using GameRun run = new GameRun();
