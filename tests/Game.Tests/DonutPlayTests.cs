@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameRun;
 
 /// <summary>
 /// In a donut level, beside the service: pause, quit, the offer of more time, the boosts and the
@@ -30,21 +31,6 @@ public class DonutPlayTests
         Assert.Equal("DonutGamePlay", Engine.SceneName);
     }
 
-    static void Tap(string name)
-    {
-        Engine.Tap(Engine.Find(name));
-        Engine.Frame(0.02f);
-    }
-
-    static void WaitFor(Func<bool> condition, float seconds = 60f)
-    {
-        for (float t = 0; !condition(); t += 0.02f)
-        {
-            Assert.True(t < seconds, "waited " + seconds + " s in vain");
-            Engine.Frame(0.02f);
-        }
-    }
-
     static CustomerController Seated(string order = null)
     {
         return CommonManager.Instance.CurrentlyAvailableCustomers.FirstOrDefault(c => c.isOnSeat && !c.isLeaving
@@ -59,8 +45,6 @@ public class DonutPlayTests
     }
 
     static bool Active(string name) { return Engine.Find(name).activeInHierarchy; }
-
-    static string TextOf(string name) { return Engine.Find(name).GetComponent<Text>().text; }
 
     static CurrencyController Currency { get { return CurrencyController.Instance; } }
 

@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameRun;
 
 /// <summary>
 /// The donut kitchen, reached as a player reaches it: splash, main menu, map, level 1, by a player
@@ -25,31 +26,7 @@ public class DonutTests
         Assert.Equal("DonutGamePlay", Engine.SceneName);
     }
 
-    static void Tap(string name)
-    {
-        Engine.Tap(Engine.Find(name));
-        Engine.Frame(0.02f);
-    }
-
-    static void WaitFor(Func<bool> condition, float seconds = 60f)
-    {
-        for (float t = 0; !condition(); t += 0.02f)
-        {
-            Assert.True(t < seconds, "waited " + seconds + " s in vain");
-            Engine.Frame(0.02f);
-        }
-    }
-
-    /// <summary>A seated customer who still wants the order (its bubble's text).</summary>
-    static CustomerController Wanting(string order)
-    {
-        return CommonManager.Instance.CurrentlyAvailableCustomers.FirstOrDefault(c => c.isOnSeat && !c.isLeaving
-            && c.orderItem.Any(o => o.GetComponent<Text>().text == order));
-    }
-
     static TopBarController TopBar { get { return TopBarController.Instance; } }
-
-    static HolderInfo Holder(string name) { return Engine.Find(name).GetComponent<HolderInfo>(); }
 
     /// <summary>Cooks a donut and puts it on the first free tray, with chocolate if asked.</summary>
     static void CookDonut(bool chocolate)

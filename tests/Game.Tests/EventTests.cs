@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameRun;
 
 /// <summary>
 /// The Christmas event, reached as a player reaches it: splash, main menu, the New York map, its
@@ -47,29 +48,6 @@ public class EventTests
     }
 
     static bool Open(string level) { return Engine.Find(level).GetComponent<Button>().interactable; }
-
-    static void Tap(string name)
-    {
-        Engine.Tap(Engine.Find(name));
-        Engine.Frame(0.02f);
-    }
-
-    static void WaitFor(Func<bool> condition, float seconds = 60f)
-    {
-        for (float t = 0; !condition(); t += 0.02f)
-        {
-            Assert.True(t < seconds, "waited " + seconds + " s in vain");
-            Engine.Frame(0.02f);
-        }
-    }
-
-    static CustomerController Wanting(string order)
-    {
-        return CommonManager.Instance.CurrentlyAvailableCustomers.FirstOrDefault(c => c.isOnSeat && !c.isLeaving
-            && c.orderItem.Any(o => o.GetComponent<Text>().text == order));
-    }
-
-    static HolderInfo Holder(string name) { return Engine.Find(name).GetComponent<HolderInfo>(); }
 
     static void Cook(string oven, string item, float time)
     {

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Reflection;
 using UnityEngine;
@@ -66,6 +67,34 @@ public sealed class GameRun : IDisposable
     {
         Engine.Call(Engine.FindBehaviour(component), method, argument);
         Engine.Frame(0.02f);
+    }
+
+    /// <summary>A tap on the named object, then a frame.</summary>
+    public static void Tap(string name)
+    {
+        Engine.Tap(Engine.Find(name));
+        Engine.Frame(0.02f);
+    }
+
+    /// <summary>Runs frames until the condition holds; fails once the seconds have passed.</summary>
+    public static void WaitFor(Func<bool> condition, float seconds = 60f)
+    {
+        for (float t = 0; !condition(); t += 0.02f)
+        {
+            Assert.True(t < seconds, "waited " + seconds + " s in vain");
+            Engine.Frame(0.02f);
+        }
+    }
+
+    public static HolderInfo Holder(string name) { return Engine.Find(name).GetComponent<HolderInfo>(); }
+
+    public static string TextOf(string name) { return Engine.Find(name).GetComponent<UnityEngine.UI.Text>().text; }
+
+    /// <summary>A seated customer who still wants the order (its bubble's text).</summary>
+    public static CustomerController Wanting(string order)
+    {
+        return CommonManager.Instance.CurrentlyAvailableCustomers.FirstOrDefault(c => c.isOnSeat && !c.isLeaving
+            && c.orderItem.Any(o => o.GetComponent<UnityEngine.UI.Text>().text == order));
     }
 
     public void Dispose()

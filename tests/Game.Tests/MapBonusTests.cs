@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameRun;
 
 /// <summary>
 /// The level map's bonus building, extra shifts, daily reward, first-time tutorials and rate
@@ -20,15 +21,6 @@ public class MapBonusTests
     }
 
     static bool Shown(string name) { return Engine.Find(name).activeInHierarchy; }
-
-    static void WaitFor(Func<bool> condition, float seconds)
-    {
-        for (float t = 0; !condition(); t += 0.02f)
-        {
-            Assert.True(t < seconds, "waited " + seconds + " s in vain");
-            Engine.Frame(0.02f);
-        }
-    }
 
     [Fact]
     public void BonusBuildingOpensFourHoursAfterItsLevelAndPlaysATimedDonutLevelThatCompletes()
@@ -104,12 +96,6 @@ public class MapBonusTests
         Assert.True(Engine.Find("BonusLevelBuilding").GetComponent<Button>().interactable);
         cupcakeTime = Engine.FindBehaviour("TimerScript").GetComponentInChildren<Text>();
         Assert.StartsWith("3h 59m", cupcakeTime.text);
-    }
-
-    static void Tap(string name)
-    {
-        Engine.Tap(Engine.Find(name));
-        Engine.Frame(0.02f);
     }
 
     /// <summary>Waits for a seated customer who wants the order, makes it and serves it.</summary>

@@ -3,6 +3,7 @@ using TorlaRa;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameRun;
 
 /// <summary>Hearts, the spoon shop, boosts, purchases, rewarded videos and the starter pack on the map.</summary>
 public class MapShopTests
@@ -10,8 +11,6 @@ public class MapShopTests
     static int Hearts { get { return PlayerPrefs.GetInt(MyConstants.HEARTS); } }
 
     static bool Lit(int heart) { return Engine.Find("Hearts/Heart" + heart + "/Icon").activeSelf; }
-
-    static string TextOf(string name) { return Engine.Find(name).GetComponent<Text>().text; }
 
     /// <summary>A popup window has moved in when it stands at the middle of its backdrop.</summary>
     static bool Shown(string window)

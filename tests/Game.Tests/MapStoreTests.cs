@@ -5,6 +5,7 @@ using System.Xml;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameRun;
 
 /// <summary>
 /// The level map's upgrade store, comment cards and star tiers, restaurant downloads and the cupcake
@@ -13,7 +14,6 @@ using Xunit;
 /// </summary>
 public class MapStoreTests
 {
-    static string TextOf(string name) { return Engine.Find(name).GetComponent<Text>().text; }
 
     static bool Shown(string name) { return Engine.Find(name).activeInHierarchy; }
 
@@ -25,21 +25,6 @@ public class MapStoreTests
         string[] parts = component.Split('/');
         Engine.Call(Engine.ComponentsOf(Engine.Find(parts[0])).OfType<MonoBehaviour>().First(c => c.GetType().Name == parts[1]), method, argument);
         Engine.Frame(0.02f);
-    }
-
-    static void Tap(string name)
-    {
-        Engine.Tap(Engine.Find(name));
-        Engine.Frame(0.02f);
-    }
-
-    static void WaitFor(Func<bool> condition, float seconds = 30f)
-    {
-        for (float t = 0; !condition(); t += 0.02f)
-        {
-            Assert.True(t < seconds, "waited " + seconds + " s in vain");
-            Engine.Frame(0.02f);
-        }
     }
 
     /// <summary>Presses a store item, then its popup's Upgrade button.</summary>

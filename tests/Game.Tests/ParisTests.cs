@@ -3,6 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameRun;
 
 /// <summary>
 /// Paris, reached as a player reaches it: splash, main menu, the New York map, its Paris button
@@ -47,17 +48,6 @@ public class ParisTests
 
     static void Tap(string name) { Tap(Engine.Find(name)); }
 
-    static void WaitFor(Func<bool> condition, float seconds = 60f)
-    {
-        for (float t = 0; !condition(); t += 0.02f)
-        {
-            Assert.True(t < seconds, "waited " + seconds + " s in vain");
-            Engine.Frame(0.02f);
-        }
-    }
-
-    static HolderInfo Holder(string name) { return Engine.Find(name).GetComponent<HolderInfo>(); }
-
     static CroissantCookingController InOven(string oven)
     {
         Transform t = Engine.Find(oven).transform;
@@ -72,13 +62,6 @@ public class ParisTests
         WaitFor(() => InOven(oven).Status == "cooked", 8f);
         Tap(InOven(oven).gameObject);
         Engine.Frame(0.02f);
-    }
-
-    /// <summary>A seated customer who still wants the order (its bubble's text).</summary>
-    static CustomerController Wanting(string order)
-    {
-        return CommonManager.Instance.CurrentlyAvailableCustomers.FirstOrDefault(c => c.isOnSeat && !c.isLeaving
-            && c.orderItem.Any(o => o.GetComponent<Text>().text == order));
     }
 
     /// <summary>The tray holding exactly these ingredients.</summary>

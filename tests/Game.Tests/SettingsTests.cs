@@ -3,11 +3,11 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameRun;
 
 /// <summary>The main menu's settings and support popup: volumes, panels, language, email us, redeem code.</summary>
 public class SettingsTests
 {
-    static string TextOf(string name) { return Engine.Find(name).GetComponent<Text>().text; }
 
     [Fact]
     public void SettingsPopupAppliesAndKeepsTheVolumesAndSwitchesItsPanels()
