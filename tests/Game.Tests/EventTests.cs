@@ -261,7 +261,7 @@ public class EventTests
         double left = clock.timeRemaining;
         Engine.Run(3f);
         Assert.Equal(left - 3, clock.timeRemaining, 1);
-        Assert.Equal(Numbers.FormatTime((long)Math.Ceiling(clock.timeRemaining)), Engine.Find("EventTimeText").GetComponent<Text>().text);
+        Assert.Equal(Numbers.FormatTime(Mathf.CeilToInt((float)clock.timeRemaining)), Engine.Find("EventTimeText").GetComponent<Text>().text);
 
         clock.timeRemaining = 1;
         Engine.Run(1.5f);
