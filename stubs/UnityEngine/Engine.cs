@@ -17,7 +17,7 @@ namespace UnityEngine
         static readonly List<Object> pendingDestroy = new List<Object>();
         static string pendingScene;
         static AsyncOperation pendingOperation;
-        static int sceneCounter;
+        static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
 
         /// <summary>The loaded scene's name.</summary>
         public static string SceneName { get; private set; }
@@ -108,7 +108,6 @@ namespace UnityEngine
 
         internal static void Register(GameObject go)
         {
-            go.scene = sceneCounter;
             objects.Add(go);
         }
 
@@ -200,26 +199,41 @@ namespace UnityEngine
 
         internal static object CallMethod(MonoBehaviour target, string name, object arg, bool optional = false)
         {
-            for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            MethodInfo m = FindMethod(target.GetType(), name, arg != null);
+            if (m == null)
+            {
+                if (!optional) Debug.LogError("Trying to call method " + target.GetType().Name + "." + name + " that couldn't be called.");
+                return null;
+            }
+            ParameterInfo[] ps = m.GetParameters();
+            try
+            {
+                return m.Invoke(target, ps.Length == 0 ? null : new[] { arg ?? ps[0].DefaultValue });
+            }
+            catch (TargetInvocationException e)
+            {
+                Debug.LogException(e.InnerException);
+                return null;
+            }
+        }
+
+        /// <summary>The method a call by name reaches, looked up once per type: the Update of every
+        /// behaviour is called each frame.</summary>
+        static MethodInfo FindMethod(Type type, string name, bool hasArg)
+        {
+            if (methods.TryGetValue((type, name, hasArg), out MethodInfo found)) return found;
+            for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
             {
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (m.Name != name) continue;
                     ParameterInfo[] ps = m.GetParameters();
-                    if (ps.Length > 1 || (ps.Length == 1) != (arg != null) && !(ps.Length == 1 && ps[0].HasDefaultValue)) continue;
-                    try
-                    {
-                        return m.Invoke(target, ps.Length == 0 ? null : new[] { arg ?? ps[0].DefaultValue });
-                    }
-                    catch (TargetInvocationException e)
-                    {
-                        Debug.LogException(e.InnerException);
-                        return null;
-                    }
+                    if (ps.Length > 1 || (ps.Length == 1) != hasArg && !(ps.Length == 1 && ps[0].HasDefaultValue)) continue;
+                    found = m;
+                    break;
                 }
             }
-            if (!optional) Debug.LogError("Trying to call method " + target.GetType().Name + "." + name + " that couldn't be called.");
-            return null;
+            return methods[(type, name, hasArg)] = found;
         }
 
         internal static void AddInvoke(MonoBehaviour target, string method, float time, float repeat)
@@ -285,7 +299,6 @@ namespace UnityEngine
                 Destroy(go, true);
             foreach (GameObject go in objects.Where(o => (object)o.placeholderOwner != null && o.placeholderOwner.destroyed).ToList())
                 Destroy(go, true);
-            sceneCounter++;
             SceneName = name;
             Time.LevelLoaded();
             List<GameObject> roots = Serializer.LoadScene(System.IO.File.ReadAllText(path));

@@ -75,7 +75,6 @@ namespace UnityEngine
         internal bool keptOnLoad;
         internal bool placeholder;
         internal GameObject placeholderOwner;
-        internal int scene;
         public string tag = "Untagged";
         public Transform transform { get; private set; }
         public GameObject gameObject { get { return this; } }
