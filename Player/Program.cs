@@ -44,6 +44,8 @@ public static class Program
                     case "call":
                         if (words[2] == "SetActive" && Engine.FindBehaviour(words[1]) == null && Engine.Find(words[1]) != null)
                             Engine.Find(words[1]).SetActive(bool.Parse(words[3]));
+                        else if (Target(words[1]) is TorlaRa.IinAppPurchaseEvents && typeof(TorlaRa.IinAppPurchaseEvents).GetMethod(words[2]) != null)
+                            throw new ArgumentException("Can't call " + words[2] + ": the store calls it when a purchase is paid, no button does");
                         else Engine.Call(Target(words[1]), words[2], words.Length > 3 ? words[3] : null);
                         Engine.Frame(0.02f);
                         break;

@@ -877,8 +877,9 @@ public class SelectionManager : Singleton<SelectionManager>
         }
 
         // First launch only: the starting currency, level 1 and boost counts are written once and
-        // guarded by the "SetVirtualCurrency" flag.
-        if (PlayerPrefs.GetInt("SetVirtualCurrency") == 0)
+        // guarded by the "SetVirtualCurrency" flag. A currency file that a redeem code restored
+        // before the first visit is kept.
+        if (PlayerPrefs.GetInt("SetVirtualCurrency") == 0 && !System.IO.File.Exists(MyUtils.pathForDocumentsFile("CurrencyConfig.dat")))
         {
             PlayerPrefs.SetInt("SetVirtualCurrency", 1);
             CurrencyController.Instance.Coins = 500;

@@ -87,17 +87,11 @@ public class SettingsTests
     }
 
     [Fact]
-    public void RedeemCodeReplacesTheSaveFileFromTheServerAndTheMapShowsItsCoins()
+    public void RedeemCodeOnAFirstInstallReplacesTheSaveFileAndTheFirstMapVisitOpensIt()
     {
         using GameRun run = new GameRun();
         using StaticFileServer server = new StaticFileServer();
         StaticFileServer.PointGameAt(server.Address);
-        Engine.Run(5.1f);
-        // A player who has been on the map once: its first visit writes the starting coins over any save file.
-        run.Call("MainMenuManager", "PlayClicked");
-        Engine.Run(3f);
-
-        run.Restart();
         Engine.Run(5.1f);
         run.Call("SettingScript", "SoundClicked");
         run.Call("SettingScript", "SettingPopTabClicked");
@@ -127,6 +121,7 @@ public class SettingsTests
         run.Call("MainMenuManager", "PlayClicked");
         Engine.Run(3f);
         Assert.Equal("2750", TextOf("CoinsText"));
+        Assert.Equal("35", TextOf("SpoonsText"));
         Assert.True(Engine.Find("Level4").GetComponent<Button>().interactable);
         Assert.False(Engine.Find("Level5").GetComponent<Button>().interactable);
     }
