@@ -118,6 +118,39 @@ public class MapStoreTests
     }
 
     [Fact]
+    public void ABurgerStoveBoughtOnTheMapCooksThePattyFasterOnAThirdStove()
+    {
+        using GameRun run = new GameRun();
+        MapTests.ToMap(run);
+        CurrencyController.Instance.CurrentLevel = 12;
+        CurrencyController.Instance.Coins = 3000;
+        CurrencyController.Instance.SaveCurrency();
+        run.Restart();
+        MapTests.ToMap(run);
+        run.Call("SelectionManager", "LevelClicked", "Level12");
+        run.Call("SelectionManager", "UpgradeClicked");
+        Assert.Equal("3000", TextOf("BurgerStoreCoins"));
+        Upgrade(run, 20);
+        Assert.Equal("2750", TextOf("BurgerStoreCoins"));
+        Assert.Equal("550", TextOf("StoreItem20/Cost"));
+        run.Call("StoreManager", "DisableStore");
+
+        // The burger kitchen: a third stove, and a patty cooked in 6 s instead of 7.
+        run.Call("SelectionManager", "PlayClicked");
+        Engine.Run(1f);
+        Assert.Equal("BurgerGamePlay", Engine.SceneName);
+        Assert.True(Shown("BurgerStoveGroup3"));
+        Assert.False(Shown("BurgerStoveGroup4"));
+        WaitFor(() => CommonManager.Instance.CurrentlyAvailableCustomers.Any(c => c.isOnSeat));
+        Tap("BunBin");
+        Tap("PattyBin");
+        Engine.Run(5.8f);
+        Assert.NotEqual("cooked", Engine.Find("BurgerStove1/Patty").GetComponent<CookingController>().Status);
+        Engine.Run(0.4f);
+        Assert.Equal("cooked", Engine.Find("BurgerStove1/Patty").GetComponent<CookingController>().Status);
+    }
+
+    [Fact]
     public void EachRecommendationLooksFromTheLowestUpgradeLevelAgain()
     {
         using GameRun run = new GameRun();
