@@ -304,6 +304,7 @@ public class EventSelectionManager : Singleton<EventSelectionManager>
                     videoResult = string.Empty;
                     CurrencyController.Instance.SaveCurrency();
                     CurrencyController.Instance.AddLife();
+                    HeartsController.Instance.hearts[PlayerPrefs.GetInt(MyConstants.HEARTS) - 1].SetActive(true);
 
                     // When hearts reach the cap of 5, the refill timer text is shown as "00:00".
                     if (PlayerPrefs.GetInt(MyConstants.HEARTS) >= 5)

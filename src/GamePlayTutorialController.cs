@@ -68,6 +68,9 @@ public class GamePlayTutorialController : MonoBehaviour
         isTutorialActive = isComboTutorialActive = isTrashTapActive = isBreakfastTutorialActive = false;
         isSteakGPTutorialActive = isSteakTutorialActive = isBisqueTutorialActive = isCheeseCakeTutorialActive = isCoffeeTutorialActive = isParsleyBisqueTutorialActive
             = isSOFTutorialActive = isOnionTutorialActive = isFriesTutorialActive = isFishTutorialActive = isGreenTutorialActive = false;
+        // The croissant kitchen numbers its levels 1 to 10 under the donut category and runs its own
+        // tutorials (GamePlayTutorialControllerParis), so New York's are not started there.
+        if (FindObjectOfType<GamePlayTutorialControllerParis>() != null) return;
         if (MyConstants.LEVEL_NO == 1 && MyConstants.SUB_LEVEL_NO == 0 && MyConstants.CATEGORY != MyConstants.CATEGORY_CHRISTMAS)
         {
             // The saved flag is set as soon as the tutorial starts, not when it finishes, so

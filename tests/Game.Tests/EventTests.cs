@@ -312,4 +312,43 @@ public class EventTests
         Assert.Equal(after, new[] { Currency.BurnProoferCount, Currency.PriceDoublerCount, Currency.InstaCookCount,
             Currency.ExtraCustomerCount, Currency.ExtraTimerCount, Currency.DazzlerCount });
     }
+
+    [Fact]
+    public void AfterTheNewYorkBurnTutorialATapBinsABurntChickenAndFreesItsOven()
+    {
+        using GameRun run = new GameRun();
+        ToEventMap(run);
+        MyUtils.SetBool("isBurnTutorialActive", true);
+        StartLevel(run, 1);
+        Tap("ChickenOven1");
+        ValentineCookingController chicken = Engine.Find("ChickenOven1/Chicken(Clone)").GetComponent<ValentineCookingController>();
+        WaitFor(() => chicken.Status == "burned", 15f);
+        Tap("ChickenOven1/Chicken(Clone)");
+        Assert.Equal(0, Engine.Find("ChickenOven1").transform.childCount);
+        Tap("ChickenOven1");
+        Assert.Equal(1, Engine.Find("ChickenOven1").transform.childCount);
+        Assert.DoesNotContain("Exception", run.Output);
+    }
+
+    [Fact]
+    public void AVideoOnTheEventMapPaysAHeartThatIsShownOrASpoon()
+    {
+        using GameRun run = new GameRun();
+        ToEventMap(run);
+        Currency.UseLife();
+        Currency.UseLife();
+        run.Restart();
+        ToEventMap(run);
+        run.Call("EventSelectionManager", "ShowAddLifeRewarded");
+        run.Call("EventSelectionManager", "RewardedPopUpYesClicked", "rewardEnergy");
+        Assert.Equal(4, PlayerPrefs.GetInt(MyConstants.HEARTS));
+        Assert.True(Engine.Find("Hearts/Heart4/Icon").activeSelf);
+        Assert.False(Engine.Find("Hearts/Heart5/Icon").activeSelf);
+        int spoons = Currency.Spoons;
+        run.Call("EventSelectionManager", "ShowAddGemRewarded");
+        run.Call("EventSelectionManager", "RewardedPopUpYesClicked", "rewardSpoons");
+        Assert.Equal(spoons + 1, Currency.Spoons);
+        Assert.Equal((spoons + 1).ToString(), TextOf("SpoonsText"));
+        Assert.DoesNotContain("Exception", run.Output);
+    }
 }
