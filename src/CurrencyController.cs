@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Xml;
 using UnityEngine;
@@ -708,13 +709,14 @@ public class CurrencyController : MonoBehaviour
 
         XmlElement elem1 = doc.CreateElement("Time");
         // Both entries are stamped with the same current local time, so after any save the next
-        // load sees the same elapsed gap for both timers.
-        elem1.SetAttribute("value", DateTime.Now.ToString());
+        // load sees the same elapsed gap for both timers. The text is culture-invariant, so a
+        // change of device language or region does not stop it parsing.
+        elem1.SetAttribute("value", DateTime.Now.ToString(CultureInfo.InvariantCulture));
 
         doc.DocumentElement.AppendChild(elem1);
 
         XmlElement elem2 = doc.CreateElement("ValentineTime");
-        elem2.SetAttribute("value", DateTime.Now.ToString());
+        elem2.SetAttribute("value", DateTime.Now.ToString(CultureInfo.InvariantCulture));
 
         doc.DocumentElement.AppendChild(elem2);
 
@@ -753,10 +755,8 @@ public class CurrencyController : MonoBehaviour
 
                     DateTime dtnow = DateTime.Now;
 
-                    // DateTime.Parse uses the current culture, matching the culture-dependent
-                    // DateTime.ToString used when saving; a file written under a different culture
-                    // may fail to parse here.
-                    DateTime timesaved = DateTime.Parse(node.GetAttribute("value"));
+                    // Parsed with the invariant culture that SaveHearts writes it in.
+                    DateTime timesaved = DateTime.Parse(node.GetAttribute("value"), CultureInfo.InvariantCulture);
 
                     Debug.Log("DTNOW ::: " + dtnow + ":::: DTSAVED :::: " + timesaved);
 
@@ -779,7 +779,7 @@ public class CurrencyController : MonoBehaviour
 
                     DateTime dtnow = DateTime.Now;
 
-                    DateTime timesaved = DateTime.Parse(node.GetAttribute("value"));
+                    DateTime timesaved = DateTime.Parse(node.GetAttribute("value"), CultureInfo.InvariantCulture);
 
                     Debug.Log("DTNOW ::: " + dtnow + ":::: DTSAVED :::: " + timesaved);
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 using Xunit;
@@ -27,5 +28,24 @@ public class HeartsTests
         Assert.True(Engine.Find("Hearts/Heart4/Icon").activeSelf);
         Assert.False(Engine.Find("Hearts/Heart5/Icon").activeSelf);
         Assert.StartsWith("58:", Engine.Find("HeartsTimeText").GetComponent<UnityEngine.UI.Text>().text);
+    }
+
+    [Fact]
+    public void HeartsSavedInOneLanguageLoadAfterTheDeviceLanguageChanges()
+    {
+        using GameRun run = new GameRun();
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+            MapTests.ToMap(run);
+            CurrencyController.Instance.UseLife();
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            run.Restart();
+            MapTests.ToMap(run);
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
+        Assert.False(CurrencyController.Instance.InLoadingHearts);
+        Assert.Equal(4, PlayerPrefs.GetInt(MyConstants.HEARTS));
     }
 }
