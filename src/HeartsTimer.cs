@@ -43,8 +43,8 @@ public class HeartsTimer : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs each frame only while the started flag is set; once IsTimerReady returns true it is
-    /// asked again every frame.
+    /// Runs each frame only while the started flag is set; IsTimerReady clears it once the wait is
+    /// over.
     /// </summary>
     void Update()
     {
@@ -64,7 +64,7 @@ public class HeartsTimer : MonoBehaviour
                 ulong diff = ticks / TimeSpan.TicksPerMillisecond;
 
                 //now we got leftoverTime for chest open in milliseconds
-                float leftOverTime = PlayerPrefs.GetFloat("TimerValue") - diff;
+                float leftOverTime = PlayerPrefs.GetFloat("HeartTimerValue") - diff;
 
                 leftOverTime = leftOverTime / 1000;
 
@@ -104,7 +104,7 @@ public class HeartsTimer : MonoBehaviour
         }
 
         msToWait = ConvertToMilliSecond(time);
-        PlayerPrefs.SetFloat("TimerValue", msToWait);
+        PlayerPrefs.SetFloat("HeartTimerValue", msToWait);
         Debug.Log("MS TIME :::: " + msToWait);
     }
 
@@ -117,8 +117,8 @@ public class HeartsTimer : MonoBehaviour
     }
 
     /// <summary>
-    /// Has a side effect: while the wait is over it turns on the next heart, adds one to the saved
-    /// count and saves currency, and this happens on every call.
+    /// Has a side effect: once the wait is over it turns on the next heart, adds one to the saved
+    /// count, saves currency and clears the started flag, so the heart is added once.
     /// </summary>
     bool IsTimerReady()
     {
@@ -128,7 +128,7 @@ public class HeartsTimer : MonoBehaviour
         ulong diff = ticks / TimeSpan.TicksPerMillisecond;
 
         //now we got leftoverTime for chest open in milliseconds
-        float leftOverTime = PlayerPrefs.GetFloat("TimerValue") - diff;
+        float leftOverTime = PlayerPrefs.GetFloat("HeartTimerValue") - diff;
 
         leftOverTime = leftOverTime / 1000;
 
@@ -139,6 +139,7 @@ public class HeartsTimer : MonoBehaviour
             Singleton<HeartsController>.Instance.hearts[PlayerPrefs.GetInt(MyConstants.HEARTS)].SetActive(true);
             PlayerPrefs.SetInt(MyConstants.HEARTS, PlayerPrefs.GetInt(MyConstants.HEARTS) + 1);
             CurrencyController.Instance.SaveCurrency();
+            MyUtils.SetBool(KEY_2, false);
             return true;
         }
 
