@@ -25,8 +25,11 @@ public class HeartTimer : MonoBehaviour
         {
             timerButton.interactable = false;
         }
-        // This runs on every Start, so the countdown restarts whenever the object starts.
-        ChestClick();
+        // The countdown starts on the first Start only; later starts keep the saved time.
+        if (!PlayerPrefs.HasKey(KEY))
+        {
+            ChestClick();
+        }
     }
 	
 	// Update is called once per frame
