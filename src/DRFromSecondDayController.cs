@@ -33,11 +33,12 @@ public class DRFromSecondDayController : MonoBehaviour
         DRTimeController.timeAfterLastRun = 0.0f;
         if (timeRemaining < 0)
         {
+            // The countdown starts again at totalTime, less the overshoot.
+            timeRemaining = totalTime;
             timeRemaining -= -origTimeRemain;
             
             Debug.Log("isFIRST: " + isFirst);
-            // isFirst allows one opening per instance. Once set, later frames below zero only save
-            // hearts.
+            // isFirst allows one opening per instance. Once set, later expiries only save hearts.
             if(!isFirst)
             {
                 if(!DailyRewardsGO)
@@ -52,7 +53,7 @@ public class DRFromSecondDayController : MonoBehaviour
 
            
            
-            // Runs every frame while timeRemaining stays below zero.
+            // Runs each time the countdown runs out.
             CurrencyController.Instance.SaveHearts(false);
         }
 
@@ -75,8 +76,9 @@ public class DRFromSecondDayController : MonoBehaviour
         // The expired case is checked only after 2 s. At exactly 0 the panel is neither hidden nor
         // shown.
         yield return new WaitForSeconds(2f);
-        if (timeRemaining < 0)
+        if (timeRemaining < 0 && !isFirst)
         {
+            isFirst = true;
             DailyRewardsGO.SetActive(true);
             ShopManager.Instance.StartCoroutine(ShopManager.Instance.IE_CheckForDailyRewardEnable());
             Debug.LogError("Inside DR From Second Day Co Routine");
