@@ -54,10 +54,11 @@ public class StarterPackManager : Singleton<StarterPackManager>
     }
 
     IEnumerator IE_BringStarterPackDelay() {
-        AdditionalTutorialController.isUIOpened = true;
         CurrencyController.Instance.LoadCurrency();
         if (CurrencyController.Instance.CurrentLevel >= LevelToBringPop && MyUtils.GetBool("CanBringPopStarter"))
         {
+            // Only a popup that is brought marks the UI open, so closing it clears the mark.
+            AdditionalTutorialController.isUIOpened = true;
             // The flag is cleared before the delay, so the popup appears only once.
             MyUtils.SetBool("CanBringPopStarter", false);
             yield return new WaitForSeconds(.3f);
