@@ -98,16 +98,16 @@ public class BinController : MonoBehaviour
 								{
 									if (isOneTimeTopping == false)
 									{
-										isOneTimeTopping = true;
 										Debug.Log("isCoreIngredientAndNoCookingReq");
 										if (Holders[i].isOccupied == this.preReq)
 										{
-											CurrencyController.Instance.UpdateAchievements(17, 1);
 											Debug.Log("ADEeeeeeeeeellllllll");
 											// Each factoryID is added to a holder at most once; a
 											// repeat tap on the same topping is ignored.
 											if (isIngrideintAlreadyPresent(Holders[i].deliveryQueueItemsContentOfHolder) == false)
 											{
+												isOneTimeTopping = true;
+												CurrencyController.Instance.UpdateAchievements(17, 1);
 												// Only order-sensitive ingredients change
 												// isOccupied; others leave the holder's state open
 												// for further toppings.
@@ -198,10 +198,10 @@ public class BinController : MonoBehaviour
 									Debug.Log("isCoreIngredientAndNoCookingReq");
 									if (Holders[i].isOccupied == this.preReq)
 									{
-										CurrencyController.Instance.UpdateAchievements(17, 1);
 										Debug.Log("ADEeeeeeeeeellllllll");
 										if (isIngrideintAlreadyPresent(Holders[i].deliveryQueueItemsContentOfHolder) == false)
 										{
+											CurrencyController.Instance.UpdateAchievements(17, 1);
 											if (this.isOrderMatters == true)
 											{
 												Holders[i].isOccupied = this.tag;
@@ -219,15 +219,15 @@ public class BinController : MonoBehaviour
 							}
 							else
 							{
-								// The bun latch is set before the preReq check, so a tap on a
-								// holder that isn't ready still uses up the one tutorial bun.
+								// The bun latch is set only once a bun is placed, so a holder
+								// that isn't ready passes the tap on to the next one.
 								if (isOneTimeBurgerBun == false)
 								{
-									isOneTimeBurgerBun = true;
 									Debug.Log("isOccupied >>>> " + Holders[i].isOccupied);
 									Debug.Log("preReq >>>> " + preReq);
 									if (Holders[i].isOccupied == this.preReq)
 									{
+										isOneTimeBurgerBun = true;
 										Debug.Log("First Time..");
 										Holders[i].isOccupied = this.tag;
 										Transform spawnedEmptyGO = Instantiate(Singleton<CommonManager>.Instance.emptyGO, Holders[i].transform);
@@ -282,12 +282,12 @@ public class BinController : MonoBehaviour
 							Debug.Log("isCoreIngredientAndNoCookingReq");
 							if (Holders[i].isOccupied == this.preReq)
 							{
-								// Achievement 17 counts every tap on a matching holder, including
-								// taps rejected below as duplicates.
-								CurrencyController.Instance.UpdateAchievements(17, 1);
+								// Achievement 17 counts each topping placed; a tap rejected below
+								// as a duplicate doesn't count.
 								Debug.Log("ADEeeeeeeeeellllllll");
 								if (isIngrideintAlreadyPresent(Holders[i].deliveryQueueItemsContentOfHolder) == false)
 								{
+									CurrencyController.Instance.UpdateAchievements(17, 1);
 									if (this.isOrderMatters == true)
 									{
 										Holders[i].isOccupied = this.tag;

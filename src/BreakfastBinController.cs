@@ -99,13 +99,13 @@ public class BreakfastBinController : MonoBehaviour
                             {
                                 if (GamePlayTutorialController.Instance.currentTutorial == tutorialSTR)
                                 {
-                                    CurrencyController.Instance.UpdateAchievements(17, 1);
 
 
                                     Debug.Log("ROWaaaaaaaaannnnnnnn");
                                     // A holder takes each ingredient factoryID at most once.
                                     if (!isIngrideintAlreadyPresent(Holders[i].deliveryQueueItemsContentOfHolder))
                                     {
+                                        CurrencyController.Instance.UpdateAchievements(17, 1);
                                         // Only order-sensitive ingredients move the holder to the
                                         // next step. The others can be added at any point while
                                         // preReq still matches.
@@ -176,12 +176,12 @@ public class BreakfastBinController : MonoBehaviour
                             Debug.Log("isCoreIngredientAndNoCookingReq");
                             if (Holders[i].isOccupied == preReq)
                             {
-                                CurrencyController.Instance.UpdateAchievements(17, 1);
 
 
                                 Debug.Log("ROWaaaaaaaaannnnnnnn");
                                 if (!isIngrideintAlreadyPresent(Holders[i].deliveryQueueItemsContentOfHolder))
                                 {
+                                    CurrencyController.Instance.UpdateAchievements(17, 1);
                                     if (isOrderMatters)
                                         Holders[i].isOccupied = tag;
                                     Debug.Log("isCoreIngredientAndNoCookingReq123");

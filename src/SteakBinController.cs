@@ -133,14 +133,12 @@ public class SteakBinController : MonoBehaviour {
                             Debug.Log("isCoreIngredientAndNoCookingReq");
                             if (Holders[i].isOccupied == preReq && GamePlayTutorialController.Instance.currentTutorial == tutorialSTR)
                             {
-                                // The achievement counter goes up before the duplicate check, so a
-                                // tap that is then refused still counts.
-                                CurrencyController.Instance.UpdateAchievements(17, 1);
                                 Debug.Log("ADEeeeeeeeeellllllll");
                                 // The same ingredient can be added to a plate only once; factoryID
                                 // is compared with the ids already stored on it.
                                 if (!isIngrideintAlreadyPresent(Holders[i].deliveryQueueItemsContentOfHolder))
                                 {
+                                    CurrencyController.Instance.UpdateAchievements(17, 1);
                                     // Only bins whose order matters advance isOccupied; others can
                                     // be added in any order as long as preReq still matches.
                                     if (isOrderMatters)
@@ -244,10 +242,10 @@ public class SteakBinController : MonoBehaviour {
                             Debug.Log("isCoreIngredientAndNoCookingReq");
                             if (Holders[i].isOccupied == preReq)
                             {
-                                CurrencyController.Instance.UpdateAchievements(17, 1);
                                 Debug.Log("ADEeeeeeeeeellllllll");
                                 if (!isIngrideintAlreadyPresent(Holders[i].deliveryQueueItemsContentOfHolder))
                                 {
+                                    CurrencyController.Instance.UpdateAchievements(17, 1);
                                     if (isOrderMatters)
                                     {
                                         Holders[i].isOccupied = tag;
