@@ -39,16 +39,16 @@ public class IceCreamController : Singleton<IceCreamController>
 
     void Update()
     {
-        // Once set here, no new scan runs until CreateIceCream clears the flag. Every empty active
-        // holder calls TimerSetUp, but only the first call starts the timer. SortingOrder ends up
-        // as the last empty holder's value.
+        // Once an empty active holder sets it here, no new scan runs until CreateIceCream clears the
+        // flag. Every empty active holder calls TimerSetUp, but only the first call starts the
+        // timer. SortingOrder ends up as the last empty holder's value.
         if (!isMachineProcessing)
         {
-            isMachineProcessing = true;
             for (int i = 0; i < Holderts.Count; i++)
             {
                 if (Holderts[i].activeSelf && Holderts[i].GetComponent<HolderInfo>().isOccupied == "empty")
                 {
+                    isMachineProcessing = true;
                     SortingOrder = Holderts[i].GetComponent<HolderInfo>().sortingOrder;
                     TimerSetUp();
                 }

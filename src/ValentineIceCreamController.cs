@@ -67,15 +67,16 @@ public class ValentineIceCreamController : MonoBehaviour
 
     void Update()
     {
-        // isMachineProcessing stops the holders being checked again every frame until
-        // CreateIceCream resets it. The sort order comes from the last empty holder found.
+        // Once an empty holder is found, isMachineProcessing stops the holders being checked again
+        // every frame until CreateIceCream resets it. The sort order comes from the last empty
+        // holder found.
         if (!isMachineProcessing)
         {
-            isMachineProcessing = true;
             for (int i = 0; i < Holderts.Count; i++)
             {
                 if (Holderts[i].activeSelf && Holderts[i].GetComponent<HolderInfo>().isOccupied == "empty" && !isWorkingOnTap)
                 {
+                    isMachineProcessing = true;
                     SortingOrder = Holderts[i].GetComponent<HolderInfo>().sortingOrder;
                     TimerSetUp();
                 }
