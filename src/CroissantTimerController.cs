@@ -100,9 +100,9 @@ public class CroissantTimerController : MonoBehaviour
                 if (count == 1)
                 {
                     Debug.Log("Marlo Count agya hun ");
-                    Debug.Log("Cooked Item Sprite STR ::: " + _CookingController.cookedSprPath + StoreController.Instance.StoreItemArray[_CookingController.GetComponent<ID_Holder>().ID].CurrentUpgradeLevel + 1);
                     if (_CookingController.GetComponent<ID_Holder>() != null)
                     {
+                        Debug.Log("Cooked Item Sprite STR ::: " + _CookingController.cookedSprPath + StoreController.Instance.StoreItemArray[_CookingController.GetComponent<ID_Holder>().ID].CurrentUpgradeLevel + 1);
                         // The sprite suffix is upgrade level + 1, so level 2 loads suffix "3".
                         // Level 0 also loads "1".
                         int spriteLevel = StoreController.Instance.StoreItemArray[_CookingController.GetComponent<ID_Holder>().ID].CurrentUpgradeLevel + 1;
@@ -132,10 +132,10 @@ public class CroissantTimerController : MonoBehaviour
                 }
                 else
                 {
-                    int burnedSpriteLevel = StoreController.Instance.StoreItemArray[_CookingController.GetComponent<ID_Holder>().ID].CurrentUpgradeLevel + 1;
                     _CookingController.GetComponent<TweenColor>().enabled = false;
                     if (_CookingController.GetComponent<ID_Holder>() != null)
                     {
+                        int burnedSpriteLevel = StoreController.Instance.StoreItemArray[_CookingController.GetComponent<ID_Holder>().ID].CurrentUpgradeLevel + 1;
                         if (StoreController.Instance.StoreItemArray[_CookingController.GetComponent<ID_Holder>().ID].CurrentUpgradeLevel > 0)
                         {
                             _CookingController.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>(_CookingController.burnedSprPath + burnedSpriteLevel.ToString());

@@ -157,7 +157,8 @@ public class ValentineTimerController : MonoBehaviour
 			yield return new WaitForSeconds(0.3f);
 			imageFill.fillAmount = 0;
 			// Non-processing timers only signal the ice cream controller to produce its item.
-			_ChristmasIceCreamController.instantiateIceCream = true;
+			if (_ChristmasIceCreamController != null)
+				_ChristmasIceCreamController.instantiateIceCream = true;
 			if (isGingerBreadTimer && _ChristmasIceCreamController != null)
 			{
 				_ChristmasIceCreamController.ovenOpen.enabled = true;
