@@ -60,7 +60,11 @@ public class ParisCharacterAnimationManager : MonoBehaviour
                     iTween.MoveTo(gameObject, iTween.Hash("position", PosLastAnim, "time", 5f, "easetype", iTween.EaseType.linear, "islocal", true, "ignoretimescale", true));
                     yield return new WaitForSeconds(4.5f);
                     // The character snaps back to defaultPos so the next cycle starts from the
-                    // same place.
+                    // same place; the last leg's tween, 0.5 s short of its end, is ended first so
+                    // it can't undo the snap.
+                    if (iTween.Count(gameObject) > 0) {
+                        Destroy(gameObject.GetComponent<iTween>());
+                    }
                     gameObject.transform.localPosition = defaultPos;
                     if (isFlippingChar) {
                         transform.localScale = new Vector3(transform.localScale.x * flipScale, transform.localScale.y, transform.localScale.z);                        
@@ -101,6 +105,9 @@ public class ParisCharacterAnimationManager : MonoBehaviour
                     gameObject.GetComponent<Animator>().SetTrigger("walkFront");
                     iTween.MoveTo(gameObject, iTween.Hash("position", PosSixthAnim, "time", 5f, "easetype", iTween.EaseType.linear, "islocal", true, "ignoretimescale", true));
                     yield return new WaitForSeconds(4.5f);
+                    if (iTween.Count(gameObject) > 0) {
+                        Destroy(gameObject.GetComponent<iTween>());
+                    }
                     gameObject.transform.localPosition = defaultPos;
                     if (isFlippingChar) {
                         transform.localScale = new Vector3(transform.localScale.x * flipScale, transform.localScale.y, transform.localScale.z);

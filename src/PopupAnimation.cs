@@ -25,7 +25,7 @@ public class PopupAnimation : Singleton<PopupAnimation>
 
         if (Input.GetKeyUp(KeyCode.Y))
         {
-            PopUpScaleOut(SelectionManager.Instance.LevelPopup.transform.GetChild(0).gameObject);
+            StartCoroutine(PopUpScaleOut(SelectionManager.Instance.LevelPopup.transform.GetChild(0).gameObject));
         }
 
     }
