@@ -117,6 +117,7 @@ public class AssetsLoadingScriptSteak : MonoBehaviour
                 // for a cached copy matching the hash saved at the last download. A null bundle
                 // means nothing matching is cached.
                 WWW Test = WWW.LoadFromCacheOrDownload(APPCONSTANTS.SERVER_URL + gp, Hash128.Parse(PlayerPrefs.GetString(APPCONSTANTS.AS_BUNDLE_HASH + KEY)));
+                yield return Test;
                 if (Test.assetBundle == null)
                 {
                     ShowText.text = APPCONSTANTS.NO_INTERNET_CONNECTION_MSG;
@@ -141,6 +142,14 @@ public class AssetsLoadingScriptSteak : MonoBehaviour
 
             }
             yield return null;
+        }
+        if (!string.IsNullOrEmpty(HKeyAssetBundle.error))
+        {
+            ShowText.text = APPCONSTANTS.NO_INTERNET_CONNECTION_MSG;
+            downloadProgressPanel.SetActive(false);
+            EnableDownloadButton();
+            StartCoroutine(DisableInternetPanel(gp));
+            yield break;
         }
         //Compare_AssetBundle_Version
 
@@ -225,6 +234,14 @@ public class AssetsLoadingScriptSteak : MonoBehaviour
                 yield break;
             }
             yield return null;
+        }
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            ShowText.text = APPCONSTANTS.NO_INTERNET_CONNECTION_MSG;
+            StartCoroutine(DisableInternetPanel(gp));
+            downloadProgressPanel.SetActive(false);
+            EnableDownloadButton();
+            yield break;
         }
         assetBundleSteak = www.assetBundle;
 

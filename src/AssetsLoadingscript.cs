@@ -129,6 +129,7 @@ public class AssetsLoadingScript : MonoBehaviour
 
 			if (Application.internetReachability == NetworkReachability.NotReachable) {
 				WWW temp = WWW.LoadFromCacheOrDownload (APPCONSTANTS.SERVER_URL + gp, Hash128.Parse (PlayerPrefs.GetString (APPCONSTANTS.AS_BUNDLE_HASH + KEY)));
+				yield return temp;
 				if (temp.assetBundle == null) {
 					ShowText.text = APPCONSTANTS.NO_INTERNET_CONNECTION_MSG;
 					downloadProgressPanel.SetActive (false);
@@ -154,6 +155,14 @@ public class AssetsLoadingScript : MonoBehaviour
 				yield return null;
 			}
 				
+		}
+
+		if (!string.IsNullOrEmpty (HKeyAssetBundle.error)) {
+			ShowText.text = APPCONSTANTS.NO_INTERNET_CONNECTION_MSG;
+			downloadProgressPanel.SetActive (false);
+			EnableDownloadButton ();
+			StartCoroutine (DisableInternetPanel (gp));
+			yield break;
 		}
 
 		UnityEngine.Debug.Log("MASLA : "+gameObject.name );
@@ -228,6 +237,14 @@ public class AssetsLoadingScript : MonoBehaviour
 				yield return null;
 			}
 				
+		}
+
+		if (!string.IsNullOrEmpty (www.error)) {
+			ShowText.text = APPCONSTANTS.NO_INTERNET_CONNECTION_MSG;
+			StartCoroutine (DisableInternetPanel (gp));
+			downloadProgressPanel.SetActive (false);
+			EnableDownloadButton ();
+			yield break;
 		}
 			
 		assetBundle = www.assetBundle;

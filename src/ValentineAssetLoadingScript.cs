@@ -125,6 +125,7 @@ public class ValentineAssetLoadingScript : MonoBehaviour {
                 // Cache lookup keyed by the hash saved at the last download start. With no
                 // matching cached file and no network, assetBundle is null.
                 WWW AssetBundel = WWW.LoadFromCacheOrDownload(APPCONSTANTS.CHRISTMAS_SERVER_URL + gp, Hash128.Parse(PlayerPrefs.GetString(APPCONSTANTS.AS_BUNDLE_HASH)));
+                yield return AssetBundel;
                 if (AssetBundel.assetBundle == null)
                 {
                     ShowText.text = APPCONSTANTS.NO_INTERNET_CONNECTION_MSG;
@@ -143,6 +144,14 @@ public class ValentineAssetLoadingScript : MonoBehaviour {
                 yield break;
             }
             yield return null;
+        }
+        if (!string.IsNullOrEmpty(HKeyAssetBundle.error))
+        {
+            ShowText.text = APPCONSTANTS.NO_INTERNET_CONNECTION_MSG;
+            downloadProgressPanel.SetActive(false);
+            EnableDownloadButton();
+            StartCoroutine(DisableInternetPanel(gp));
+            yield break;
         }
         //Access mapToHashAssetBundleManifest file in the asset bundle
         AssetBundleManifest HKeyAssetBundleManifest = HKeyAssetBundle.assetBundle.LoadAsset(APPCONSTANTS.AS_BUNDLE_MANIFEST_STRING) as AssetBundleManifest;
@@ -224,6 +233,14 @@ public class ValentineAssetLoadingScript : MonoBehaviour {
                 yield break;
             }
             yield return null;
+        }
+        if (!string.IsNullOrEmpty(HKeyAssetBundle2.error))
+        {
+            ShowText.text = APPCONSTANTS.NO_INTERNET_CONNECTION_MSG;
+            StartCoroutine(DisableInternetPanel(gp));
+            downloadProgressPanel.SetActive(false);
+            EnableDownloadButton();
+            yield break;
         }
         Debug.Log("Progress Bar Asset:::::");
         assetBundleValentine = HKeyAssetBundle2.assetBundle;

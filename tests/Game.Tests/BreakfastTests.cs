@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -252,5 +253,27 @@ public class BreakfastTests
         Engine.Run(1f);
         Assert.Equal("SelectionScreen", Engine.SceneName);
         Assert.False(Engine.Find("Level34").GetComponent<Button>().interactable);
+    }
+
+    [Fact]
+    public void TheRestaurantDownloadSaysNoConnectionWhenTheServerIsStoppedOrLacksTheManifestOrTheBundle()
+    {
+        using GameRun run = new GameRun();
+        string folder = Directory.CreateDirectory(Path.Combine(run.DataFolder, "cdn")).FullName;
+        using StaticFileServer server = new StaticFileServer(folder);
+        MapTests.ToMap(run);
+        run.Call("AssetsLoadingScript", "DownloadAsset", "breakfastgameplay");
+        WaitFor(() => TextOf("BreakfastDownloadText") == APPCONSTANTS.NO_INTERNET_CONNECTION_MSG, 5f);
+
+        // The retry two seconds later finds a server with no manifest, the next one a manifest but no bundle.
+        StaticFileServer.PointGameAt(server.Address);
+        Engine.Run(2.5f);
+        File.Copy(Path.Combine(AppContext.BaseDirectory, "server", "AssetBundles"), Path.Combine(folder, "AssetBundles"));
+        WaitFor(() => TextOf("BreakfastDownloadText") == APPCONSTANTS.DOWNLOADING_GAME_ASSETS_MSG_NEW_AS_BUNDLE, 5f);
+        WaitFor(() => TextOf("BreakfastDownloadText") == APPCONSTANTS.NO_INTERNET_CONNECTION_MSG, 5f);
+        Assert.True(Engine.Find("BreakfastDownloadButton").GetComponent<Button>().interactable);
+        Assert.False(Shown("BreakfastDownloadProgress"));
+        Assert.DoesNotContain("Exception", run.Output);
+        Assert.DoesNotContain("has not completed", run.Output);
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -350,5 +351,27 @@ public class EventTests
         Assert.Equal(spoons + 1, Currency.Spoons);
         Assert.Equal((spoons + 1).ToString(), TextOf("SpoonsText"));
         Assert.DoesNotContain("Exception", run.Output);
+    }
+
+    [Fact]
+    public void TheEventDownloadSaysNoConnectionWhenTheServerIsStoppedOrLacksTheManifestOrTheBundle()
+    {
+        using GameRun run = new GameRun();
+        string folder = Directory.CreateDirectory(Path.Combine(run.DataFolder, "cdn", "ChristmasEvent")).FullName;
+        using StaticFileServer server = new StaticFileServer(Path.GetDirectoryName(folder));
+        MapTests.ToMap(run);
+        run.Call("ValentineAssetLoadingScript", "DownloadAsset", "christmasgameplay");
+        WaitFor(() => TextOf("EventDownloadText") == APPCONSTANTS.NO_INTERNET_CONNECTION_MSG, 5f);
+
+        // The retry two seconds later finds a server with no manifest, the next one a manifest but no bundle.
+        StaticFileServer.PointGameAt(server.Address);
+        Engine.Run(2.5f);
+        File.Copy(Path.Combine(AppContext.BaseDirectory, "server", "ChristmasEvent", "AssetBundles"), Path.Combine(folder, "AssetBundles"));
+        WaitFor(() => TextOf("EventDownloadText") == "DOWNLOADING", 5f);
+        WaitFor(() => TextOf("EventDownloadText") == APPCONSTANTS.NO_INTERNET_CONNECTION_MSG, 5f);
+        Assert.True(Engine.Find("EventDownloadButton").GetComponent<Button>().interactable);
+        Assert.False(Engine.Find("EventDownloadProgress").activeSelf);
+        Assert.DoesNotContain("Exception", run.Output);
+        Assert.DoesNotContain("has not completed", run.Output);
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -217,5 +218,27 @@ public class SteakTests
         // The map's first frame shows the loading art of the kitchen left.
         Assert.True(Engine.Find("SteakLoadingFull").activeSelf);
         Assert.False(Engine.Find("DonutLoadingFull").activeSelf);
+    }
+
+    [Fact]
+    public void TheSteakDownloadSaysNoConnectionWhenTheServerIsStoppedOrLacksTheManifestOrTheBundle()
+    {
+        using GameRun run = new GameRun();
+        string folder = Directory.CreateDirectory(Path.Combine(run.DataFolder, "cdn")).FullName;
+        using StaticFileServer server = new StaticFileServer(folder);
+        MapTests.ToMap(run);
+        run.Call("AssetsLoadingScriptSteak", "DownloadAsset", "steakgameplay");
+        WaitFor(() => TextOf("SteakDownloadText") == APPCONSTANTS.NO_INTERNET_CONNECTION_MSG, 5f);
+
+        // The retry two seconds later finds a server with no manifest, the next one a manifest but no bundle.
+        StaticFileServer.PointGameAt(server.Address);
+        Engine.Run(2.5f);
+        File.Copy(Path.Combine(AppContext.BaseDirectory, "server", "AssetBundles"), Path.Combine(folder, "AssetBundles"));
+        WaitFor(() => TextOf("SteakDownloadText") == APPCONSTANTS.DOWNLOADING_GAME_ASSETS_MSG_NEW_AS_BUNDLE, 5f);
+        WaitFor(() => TextOf("SteakDownloadText") == APPCONSTANTS.NO_INTERNET_CONNECTION_MSG, 5f);
+        Assert.True(Engine.Find("SteakDownloadButton").GetComponent<Button>().interactable);
+        Assert.False(Engine.Find("SteakDownloadProgress").activeSelf);
+        Assert.DoesNotContain("Exception", run.Output);
+        Assert.DoesNotContain("has not completed", run.Output);
     }
 }
