@@ -81,32 +81,37 @@ public class DataControl : MonoBehaviour
 		}
 
 		InLoading = true;
-
-		XmlDocument xmlDoc = new XmlDocument();
-		// No resolver, so external entities and DTDs referenced by the file are not fetched.
-		xmlDoc.XmlResolver = null;
-
-		xmlDoc.Load(filePath);
-
-
-		if (xmlDoc != null)
+		try
 		{
-			XmlElement root = xmlDoc.DocumentElement;
-			XmlNodeList levelsNodeList = root.ChildNodes;
+			XmlDocument xmlDoc = new XmlDocument();
+			// No resolver, so external entities and DTDs referenced by the file are not fetched.
+			xmlDoc.XmlResolver = null;
 
-			// Only "Level" elements advance i, so other nodes are skipped; more Level nodes than
-			// levels entries would index past the array.
-			int i = 0;
-			foreach (XmlElement levels in levelsNodeList)
+			xmlDoc.Load(filePath);
+
+
+			if (xmlDoc != null)
 			{
-				if (levels.Name == "Level")
+				XmlElement root = xmlDoc.DocumentElement;
+				XmlNodeList levelsNodeList = root.ChildNodes;
+
+				// Only "Level" elements advance i, so other nodes are skipped; more Level nodes than
+				// levels entries would index past the array.
+				int i = 0;
+				foreach (XmlElement levels in levelsNodeList)
 				{
-					LevelInfoController.Instance.levels[i].LoadLevels(levels);
-					i++;
+					if (levels.Name == "Level")
+					{
+						LevelInfoController.Instance.levels[i].LoadLevels(levels);
+						i++;
+					}
 				}
 			}
 		}
-		InLoading = false;
+		finally
+		{
+			InLoading = false;
+		}
 
 	}
 }

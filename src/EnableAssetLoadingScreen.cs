@@ -22,9 +22,9 @@ public class EnableAssetLoadingScreen : MonoBehaviour {
             Instance = this;
 		}
         else if (Instance != this){
-            // EnableLoadingScreen below still runs on the destroyed copy, since Awake continues
-            // after this call.
+            // Awake continues after this call, so the destroyed copy returns before EnableLoadingScreen.
             Object.DestroyImmediate(this.gameObject);
+            return;
         }
         EnableLoadingScreen();
     }

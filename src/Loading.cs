@@ -29,6 +29,8 @@ public class Loading : Singleton<Loading>
 	
 	public void ChangeScene()
 	{
+		if (loadScene)
+			return;
 		loadScene = true;
 		loadingText.text = "Loading...";
         StartCoroutine(LoadNewScene());
