@@ -105,27 +105,34 @@ public class StarsController : MonoBehaviour
         // Set while the file is read, so SaveStars writes nothing partway through a load.
         InLoading = true;
 
-        XmlDocument xmlDocument = new XmlDocument();
-        xmlDocument.Load(filename);
-        if (xmlDocument != null)
+        // A file that fails to load still ends the load, so later saves are written.
+        try
         {
-            XmlElement oldItemList = xmlDocument.DocumentElement;
-            XmlNodeList oldItemChilds = oldItemList.ChildNodes;
-            int count = 0;
-
-            // Elements and tiers are paired by position. count only advances on a match, so an
-            // inactive tier stops the pairing at that point.
-            foreach (XmlElement itemChild in oldItemChilds)
+            XmlDocument xmlDocument = new XmlDocument();
+            xmlDocument.Load(filename);
+            if (xmlDocument != null)
             {
-                if (itemChild.Name == "Stars" && Instance.starsRoot.transform.GetChild(count).gameObject.activeSelf)
+                XmlElement oldItemList = xmlDocument.DocumentElement;
+                XmlNodeList oldItemChilds = oldItemList.ChildNodes;
+                int count = 0;
+
+                // Elements and tiers are paired by position, as SaveStars writes every tier, shown or
+                // not; elements past the last tier are skipped.
+                foreach (XmlElement itemChild in oldItemChilds)
                 {
-                    Stars stars = Instance.starsRoot.transform.GetChild(count).GetComponent<Stars>();
-                    stars.LoadStarsItem(itemChild);
-                    count++;
+                    if (itemChild.Name == "Stars" && count < Instance.starsRoot.transform.childCount)
+                    {
+                        Stars stars = Instance.starsRoot.transform.GetChild(count).GetComponent<Stars>();
+                        stars.LoadStarsItem(itemChild);
+                        count++;
+                    }
                 }
             }
         }
-        InLoading = false;
+        finally
+        {
+            InLoading = false;
+        }
     }
 
     /// <summary>

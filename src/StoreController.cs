@@ -219,31 +219,34 @@ public class StoreController : MonoBehaviour {
 
 		inLoading = true;
 
-		XmlDocument xmlDoc = new XmlDocument();
-        // No resolver, so external entities and DTDs in the file are not fetched.
-        xmlDoc.XmlResolver = null;
-        xmlDoc.Load (filePath);
+		// A file that fails to load still ends the load, so later saves are written.
+		try {
+			XmlDocument xmlDoc = new XmlDocument();
+			// No resolver, so external entities and DTDs in the file are not fetched.
+			xmlDoc.XmlResolver = null;
+			xmlDoc.Load (filePath);
 
-        if (xmlDoc != null) {        
-            XmlElement root = xmlDoc.DocumentElement;
-            XmlNodeList nodeList = root.ChildNodes;
+			if (xmlDoc != null) {        
+				XmlElement root = xmlDoc.DocumentElement;
+				XmlNodeList nodeList = root.ChildNodes;
 
-            int StoreItemNo = 0;
-            
-            // Casting each child to XmlElement throws if the root holds text or comment nodes.
-            foreach (XmlElement e in nodeList)
-            {
-                if (e.Name == "Store") {
-                    // More Store elements in the file than array entries throws
-                    // IndexOutOfRangeException.
-                    Store currentItem = StoreItemArray [StoreItemNo];
-                    currentItem.LoadStoreItem (e, StoreItemNo);
-                    StoreItemNo++;
-                }
-            }
+				int StoreItemNo = 0;
+
+				// Casting each child to XmlElement throws if the root holds text or comment nodes.
+				foreach (XmlElement e in nodeList)
+				{
+					if (e.Name == "Store") {
+						// More Store elements in the file than array entries throws
+						// IndexOutOfRangeException.
+						Store currentItem = StoreItemArray [StoreItemNo];
+						currentItem.LoadStoreItem (e, StoreItemNo);
+						StoreItemNo++;
+					}
+				}
+			}
+		} finally {
+			inLoading = false;
 		}
-
-		inLoading = false;
 	}
 	#endregion
 }

@@ -327,4 +327,35 @@ public class MapStoreTests
         Assert.Equal(25, CurrencyController.Instance.CupCakeCount);
         Assert.True(Engine.Find("CupCakesFull").GetComponent<Image>().enabled);
     }
+
+    [Fact]
+    public void AStoreFileCutShortOrAStarsFileWithATierMoreIsReadAndTheMapStillSavesBoth()
+    {
+        using GameRun run = new GameRun();
+        MapTests.ToMap(run);
+        string store = Path.Combine(run.DataFolder, "StoreConfig.dat");
+        File.WriteAllText(store, File.ReadAllText(store).Substring(0, 100));
+        string tier = "<Stars SilverCount=\"0\" GoldCount=\"0\" SilverUpgraded=\"False\" GoldUpgraded=\"False\" />";
+        File.WriteAllText(Path.Combine(run.DataFolder, "StarsConfig.dat"), "<item>" + tier + tier + tier + "</item>");
+        CurrencyController.Instance.CurrentLevel = 6;
+        CurrencyController.Instance.CommentCardCount = 2;
+        CurrencyController.Instance.SaveCurrency();
+        for (int i = 0; i < 5; i++) LevelInfoController.Instance.levels[i].SubLevelNo = 2;
+        DataControl.Instance.SaveGame();
+
+        run.Restart();
+        MapTests.ToMap(run);
+        Engine.Run(0.5f);
+        Assert.Equal("SilverStar", Engine.Find("Tier1Star").GetComponent<Image>().sprite.name);
+        XmlDocument stars = new XmlDocument();
+        stars.Load(Path.Combine(run.DataFolder, "StarsConfig.dat"));
+        Assert.Equal("True", ((XmlElement)stars.DocumentElement.ChildNodes[0]).GetAttribute("SilverUpgraded"));
+
+        run.Call("SelectionManager", "LevelClicked", "Level6");
+        run.Call("SelectionManager", "UpgradeClicked");
+        Upgrade(run, 6);
+        XmlDocument saved = new XmlDocument();
+        saved.Load(store);
+        Assert.Equal("1", ((XmlElement)saved.DocumentElement.ChildNodes[6]).GetAttribute("CurrentUpgradeLevel"));
+    }
 }
