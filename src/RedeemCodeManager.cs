@@ -23,6 +23,7 @@ public class RedeemCodeManager : MonoBehaviour
     public const string NO_FILE_EXISTS = "WRONG CODE,PLEASE TRY AGAIN.";
     public const string FILE_DOWNLOADED = "DOWNLOADED.";
     public const string FILE_DOWNLOADING = "DOWNLOADING...";
+    public const string FILE_NOT_SAVED = "NOT SAVED,PLEASE RETRY.";
     const string NewYorkConfigName = "NewYorkConfigs";
 
     public GameObject redeemCodePanel;
@@ -79,6 +80,13 @@ public class RedeemCodeManager : MonoBehaviour
                     }
                     yield return null;
                 }   
+                if (!string.IsNullOrEmpty(www.error))
+                {
+                    //Download failed: the config file is left as it is
+                    submit.interactable = true;
+                    StartCoroutine(MessageTextDisplayE(NO_INTERNET_CONNECTION));
+                    yield break;
+                }
                 var dataBytes = www.bytes;
 
                 //check file name and save accordingly
@@ -90,7 +98,12 @@ public class RedeemCodeManager : MonoBehaviour
                     StartCoroutine(MessageTextDisplayE(NO_FILE_EXISTS));
                     yield break;
                 }
-                WriteAllBytesToFile(writePath, dataBytes);
+                if (!WriteAllBytesToFile(writePath, dataBytes))
+                {
+                    submit.interactable = true;
+                    StartCoroutine(MessageTextDisplayE(FILE_NOT_SAVED));
+                    yield break;
+                }
 
                 StartCoroutine(MessageTextDisplayE(FILE_DOWNLOADED));
                 Singleton<PopupAnimation>.Instance.StartCoroutine("PopUpScaleOut", redeemCodePanel);
@@ -223,9 +236,9 @@ public class RedeemCodeManager : MonoBehaviour
     }
 
     /*
-     * Write file to any platform
+     * Write file to any platform; false when it could not be written
      */
-    public static void WriteAllBytesToFile(string file, byte[] bytes)
+    public static bool WriteAllBytesToFile(string file, byte[] bytes)
     {
         try
         {
@@ -234,7 +247,9 @@ public class RedeemCodeManager : MonoBehaviour
         catch(Exception e)
         {
             Debug.Log(e.Message);
+            return false;
         }
+        return true;
     }
 
     /*

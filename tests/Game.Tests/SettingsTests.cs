@@ -125,4 +125,40 @@ public class SettingsTests
         Assert.True(Engine.Find("Level4").GetComponent<Button>().interactable);
         Assert.False(Engine.Find("Level5").GetComponent<Button>().interactable);
     }
+
+    [Fact]
+    public void ARedeemCodeWhoseFileCannotBeSavedOrDownloadedSaysSoAndWritesNothing()
+    {
+        using GameRun run = new GameRun();
+        using StaticFileServer server = new StaticFileServer();
+        StaticFileServer.PointGameAt(server.Address);
+        Engine.Run(5.1f);
+        run.Call("SettingScript", "SoundClicked");
+        run.Call("SettingScript", "SettingPopTabClicked");
+        run.Call("PopupAnimation", "PopUpMoveIn", "RedeemCodePopup");
+        string config = Path.Combine(run.DataFolder, "CurrencyConfig.dat");
+        Directory.CreateDirectory(config);
+        Engine.Find("CodeInput").GetComponent<InputField>().text = "X-C-N1";
+        run.Call("RedeemCodeManager", "Submit");
+        Engine.Run(0.5f);
+        Assert.Equal(RedeemCodeManager.FILE_NOT_SAVED, TextOf("RedeemMessage"));
+        Engine.Run(2f);
+        Directory.Delete(config);
+
+        // A server that finds the file, then fails to send it.
+        server.Dispose();
+        using System.Net.HttpListener flaky = new System.Net.HttpListener();
+        flaky.Prefixes.Add(server.Address + "/");
+        flaky.Start();
+        int requests = 0;
+        System.Threading.Tasks.Task.Run(async () =>
+        {
+            while (true) { var c = await flaky.GetContextAsync(); c.Response.StatusCode = requests++ == 0 ? 200 : 500; c.Response.Close(); }
+        });
+        Engine.Find("CodeInput").GetComponent<InputField>().text = "X-C-N1";
+        run.Call("RedeemCodeManager", "Submit");
+        Engine.Run(0.5f);
+        Assert.Equal(RedeemCodeManager.NO_INTERNET_CONNECTION, TextOf("RedeemMessage"));
+        Assert.False(File.Exists(config));
+    }
 }
