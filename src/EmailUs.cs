@@ -16,8 +16,8 @@ public class EmailUs : MonoBehaviour {
 		email = "support@mail.example";
 		subject =dropdown.options[dropdown.value].text;
 		body = MyEscapeURL(inputF.text+"\n\n\n\n________" + "\n\nPlease Do Not Modify This" + "\n\nVersion: " + Application.version + "\n\nDevice Name: " + SystemInfo.deviceName + "\n\nModel: " + SystemInfo.deviceModel + "\n\nOS: " + SystemInfo.operatingSystem + "\n\nResolution: " + Screen.currentResolution + "\n\nRAM: " + SystemInfo.systemMemorySize +"\n\n________");
-		// The subject is not escaped; only the body goes through MyEscapeURL.
-		Application.OpenURL("mailto:" + email + "?subject=" + subject + "&body=" + body);
+		// The subject and the body both go through MyEscapeURL.
+		Application.OpenURL("mailto:" + email + "?subject=" + MyEscapeURL(subject) + "&body=" + body);
 	}
 
 	string MyEscapeURL (string url)

@@ -82,7 +82,7 @@ public class SettingsTests
         run.Call("EmailUs", "DropDownValueChanged");
         Engine.Find("Message").GetComponent<InputField>().text = "Lost my coins";
         run.Call("EmailUs", "SendEmail");
-        Assert.Contains("[OpenURL] mailto:support@mail.example?subject=Bug Report&body=Lost%20my%20coins%0A", run.Output);
+        Assert.Contains("[OpenURL] mailto:support@mail.example?subject=Bug%20Report&body=Lost%20my%20coins%0A", run.Output);
         Assert.Contains("Model%3A%20" + Uri.EscapeDataString(SystemInfo.deviceModel) + "%0A%0AOS%3A%20", run.Output);
     }
 
