@@ -195,8 +195,8 @@ public class EventSelectionManager : Singleton<EventSelectionManager>
 
     }
     /// <summary>
-    /// This is polled every 3 seconds from Start. Polling stops on the first ready ad, and from
-    /// then on the rewarded button stays shown.
+    /// This is polled every 3 seconds from Start and after each ad request. Polling stops on the
+    /// first ready ad, and the rewarded button stays shown until the next request.
     /// </summary>
     public void CheckRewardedAvailibility()
     {
@@ -249,9 +249,11 @@ public class EventSelectionManager : Singleton<EventSelectionManager>
         videoResult = videoResultSTR;
         Debug.Log("Video Result :::" + videoResult);
         ShowAd_Time();
-        // The rewarded button is hidden once an ad is requested, whether or not one is shown. Only
-        // the polling in Start shows it again.
+        // The rewarded button is hidden once an ad is requested, whether or not one is shown. The
+        // polling, started again here, shows it once the next ad is ready.
         RewardedGO.SetActive(false);
+        CancelInvoke("CheckRewardedAvailibility");
+        InvokeRepeating("CheckRewardedAvailibility", 1f, 3f);
 
     }
 

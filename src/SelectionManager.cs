@@ -332,8 +332,8 @@ public class SelectionManager : Singleton<SelectionManager>
     #region REWARD VIDEO
 
     /// <summary>
-    /// Polled every three seconds from Start until an ad is ready, then the repeat is cancelled, so
-    /// the rewarded button is enabled once and not re-checked.
+    /// Polled every three seconds from Start, and again after each ad request, until an ad is
+    /// ready; then the repeat is cancelled and the rewarded button is shown.
     /// </summary>
     public void CheckRewardedAvailibility()
     {
@@ -392,6 +392,8 @@ public class SelectionManager : Singleton<SelectionManager>
         Debug.Log("Video Result :::" + videoResult);
         ShowAd_Time(videoResultSTR);
         RewardedGO.SetActive(false);
+        CancelInvoke("CheckRewardedAvailibility");
+        InvokeRepeating("CheckRewardedAvailibility", 1f, 3.0f);
     }
 
 

@@ -374,4 +374,26 @@ public class EventTests
         Assert.DoesNotContain("Exception", run.Output);
         Assert.DoesNotContain("has not completed", run.Output);
     }
+
+    [Fact]
+    public void TheRewardedButtonComesBackAfterAVideoOnBothMaps()
+    {
+        using GameRun run = new GameRun();
+        MapTests.ToMap(run);
+        Engine.Run(1.5f);
+        run.Call("SelectionManager", "ShowAddGemRewarded");
+        run.Call("SelectionManager", "RewardedPopUpGemsYesClicked", "rewardSpoons");
+        Assert.False(Engine.Find("RewardedButton").activeSelf);
+        Engine.Run(1.5f);
+        Assert.True(Engine.Find("RewardedButton").activeSelf);
+
+        run.Restart();
+        ToEventMap(run);
+        Engine.Run(1.5f);
+        run.Call("EventSelectionManager", "ShowAddGemRewarded");
+        run.Call("EventSelectionManager", "RewardedPopUpYesClicked", "rewardSpoons");
+        Assert.False(Engine.Find("RewardedButton").activeSelf);
+        Engine.Run(1.5f);
+        Assert.True(Engine.Find("RewardedButton").activeSelf);
+    }
 }
