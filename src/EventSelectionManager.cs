@@ -344,6 +344,7 @@ public class EventSelectionManager : Singleton<EventSelectionManager>
         hadGemsTxt.text = "Previous Gems : " + previousGems;
         purchasedGemsTxt.text = "Purchased Gems : " + purchasedGems;
         totalGemsTxt.text = "Total Gems : " + (previousGems + purchasedGems);
+        purchaseOkBtn.interactable = true;
 
         PopupAnimation.Instance.PopUpMoveIn(inAppSuccessfullBG.transform.GetChild(0).gameObject);
 
