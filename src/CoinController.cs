@@ -43,9 +43,8 @@ public class CoinController : MonoBehaviour
     private void AnimateCoins()
     {
         Vector3 position = Singleton<TopBarController>.Instance.topBarCoin.transform.position;
-        // Converts the coin counter's position through its RectTransform to get the world target
-        // for the move.
-        Vector3 position2 = Singleton<TopBarController>.Instance.topBarCoin.GetComponent<RectTransform>().TransformPoint(position);
+        // The coin counter's world position is already the target of the (non-local) move.
+        Vector3 position2 = position;
         iTween.MoveTo(gameObject, iTween.Hash("position", position2, "time", 0.5f, "easetype", iTween.EaseType.easeInCubic, "islocal", false, "delay", 0f, "ignoretimescale", true));
         // ignoretimescale keeps the tweens running while the game is paused.
         iTween.ScaleTo(gameObject, iTween.Hash("scale", Vector3.zero, "time", 0.8f, "easetype", iTween.EaseType.easeInBack, "islocal", false, "delay", 0f, "ignoretimescale", true));
