@@ -100,7 +100,7 @@ public class CupCakesController : Singleton<CupCakesController>
     {
         int commentCardCount = CurrencyController.Instance.CommentCardCount;
         cardGotCountTxt.text = "You Have " + commentCardCount.ToString();
-        cardsGotCountCardsTxt.text = " 0/" + 18 + " Cards";
+        cardsGotCountCardsTxt.text = " /" + 18 + " Cards";
         cardFindCountTxt.text = "Find";
     }
 

@@ -60,17 +60,15 @@ public class EventCheckpointController : MonoBehaviour {
         }
         else
         {
-            // Completion popup and EventCompleted run once per level in this loop, not once
-            // overall.
+            // Every level is locked; the completion popup and EventCompleted run once.
             for (int i = 0; i < levels.Length; i++)
             {
                 levels[i].transform.GetChild(0).GetComponent<Button>().interactable = false;
                 levels[i].transform.GetChild(0).GetComponent<Button>().transition = Selectable.Transition.None;
                 fireWorkParticles.SetActive(true);
-                Singleton<PopupAnimation>.Instance.PopUpMoveIn(Singleton<EventSelectionManager>.Instance.eventCompletePopUp.transform.GetChild(0).gameObject);
-                Singleton<EventSelectionManager>.Instance.EventCompleted();
-
             }
+            Singleton<PopupAnimation>.Instance.PopUpMoveIn(Singleton<EventSelectionManager>.Instance.eventCompletePopUp.transform.GetChild(0).gameObject);
+            Singleton<EventSelectionManager>.Instance.EventCompleted();
         }
     }
 

@@ -837,6 +837,8 @@ public class SelectionManager : Singleton<SelectionManager>
 
     public void CheckForUpgradeEnable()
     {
+        // Shown again first, as an earlier level's category may have hidden it.
+        UpgradeParent.SetActive(true);
         if (MyConstants.CATEGORY == MyConstants.CATEGORY_DONUT)
         {
             // When every upgrade in the category's store is bought, the upgrade entry is hidden.

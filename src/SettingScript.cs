@@ -51,6 +51,11 @@ public class SettingScript : MonoBehaviour
     IEnumerator IE_ActiveSettingPanel()
     {
         yield return new WaitForSeconds(1.1f);
+        // Closed on the support tab: the settings tab is selected again, as the popup shows it.
+        if (!isSettingOpen)
+        {
+            SettingPopTabClicked();
+        }
         SettingPanelGO.SetActive(true);
         SupportPanelGO.SetActive(false);
         HelpPanel.SetActive(false);

@@ -245,11 +245,15 @@ public class StoreManager : Singleton <StoreManager>
 			if (CurrencyController.Instance.MaxUpgradeCountBreakfast >= breakfastStoreRoot.childCount) {
 				UpgradeParent.SetActive (false);
 			}
+
+			SoundController.Instance.TapSound ();
 			BreakfastStoreGO.SetActive (false);
 		} else if (MyConstants.CATEGORY == MyConstants.CATEGORY_STEAK) {
 			if (CurrencyController.Instance.MaxUpgradeCountSteak >= steakStoreRoot.childCount) {
 				UpgradeParent.SetActive (false);
 			}
+
+			SoundController.Instance.TapSound ();
 			SteakStoreGO.SetActive (false);
 		}
 	}
