@@ -321,8 +321,8 @@ public class Context : Singleton<Context>
 			int val = 0;
 			Debug.Log("ING " + _ing.name);
 			int upgradeIndex = StoreController.Instance.StoreItemArray[_ing.GetComponent<ID_Holder>().ID].CurrentUpgradeLevel;
-			// With an upgrade, each child adds its own item's amount at the parent ingredient's
-			// upgrade level, looked up by the child's ID.
+			// With an upgrade, the main ingredient adds its upgrade amount; each child adds its own
+			// item's value by its own upgrade level (its InitialCoins without one).
 			if (upgradeIndex > 0)
 			{
 				val += StoreController.Instance.StoreItemArray[_ing.GetComponent<ID_Holder>().ID].upgrade[upgradeIndex - 1].subItem[0].amount;
@@ -331,21 +331,23 @@ public class Context : Singleton<Context>
 				{
 					if (_ing.gameObject.transform.GetChild(j).GetComponent<ID_Holder>())
 					{
-						val += StoreController.Instance.StoreItemArray[_ing.gameObject.transform.GetChild(j).GetComponent<ID_Holder>().ID].upgrade[upgradeIndex - 1].subItem[0].amount;
+						StoreController.Store child = StoreController.Instance.StoreItemArray[_ing.gameObject.transform.GetChild(j).GetComponent<ID_Holder>().ID];
+						val += child.CurrentUpgradeLevel > 0 ? child.upgrade[child.CurrentUpgradeLevel - 1].subItem[0].amount : child.InitialCoins;
 					}
 				}
 			}
 			else
 			{
-				// Without upgrades each child adds its own InitialCoins, looked up by the child's
-				// ID.
+				// Without an upgrade the main ingredient adds its own InitialCoins; each child still
+				// adds its own value.
 				val += StoreController.Instance.StoreItemArray[_ing.GetComponent<ID_Holder>().ID].InitialCoins;
 
 				for (int i = 0; i < _ing.gameObject.transform.childCount; i++)
 				{
 					if (_ing.gameObject.transform.GetChild(i).GetComponent<ID_Holder>())
 					{
-						val += StoreController.Instance.StoreItemArray[_ing.gameObject.transform.GetChild(i).GetComponent<ID_Holder>().ID].InitialCoins;
+						StoreController.Store child = StoreController.Instance.StoreItemArray[_ing.gameObject.transform.GetChild(i).GetComponent<ID_Holder>().ID];
+						val += child.CurrentUpgradeLevel > 0 ? child.upgrade[child.CurrentUpgradeLevel - 1].subItem[0].amount : child.InitialCoins;
 					}
 				}
 			}
