@@ -307,13 +307,12 @@ public class BreakfastOrderController : MonoBehaviour
                         orderedOrderList = tempCustomers[i].orderItem[j].GetComponent<ProductManager>().ingredientIDs;
                         Debug.Log("order list " + orderedOrderList.Length + "holder item " + holderItems.Count);
                         // Only orders with the same number of ingredients as the holder are
-                        // compared, which makes list order irrelevant. Matches are counted over
-                        // every pair, so duplicate IDs can add more than one hit. For example,
-                        // with order [1,1] and holder [1,2], k=0 matches c=0, which already gives
-                        // 1. Then k=1 matches c=0, giving count 2, and this counts as a match.
+                        // compared, which makes list order irrelevant. Each holder item can match
+                        // one order item only, so order [1,1] and holder [1,2] don't match.
                         if (holderItems.Count == orderedOrderList.Length)
                         {
                             Debug.Log("556");
+                            bool[] used = new bool[holderItems.Count];
                             for (int k = 0; k < orderedOrderList.Length; k++)
                             {
                                 for (int c = 0; c < holderItems.Count; c++)
@@ -321,9 +320,10 @@ public class BreakfastOrderController : MonoBehaviour
 
                                     Debug.Log("Before orderedList[" + k + "]: " + orderedOrderList[k] + " ---  Before holderItems[" + c + "]: " + holderItems[c]);
 
-                                    if (orderedOrderList[k] == holderItems[c])
+                                    if (orderedOrderList[k] == holderItems[c] && !used[c])
                                     {
                                         Debug.Log("orderedList[" + k + "]: " + orderedOrderList[k] + " --- holderItems[" + c + "]: " + holderItems[c]);
+                                        used[c] = true;
                                         count++;
                                         Debug.Log("count: " + count);
                                         Debug.Log("count " + count + "order list" + orderedOrderList.Length + "holder items " + holderItems.Count);
@@ -366,6 +366,7 @@ public class BreakfastOrderController : MonoBehaviour
                                             }
                                             return true;
                                         }
+                                        break;
                                     }
 
 

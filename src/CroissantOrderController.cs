@@ -282,9 +282,9 @@ public class CroissantOrderController : MonoBehaviour
     /// <summary>
     /// Serves the first order item, of a seated customer who is not leaving, whose ingredient IDs
     /// match holderItems. It returns true after serving exactly one item, and false if none
-    /// matches. The lengths must be equal, and count adds one for every equal pair. For example,
-    /// order [1,2] against holder [2,1] reaches 2 and matches. Two empty lists never match, because
-    /// the inner loop never runs.
+    /// matches. The lengths must be equal, and count adds one for each holder ID matched once. For
+    /// example, order [1,2] against holder [2,1] reaches 2 and matches. Two empty lists never match,
+    /// because the inner loop never runs.
     /// </summary>
     public bool CheckForOrderServing(List<int> holderItems)
     {
@@ -313,15 +313,18 @@ public class CroissantOrderController : MonoBehaviour
                         if (holderItems.Count == DonutOrderList.Length)
                         {
                             Debug.Log("556");
+                            // Each holder item can match one order item only.
+                            bool[] used = new bool[holderItems.Count];
                             for (int i = 0; i < DonutOrderList.Length; i++)
                             {
                                 for (int l = 0; l < holderItems.Count; l++)
                                 {
                                     Debug.Log("Before orderedList[" + i + "]: " + DonutOrderList[i] + " ---  Before holderItems[" + l + "]: " + holderItems[l]);
 
-                                    if (DonutOrderList[i] == holderItems[l])
+                                    if (DonutOrderList[i] == holderItems[l] && !used[l])
                                     {
                                         Debug.Log("orderedList[" + i + "]: " + DonutOrderList[i] + " --- holderItems[" + l + "]: " + holderItems[l]);
+                                        used[l] = true;
                                         count += 1;
                                         Debug.Log("count: " + count);
                                         Debug.Log("count " + count + "order list" + DonutOrderList.Length + "holder items " + holderItems.Count);
@@ -365,6 +368,7 @@ public class CroissantOrderController : MonoBehaviour
                                             }
                                             return true;
                                         }
+                                        break;
                                     }
                                 }
                             }

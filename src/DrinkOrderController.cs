@@ -227,25 +227,29 @@ public class DrinkOrderController : MonoBehaviour
                         continue;
                     }
                     Debug.Log("DC : 556");
+                    // Each holder counts its own matches, and each of its items matches one order
+                    // item only.
+                    count = 0;
+                    bool[] used = new bool[_HoldersDetails[0].holderNo[k].deliveryQueueItemsContentOfHolder.Count];
                     for (int l = 0; l < orderedList.Length; l++)
                     {
                         for (int m = 0; m < _HoldersDetails[0].holderNo[k].deliveryQueueItemsContentOfHolder.Count; m++)
                         {
                             Debug.Log("DC : Before orderedList[" + l + "]: " + orderedList[l] + " ---  Before holderItems[" + m + "]: " + _HoldersDetails[0].holderNo[k].deliveryQueueItemsContentOfHolder[m]);
-                            if (orderedList[l] != _HoldersDetails[0].holderNo[k].deliveryQueueItemsContentOfHolder[m])
+                            if (orderedList[l] != _HoldersDetails[0].holderNo[k].deliveryQueueItemsContentOfHolder[m] || used[m])
                             {
                                 continue;
                             }
+                            used[m] = true;
                             Debug.Log("DC : orderedList[" + l + "]: " + orderedList[l] + " --- holderItems[" + m + "]: " + _HoldersDetails[0].holderNo[k].deliveryQueueItemsContentOfHolder[m]);
                             count++;
                             Debug.Log("DC : count: " + count);
                             Debug.Log("DC : count " + count + "order list" + orderedList.Length + "holder items " + _HoldersDetails[0].holderNo[k].deliveryQueueItemsContentOfHolder.Count);
                             // Serves once count reaches either length. Since the lengths are equal
-                            // this means every order entry found a holder value; repeated IDs can
-                            // be counted more than once.
+                            // this means every order entry found a holder value of its own.
                             if (count != _HoldersDetails[0].holderNo[k].deliveryQueueItemsContentOfHolder.Count && count != orderedList.Length)
                             {
-                                continue;
+                                break;
                             }
                             Debug.Log("DC : 6675");
                             ComboStuff(currentlyAvailableCustomers[i], j);

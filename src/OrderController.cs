@@ -346,11 +346,14 @@ void Awake ()
 				Debug.Log("order list "+orderedList.Length + "holder item "+ holderItems.Count);
 				if( holderItems.Count == orderedList.Length ){
 					Debug.Log("556");
+					// Each holder item can match one order item only.
+					bool[] used = new bool[holderItems.Count];
                     for(int  x = 0 ; x < orderedList.Length ; x++){
 							for(int  y = 0  ; y < holderItems.Count  ; y++){
 								Debug.Log ("Before orderedList["+x+"]: "+ orderedList[x]+" ---  Before holderItems["+y+"]: " + holderItems[y]);
-								if( orderedList[x] == holderItems[y]){
+								if( orderedList[x] == holderItems[y] && !used[y]){
 									Debug.Log ("orderedList["+x+"]: "+ orderedList[x]+" --- holderItems["+y+"]: " + holderItems[y]);
+									used[y] = true;
 									count++;
 									Debug.Log("count: "+count);
 									Debug.Log("count "+ count + "order list" + orderedList.Length + "holder items "+ holderItems.Count);
@@ -397,6 +400,7 @@ void Awake ()
 			                            // item.
 			                            return true;
 		                            }
+									break;
 
 								}
 							}

@@ -167,17 +167,18 @@ public class SingleTapOrderController : Singleton<SingleTapOrderController>
                         {
                             Debug.Log("556");
 
-                            // Every pair with equal IDs counts, so repeated IDs can reach the
-                            // total early: holder {1,1} against order {1,2} gives count 2 and
-                            // matches.
+                            // Each holder item can match one order item only, so holder {1,1}
+                            // against order {1,2} doesn't match.
+                            bool[] used = new bool[holderItems.Count];
                             for (int k = 0; k < orderedList.Length; k++)
                             {
                                 for (int l = 0; l < holderItems.Count; l++)
                                 {
                                     Debug.Log("Before orderedList[" + k + "]: " + orderedList[k] + " ---  Before holderItems[" + l + "]: " + holderItems[l]);
-                                    if (orderedList[k] == holderItems[l])
+                                    if (orderedList[k] == holderItems[l] && !used[l])
                                     {
                                         Debug.Log("orderedList[" + k + "]: " + orderedList[k] + " --- holderItems[" + l + "]: " + holderItems[l]);
+                                        used[l] = true;
                                         count += 1;
                                         Debug.Log("count: " + count);
                                         Debug.Log("count " + count + "order list" + orderedList.Length + "holder items " + holderItems.Count);
@@ -220,6 +221,7 @@ public class SingleTapOrderController : Singleton<SingleTapOrderController>
                                             }
                                             return true;
                                         }
+                                        break;
                                     }
                                 }
                             }

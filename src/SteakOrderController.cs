@@ -355,6 +355,8 @@ public class SteakOrderController : MonoBehaviour
 						if (holderItems.Count == array.Length)
 						{
 							Debug.Log("556");
+							// Each holder item can match one order item only.
+							bool[] used = new bool[holderItems.Count];
 							for (int k = 0; k < array.Length; k++)
 							{
 								for (int l = 0; l < holderItems.Count; l++)
@@ -370,7 +372,7 @@ public class SteakOrderController : MonoBehaviour
 										"]: ",
 										holderItems[l]
 									}));
-									if (array[k] == holderItems[l])
+									if (array[k] == holderItems[l] && !used[l])
 									{
 										Debug.Log(string.Concat(new object[]
 										{
@@ -387,6 +389,7 @@ public class SteakOrderController : MonoBehaviour
 										// [3,5,7] and holder [7,3,5], each order ID finds one
 										// match, and count reaches 3 on the last one, so the dish
 										// is served.
+										used[l] = true;
 										this.count++;
 										Debug.Log("count: " + this.count);
 										Debug.Log(string.Concat(new object[]
@@ -432,6 +435,7 @@ public class SteakOrderController : MonoBehaviour
 											}
 											return true;
 										}
+										break;
 									}
 								}
 							}

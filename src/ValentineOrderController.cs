@@ -223,19 +223,20 @@ public class ValentineOrderController : MonoBehaviour
 						orderedList = allCustomers[i].orderItem[j].GetComponent<ProductManager>().ingredientIDs;
 						Debug.Log("order list " + orderedList.Length + "holder item " + holderItems.Count);
 
-						// Counts each pair of equal IDs, so duplicates count more than once. For
-						// example, order {1,1} against holder {1,2} gives count 2 and matches.
-						// Order is not compared.
+						// Each holder item can match one order item only, so order {1,1}
+						// against holder {1,2} doesn't match. Order is not compared.
 						if (holderItems.Count == orderedList.Length)
 						{
 							Debug.Log("556");
+							bool[] used = new bool[holderItems.Count];
 							for (int k = 0; k < orderedList.Length; k++)
 							{
 								for (int m = 0; m < holderItems.Count; m++)
 								{
 									Debug.Log("Before orderedList[" + k + "]: " + orderedList[k] + " ---  Before holderItems[" + m + "]: " + holderItems[m]);
-									if (orderedList[k] == holderItems[m])
+									if (orderedList[k] == holderItems[m] && !used[m])
 									{
+										used[m] = true;
 
 										Debug.Log("orderedList[" + k + "]: " + orderedList[k] + " --- holderItems[" + m + "]: " + holderItems[m]);
 										count++;
@@ -279,6 +280,7 @@ public class ValentineOrderController : MonoBehaviour
 											}
 											return true;
 										}
+										break;
 									}
 								}
 							}

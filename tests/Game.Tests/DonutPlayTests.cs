@@ -272,4 +272,22 @@ public class DonutPlayTests
         Tap("DonutBin");
         Assert.Equal(1, Engine.Find("Stove1").transform.childCount);
     }
+
+    [Fact]
+    public void ATrayMatchesAnOrderOnlyIngredientForIngredientAndEachIngredientPaysItsOwnPrice()
+    {
+        using GameRun run = new GameRun();
+        MapTests.ToMap(run);
+        // The donut is upgraded (12 coins), the chocolate is not (5).
+        StoreController.Instance.StoreItemArray[0].CurrentUpgradeLevel = 1;
+        Play(run, "Level1");
+        WaitFor(() => Seated("chocolate donut") != null);
+        Tap("DonutBin");
+        Engine.Run(4.3f);
+        Tap("Stove1/Donut");
+        Tap("ChocolateBin");
+        Assert.False(Engine.Find("Tray1").GetComponent<OrderController>().CheckForOrderServing(new System.Collections.Generic.List<int> { 0, 0 }));
+        Tap("Tray1");
+        Assert.Equal(17, TopBarController.Instance.currentCount - DonutGpManager.totalMoneyMade);
+    }
 }
