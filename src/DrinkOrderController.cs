@@ -156,9 +156,9 @@ public class DrinkOrderController : MonoBehaviour
                     count = 0;
                 }
             }
-            // During the steak tutorial any other step returns early; outside it, serving runs
-            // normally.
-            if (GamePlayTutorialController.isSteakGPTutorialActive)
+            // During the steak tutorial any other step returns early; outside both tutorials,
+            // serving runs normally.
+            else if (GamePlayTutorialController.isSteakGPTutorialActive)
             {
                 Debug.Log("juice789");
                 if (!(GamePlayTutorialController.Instance.currentTutorial == tutorialSTR))
