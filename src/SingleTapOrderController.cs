@@ -88,16 +88,15 @@ public class SingleTapOrderController : Singleton<SingleTapOrderController>
                           "easetype", iTween.EaseType.easeInBack,
                           "islocal", true));
 
-                _SteakIceCreamController.isMachineProcessing = false;
-
                 if (_SteakIceCreamController != null)
                 {
+                    _SteakIceCreamController.isMachineProcessing = false;
                     if (_SteakIceCreamController.isWorkingOnTap && _SteakIceCreamController._CommonTimerController.isBisqueTimer)
                     {
                         _SteakIceCreamController.gameObject.GetComponent<Collider2D>().enabled = true;
                     }
                 }
-                if (_SteakIceCreamController.isLiquidAnimation)
+                if (_SteakIceCreamController != null && _SteakIceCreamController.isLiquidAnimation)
                 {
                     // Removes the child at childNoToInstantiate - 1, so that index must be at
                     // least 1 and match an existing child.
