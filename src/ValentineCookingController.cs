@@ -116,10 +116,10 @@ public class ValentineCookingController : MonoBehaviour
                     Debug.Log("T1 : " + t.name);
                     holderInfoo.GetComponent<ValentineOrderController>().animator = holderInfoo.GetComponent<ValentineOrderController>().itemToDestroyOnServe.transform.GetChild(0).GetComponent<Animator>();
                 }
-                else if (isServedWithPlate)
+                else if (isServedWithPlate && cookingItemName == "pudding")
                 {
-                    // Only "pudding" is handled for plated items. Any other name leaves t unset,
-                    // or holding an earlier value, before the position is applied below.
+                    // Only "pudding" has a plate; any other plated item takes the plain container
+                    // below, so t is always the item just made.
                     if (cookingItemName == "pudding")
                     {
                         Debug.Log("Cooking Controller Pan Cake");
