@@ -427,8 +427,8 @@ public class CustomerController : MonoBehaviour
         }
 
         // Running out disables the bar, reports a constraint failure when the level has one, then
-        // starts leaving unserved.
-        if (currentCustomerPatience <= 0)
+        // starts leaving unserved; a customer already leaving (served or not) is not reported.
+        if (currentCustomerPatience <= 0 && !isLeaving)
         {
             patienceBarFillFG.enabled = false;
 
@@ -517,6 +517,8 @@ public class CustomerController : MonoBehaviour
         walkingZVect.z = 10f;
         transform.localPosition = walkingZVect;
         isServedLocal = isServed;
+        // Patience stops draining once the customer leaves.
+        patienceBarSliderFlag = false;
         // The z change and isServedLocal are applied before this guard, so a second call still
         // updates them, but only the first call runs the leaving sequence.
         if (isLeaving) yield break;

@@ -290,4 +290,22 @@ public class DonutPlayTests
         Tap("Tray1");
         Assert.Equal(17, TopBarController.Instance.currentCount - DonutGpManager.totalMoneyMade);
     }
+
+    [Fact]
+    public void ACustomerServedAsPatienceRunsOutLeavesServed()
+    {
+        using GameRun run = new GameRun();
+        MapTests.ToMap(run);
+        Play(run, "Level1");
+        WaitFor(() => Seated("chocolate donut") != null);
+        CustomerController customer = Seated("chocolate donut");
+        Tap("DonutBin");
+        Engine.Run(4.3f);
+        Tap("Stove1/Donut");
+        Tap("ChocolateBin");
+        WaitFor(() => customer.currentCustomerPatience < 0.5f);
+        Tap("Tray1");
+        Engine.Run(2f);
+        Assert.True(customer.isServedLocal);
+    }
 }
