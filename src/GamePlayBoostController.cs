@@ -312,17 +312,15 @@ public class GamePlayBoostController : Singleton<GamePlayBoostController>
 
     public void CupCakeClicked(UnityEngine.UI.Button btn)
     {
-        // The cupcake is spent and saved before the target is checked, so it is used up even when
-        // the chosen customer is already leaving.
-        if (CurrencyController.Instance.CupCakeCount > 0)
+        // The cupcake is spent and saved only when a customer who is not leaving is there to take
+        // it; the least patient of those is refilled.
+        if (CurrencyController.Instance.CupCakeCount > 0 && Singleton<CommonManager>.Instance.CurrentlyAvailableCustomers.Exists(c => !c.isLeaving))
         {
             CurrencyController.Instance.CupCakeCount--;
             cupCakesQtyText.text = CurrencyController.Instance.CupCakeCount.ToString();
             isCupCakeOn = true;
             CurrencyController.Instance.SaveCurrency();
-            // CheckMinPatienceBar reads index 0, so with no customers present this throws
-            // ArgumentOutOfRangeException after the count has already been taken.
-            CustomerController _cc = CheckMinPatienceBar(Singleton<CommonManager>.Instance.CurrentlyAvailableCustomers);
+            CustomerController _cc = CheckMinPatienceBar(Singleton<CommonManager>.Instance.CurrentlyAvailableCustomers.FindAll(c => !c.isLeaving));
             if (!_cc.GetComponent<CustomerController>().isLeaving)
             {
                 // Achievement 16 goes up by one per refilled customer.

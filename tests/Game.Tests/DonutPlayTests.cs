@@ -308,4 +308,18 @@ public class DonutPlayTests
         Engine.Run(2f);
         Assert.True(customer.isServedLocal);
     }
+
+    [Fact]
+    public void ACupcakeWithNoCustomerToTakeItIsKept()
+    {
+        using GameRun run = new GameRun();
+        MapTests.ToMap(run);
+        run.Call("SelectionManager", "LevelClicked", "Level1");
+        run.Call("SelectionManager", "PlayClicked");
+        Engine.Run(5f);
+        Assert.Empty(CommonManager.Instance.CurrentlyAvailableCustomers);
+        Currency.CupCakeCount = 1;
+        run.Call("GamePlayBoostController", "CupCakeClicked", "CupCakeButton");
+        Assert.Equal(1, Currency.CupCakeCount);
+    }
 }
