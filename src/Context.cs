@@ -578,14 +578,11 @@ public class Context : Singleton<Context>
 			{
 				if (!CommonManager.gameIsFinished)
 				{
-					// The per-frame step is scaled by the target frame rate times 0.02, so one
-					// second of countdown passes only when frame rate matches that scale; at a
-					// target of 50 fps the factor is 1 and the timer runs in real seconds.
-					seconds -= Time.deltaTime * Application.targetFrameRate * 0.02f;
+					// The countdown runs in real seconds, whatever the target frame rate.
+					seconds -= Time.deltaTime;
 					TopBarController.Instance.CountDown = (int)Mathf.Round(seconds);
-					// The fill drains by real elapsed time over the starting count, so it can
-					// drift from the displayed CountDown when the target frame rate is not 50;
-					// with a start of 60, each real second removes 1/60 of the bar.
+					// The fill drains by real elapsed time over the starting count; with a start of
+					// 60, each real second removes 1/60 of the bar.
 					timerFillImg.fillAmount -= (Time.deltaTime * (1f / timerCount));
 					yield return 0;
 				}
@@ -650,13 +647,13 @@ public class Context : Singleton<Context>
 		else
 		{
 			// Bonus levels count up instead of down and complete on reaching 300, with no fail
-			// path; the bar grows by the same scaled step divided by 300, so it fills in step with
-			// the count.
+			// path; the bar grows by the same real-time step divided by 300, so it fills in step
+			// with the count.
 			while (TopBarController.Instance.CountDown < 300)
 			{
 				if (TopBarController.Instance.barFillGO.transform.localScale.x < 1f && BonusLevelController.Instance.isBonusLevel)
 				{
-					float progress = (Time.deltaTime * Application.targetFrameRate * 0.02f) / 300f;
+					float progress = Time.deltaTime / 300f;
 					TopBarController.Instance.barFillGO.transform.localScale = new Vector3(TopBarController.Instance.barFillGO.transform.localScale.x + progress, 1, 1);
 					// The added step can overshoot 1, so the scale is clamped back to one to keep
 					// the bar from drawing past its frame.
@@ -665,7 +662,7 @@ public class Context : Singleton<Context>
 						TopBarController.Instance.barFillGO.transform.localScale = Vector3.one;
                     }
 				}
-				seconds += Time.deltaTime * Application.targetFrameRate * 0.02f;
+				seconds += Time.deltaTime;
 				TopBarController.Instance.CountDown = (int)Mathf.Round(seconds);
 				yield return 0;
 			}

@@ -368,16 +368,14 @@ public class CustomerController : MonoBehaviour
     {
         if (currentCustomerPatience > 0 && !GamePlayBoostController.isDazzlerOn)
         {
-            // Drain is scaled by deltaTime * targetFrameRate * 0.02, so at the target frame rate
-            // each frame removes 0.02 units; at 60 fps that is 1.2 units per second, so 25 units
-            // of patience empties in about 21 seconds rather than 25.
-            currentCustomerPatience -= Time.deltaTime * Application.targetFrameRate * 0.02f;
+            // Patience drains one unit per real second, so 25 units empty in 25 seconds.
+            currentCustomerPatience -= Time.deltaTime;
 
-            // The bar and the tip multiplier lose the same fraction per frame, 0.02 /
-            // customerPatience scaled by frame time, so both start at 1 and reach 0 together; with
-            // customerPatience 25 at 60 fps each drops about 0.048 per second.
-            patienceBarFillFG.fillAmount = patienceBarFillFG.fillAmount - 0.02f / customerPatience * Time.deltaTime * Application.targetFrameRate;
-            CustomerTip = CustomerTip - 0.02f / customerPatience * Time.deltaTime * Application.targetFrameRate;
+            // The bar and the tip multiplier lose the same fraction, 1 / customerPatience per
+            // second, so both start at 1 and reach 0 with the patience; with customerPatience 25
+            // each drops 0.04 per second.
+            patienceBarFillFG.fillAmount = patienceBarFillFG.fillAmount - Time.deltaTime / customerPatience;
+            CustomerTip = CustomerTip - Time.deltaTime / customerPatience;
             if (patienceBarFillFG.fillAmount < 1 && patienceBarFillFG.fillAmount >= 0.5f)
             {
                 patienceBarFillFG.color = Color.green;

@@ -222,11 +222,8 @@ public class TopBarController : Singleton<TopBarController>
         {
             while (CountDown > 0)
             {
-                // The time step is scaled by targetFrameRate * 0.02, so it matches real seconds
-                // only when targetFrameRate is 50. At 60 it runs 1.2 times faster. A
-                // targetFrameRate of -1 (the platform default) makes it count up, so the loop
-                // never ends.
-                seconds -= Time.deltaTime * Application.targetFrameRate * 0.02f;
+                // The countdown follows real seconds, whatever the target frame rate.
+                seconds -= Time.deltaTime;
                 CountDown = (int)Mathf.Round(seconds);
                 yield return 0;
             }
@@ -297,14 +294,14 @@ public class TopBarController : Singleton<TopBarController>
                 {
                     // Fills the bar over 300 counted units, so a full bar matches the end of the
                     // bonus countdown.
-                    float factor = Time.deltaTime * Application.targetFrameRate * 0.02f / 300;
+                    float factor = Time.deltaTime / 300;
                     barFillGO.transform.localScale = new Vector3(barFillGO.transform.localScale.x + factor, 1, 1);
                     if (barFillGO.transform.localScale.x > 1)
                     {
                         barFillGO.transform.localScale = Vector3.one;
                     }
                 }
-                seconds += Time.deltaTime * Application.targetFrameRate * 0.02f;
+                seconds += Time.deltaTime;
                 CountDown = (int)Mathf.Round(seconds);
 
                 yield return 0;
