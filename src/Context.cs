@@ -468,12 +468,8 @@ public class Context : Singleton<Context>
 	{
 		if (target == "burn")
 		{
-			// Each pass starts a new walk-out coroutine, so with several customers the same
-			// customers are sent out repeatedly.
-			for (int i = 0; i < CommonManager.Instance.CurrentlyAvailableCustomers.Count; i++)
-			{
-				StartCoroutine(IE_SendCustomersOut());
-			}
+			// One walk-out coroutine sends every customer out.
+			StartCoroutine(IE_SendCustomersOut());
 			isGameFinishedOrCustomerLost = true;
 			isBurned = true;
 			CommonManager.gameIsFinished = true;
@@ -521,12 +517,12 @@ public class Context : Singleton<Context>
 	{
 		if (patience >= 0.50f)
 		{
-			// Patience gains 15 and is capped at 30, while the bar fill drops by half and resets
-			// to full if it falls below half, so the bar is kept at 0.5 or above.
+			// Patience gains 15 and is capped at 30, and the bar fill gains half and is capped at
+			// full, as the patience does.
 			currentCustomer.currentCustomerPatience += 15f;
 			currentCustomer.currentCustomerPatience = currentCustomer.currentCustomerPatience > 30 ? 30f : currentCustomer.currentCustomerPatience;
-			currentCustomer.patienceBarFillFG.fillAmount -= 0.50f;
-			currentCustomer.patienceBarFillFG.fillAmount = currentCustomer.patienceBarFillFG.fillAmount < 0.50f ? 1 : currentCustomer.patienceBarFillFG.fillAmount;
+			currentCustomer.patienceBarFillFG.fillAmount += 0.50f;
+			currentCustomer.patienceBarFillFG.fillAmount = currentCustomer.patienceBarFillFG.fillAmount > 1 ? 1 : currentCustomer.patienceBarFillFG.fillAmount;
 		}
 	}
 
