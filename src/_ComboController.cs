@@ -42,11 +42,8 @@ public class _ComboController : Singleton<_ComboController>
         {
             if (circleBarFG.fillAmount < 1 && isComboEnabled)
             {
-                // Multiplying by targetFrameRate makes this about 0.02/maxComboDelay per frame at
-                // that target. For example, at 60 fps with maxComboDelay 2 it fills in about 1.7s.
-                // If targetFrameRate is -1 the bar cannot fill upward, so only the first serve
-                // enables it.
-                circleBarFG.fillAmount += 0.02f / maxComboDelay * Time.deltaTime * Application.targetFrameRate;
+                // The bar fills in maxComboDelay real seconds, whatever the target frame rate.
+                circleBarFG.fillAmount += Time.deltaTime / maxComboDelay;
             }
             else
             {
