@@ -314,13 +314,14 @@ public class GamePlayBoostController : Singleton<GamePlayBoostController>
     {
         // The cupcake is spent and saved only when a customer who is not leaving is there to take
         // it; the least patient of those is refilled.
-        if (CurrencyController.Instance.CupCakeCount > 0 && Singleton<CommonManager>.Instance.CurrentlyAvailableCustomers.Exists(c => !c.isLeaving))
+        List<CustomerController> staying = Singleton<CommonManager>.Instance.CurrentlyAvailableCustomers.FindAll(c => !c.isLeaving);
+        if (CurrencyController.Instance.CupCakeCount > 0 && staying.Count > 0)
         {
             CurrencyController.Instance.CupCakeCount--;
             cupCakesQtyText.text = CurrencyController.Instance.CupCakeCount.ToString();
             isCupCakeOn = true;
             CurrencyController.Instance.SaveCurrency();
-            CustomerController _cc = CheckMinPatienceBar(Singleton<CommonManager>.Instance.CurrentlyAvailableCustomers.FindAll(c => !c.isLeaving));
+            CustomerController _cc = CheckMinPatienceBar(staying);
             if (!_cc.GetComponent<CustomerController>().isLeaving)
             {
                 // Achievement 16 goes up by one per refilled customer.
