@@ -91,7 +91,7 @@ public class BinController : MonoBehaviour
 						} //END OF IF2
 						else
 						{
-							HolderInfo etHolderplaceholder = Holders[i];
+							HolderInfo holder = Holders[i];
 							if (this.isCoreIngredientAndNoCookingReq == false)
 							{
 								if (GamePlayTutorialController.Instance.currentTutorial == tutorialSTR)
@@ -118,10 +118,10 @@ public class BinController : MonoBehaviour
 												Debug.Log("isCoreIngredientAndNoCookingReq123");
 												// Toppings are parented to the holder's first
 												// grandchild, which is expected to exist.
-												resultGO = InstantiateObject(productToInstantiate, etHolderplaceholder.transform.GetChild(0).GetChild(0));
-												etHolderplaceholder.deliveryQueueItemsOfHolder++;
-												etHolderplaceholder.deliveryQueueItemsContentOfHolder.Add(resultGO.GetComponent<IngredientController>().factoryID);
-												Singleton<CommonManager>.Instance.JellyAnimation(etHolderplaceholder.transform.GetChild(0).gameObject);
+												resultGO = InstantiateObject(productToInstantiate, holder.transform.GetChild(0).GetChild(0));
+												holder.deliveryQueueItemsOfHolder++;
+												holder.deliveryQueueItemsContentOfHolder.Add(resultGO.GetComponent<IngredientController>().factoryID);
+												Singleton<CommonManager>.Instance.JellyAnimation(holder.transform.GetChild(0).gameObject);
 												SoundController.Instance.TapSound();
 												GamePlayTutorialController.Instance.ChangeToServeOrder(GamePlayTutorialController.Instance.addToppingTutorial);
 												return;
@@ -143,8 +143,8 @@ public class BinController : MonoBehaviour
 									Transform spawnedEmptyGO = Instantiate(Singleton<CommonManager>.Instance.emptyGO, Holders[i].transform);
 									spawnedEmptyGO.transform.localScale = emptyGOScale;
 									resultGO = InstantiateObject(productToInstantiate, spawnedEmptyGO.transform);
-									etHolderplaceholder.deliveryQueueItemsOfHolder++;
-									etHolderplaceholder.deliveryQueueItemsContentOfHolder.Add(resultGO.GetComponent<IngredientController>().factoryID);
+									holder.deliveryQueueItemsOfHolder++;
+									holder.deliveryQueueItemsContentOfHolder.Add(resultGO.GetComponent<IngredientController>().factoryID);
 									Holders[i].GetComponent<OrderController>().itemToDestroyOnServe = spawnedEmptyGO.gameObject;
 									Singleton<CommonManager>.Instance.JellyAnimation(resultGO.gameObject);
 									return;
@@ -190,7 +190,7 @@ public class BinController : MonoBehaviour
 						} //END OF IF2
 						else
 						{
-							HolderInfo etHolderplaceholder = Holders[i];
+							HolderInfo holder = Holders[i];
 							if (this.isCoreIngredientAndNoCookingReq == false)
 							{
 								if (GamePlayTutorialController.Instance.currentTutorial == tutorialSTR)
@@ -207,10 +207,10 @@ public class BinController : MonoBehaviour
 												Holders[i].isOccupied = this.tag;
 											}
 											Debug.Log("isCoreIngredientAndNoCookingReq123");
-											resultGO = InstantiateObject(productToInstantiate, etHolderplaceholder.transform.GetChild(0).GetChild(0));
-											etHolderplaceholder.deliveryQueueItemsOfHolder++;
-											etHolderplaceholder.deliveryQueueItemsContentOfHolder.Add(resultGO.GetComponent<IngredientController>().factoryID);
-											Singleton<CommonManager>.Instance.JellyAnimation(etHolderplaceholder.transform.GetChild(0).gameObject);
+											resultGO = InstantiateObject(productToInstantiate, holder.transform.GetChild(0).GetChild(0));
+											holder.deliveryQueueItemsOfHolder++;
+											holder.deliveryQueueItemsContentOfHolder.Add(resultGO.GetComponent<IngredientController>().factoryID);
+											Singleton<CommonManager>.Instance.JellyAnimation(holder.transform.GetChild(0).gameObject);
 											SoundController.Instance.TapSound();
 											return;
 										}
@@ -233,8 +233,8 @@ public class BinController : MonoBehaviour
 										Transform spawnedEmptyGO = Instantiate(Singleton<CommonManager>.Instance.emptyGO, Holders[i].transform);
 										spawnedEmptyGO.transform.localScale = emptyGOScale;
 										resultGO = InstantiateObject(productToInstantiate, spawnedEmptyGO.transform);
-										etHolderplaceholder.deliveryQueueItemsOfHolder++;
-										etHolderplaceholder.deliveryQueueItemsContentOfHolder.Add(resultGO.GetComponent<IngredientController>().factoryID);
+										holder.deliveryQueueItemsOfHolder++;
+										holder.deliveryQueueItemsContentOfHolder.Add(resultGO.GetComponent<IngredientController>().factoryID);
 										Holders[i].GetComponent<OrderController>().itemToDestroyOnServe = spawnedEmptyGO.gameObject;
 										Singleton<CommonManager>.Instance.JellyAnimation(resultGO.gameObject);
 										GamePlayTutorialController.Instance.ChangeToPattyBinTutorial(GamePlayTutorialController.Instance.burgerBinTutorial);
@@ -276,7 +276,7 @@ public class BinController : MonoBehaviour
 							SoundController.Instance.Cookingsound();
 							return;
 						}
-						HolderInfo etHolderplaceholder = Holders[i];
+						HolderInfo holder = Holders[i];
 						if (this.isCoreIngredientAndNoCookingReq == false)
 						{
 							Debug.Log("isCoreIngredientAndNoCookingReq");
@@ -293,10 +293,10 @@ public class BinController : MonoBehaviour
 										Holders[i].isOccupied = this.tag;
 									}
 									Debug.Log("isCoreIngredientAndNoCookingReq123");
-									resultGO = InstantiateObject(productToInstantiate, etHolderplaceholder.transform.GetChild(0).GetChild(0));
-									etHolderplaceholder.deliveryQueueItemsOfHolder++;
-									etHolderplaceholder.deliveryQueueItemsContentOfHolder.Add(resultGO.GetComponent<IngredientController>().factoryID);
-									Singleton<CommonManager>.Instance.JellyAnimation(etHolderplaceholder.transform.GetChild(0).gameObject);
+									resultGO = InstantiateObject(productToInstantiate, holder.transform.GetChild(0).GetChild(0));
+									holder.deliveryQueueItemsOfHolder++;
+									holder.deliveryQueueItemsContentOfHolder.Add(resultGO.GetComponent<IngredientController>().factoryID);
+									Singleton<CommonManager>.Instance.JellyAnimation(holder.transform.GetChild(0).gameObject);
 									SoundController.Instance.TapSound();
 									return;
 								}
@@ -313,8 +313,8 @@ public class BinController : MonoBehaviour
 								Transform spawnedEmptyGO = Instantiate(Singleton<CommonManager>.Instance.emptyGO, Holders[i].transform);
 								spawnedEmptyGO.transform.localScale = emptyGOScale;
 								resultGO = InstantiateObject(productToInstantiate, spawnedEmptyGO.transform);
-								etHolderplaceholder.deliveryQueueItemsOfHolder++;
-								etHolderplaceholder.deliveryQueueItemsContentOfHolder.Add(resultGO.GetComponent<IngredientController>().factoryID);
+								holder.deliveryQueueItemsOfHolder++;
+								holder.deliveryQueueItemsContentOfHolder.Add(resultGO.GetComponent<IngredientController>().factoryID);
 								Holders[i].GetComponent<OrderController>().itemToDestroyOnServe = spawnedEmptyGO.gameObject;
 								Singleton<CommonManager>.Instance.JellyAnimation(resultGO.gameObject);
 								return;
