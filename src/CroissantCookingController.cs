@@ -145,12 +145,12 @@ public class CroissantCookingController : MonoBehaviour
                         if (cookingItemName == "pancake")
                         {
                             Debug.Log("Cooking Controller Pan Cake");
-                            Transform t_t = Instantiate(CommonManager.Instance.emptyGOPlate1, holderInfoo.transform);
-                            t = Instantiate(holderInfoo.servingGO, t_t.transform);
+                            Transform emptyGO = Instantiate(CommonManager.Instance.emptyGOPlate1, holderInfoo.transform);
+                            t = Instantiate(holderInfoo.servingGO, emptyGO.transform);
                             Debug.Log("Cooking Controller Pan Cake111");
                             // The plate container, not the pastry, is what gets removed when the
                             // order is served, so plate and item leave together.
-                            holderInfoo.GetComponent<BreakfastOrderController>().itemToDestroyOnServe = t_t.gameObject;
+                            holderInfoo.GetComponent<BreakfastOrderController>().itemToDestroyOnServe = emptyGO.gameObject;
                             if (t.GetComponentInParent<Animator>() != null)
                             {
                                 Debug.Log("Cooking Controller Pan Cake222");
@@ -160,9 +160,9 @@ public class CroissantCookingController : MonoBehaviour
                         }
                         else if (cookingItemName == "egg")
                         {
-                            Transform t_t = Instantiate(CommonManager.Instance.emptyGOPlate2, holderInfoo.transform);
-                            t = Instantiate(holderInfoo.servingGO, t_t.transform);
-                            holderInfoo.GetComponent<BreakfastOrderController>().itemToDestroyOnServe = t_t.gameObject;
+                            Transform emptyGO = Instantiate(CommonManager.Instance.emptyGOPlate2, holderInfoo.transform);
+                            t = Instantiate(holderInfoo.servingGO, emptyGO.transform);
+                            holderInfoo.GetComponent<BreakfastOrderController>().itemToDestroyOnServe = emptyGO.gameObject;
                             if (t.GetComponentInParent<Animator>() != null)
                             {
                                 holderInfoo.GetComponent<BreakfastOrderController>().animator = t.GetComponentInParent<Animator>();
@@ -173,9 +173,9 @@ public class CroissantCookingController : MonoBehaviour
                     {
                         // Plain items get an empty container so the tray has one object to remove
                         // on serve.
-                        Transform t_t = Instantiate(CommonManager.Instance.emptyGO, holderInfoo.transform);
-                        t = Instantiate(holderInfoo.servingGO, t_t.transform);
-                        holderInfoo.GetComponent<BreakfastOrderController>().itemToDestroyOnServe = t_t.gameObject;
+                        Transform emptyGO = Instantiate(CommonManager.Instance.emptyGO, holderInfoo.transform);
+                        t = Instantiate(holderInfoo.servingGO, emptyGO.transform);
+                        holderInfoo.GetComponent<BreakfastOrderController>().itemToDestroyOnServe = emptyGO.gameObject;
                         if (t.GetComponent<Animator>() != null)
                         {
                             holderInfoo.GetComponent<BreakfastOrderController>().animator = t.GetComponent<Animator>();
