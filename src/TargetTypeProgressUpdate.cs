@@ -1,8 +1,8 @@
 /// <summary>
-/// The bonus level's progress type: collected coins, the progress type whose handlers in Context
-/// count a bonus level (Context's TargetTypeProgressUpdateEnum.ProgressType1 = 1).
+/// The bonus level's progress type: collected coins, Context's ProgressType1, whose handlers count
+/// a bonus level.
 /// </summary>
 public static class TargetTypeProgressUpdate
 {
-    public const int AddProgressFromTargetCollected = 1;
+    public const int AddProgressFromTargetCollected = (int)Context.TargetTypeProgressUpdateEnum.ProgressType1;
 }
