@@ -202,9 +202,8 @@ public class TopBarController : Singleton<TopBarController>
     {
         Debug.Log("yaha q arha hai");
         count++;
-        Text te = Singleton<CommonManager>.Instance.testTxt1;
-        String txt = te.text;
-        te.text = txt + "(CountDown :" + CountDown + " Count : " +count + ") ";
+        Text debugText = Singleton<CommonManager>.Instance.testTxt1;
+        debugText.text = debugText.text + "(CountDown :" + CountDown + " Count : " +count + ") ";
         CountDown--;
         Debug.Log("Count Down:::" + CountDown);
     }
