@@ -63,7 +63,7 @@ public class DailyRewardTimeController : MonoBehaviour
         }
         else if (bInitReward == true)
         {
-            PausedTimeReward = (float)((TimeSpan)System.DateTime.Now.Subtract(pausedTimeReward)).TotalSeconds;
+            PausedTimeReward = (float)System.DateTime.Now.Subtract(pausedTimeReward).TotalSeconds;
 
         }
     }

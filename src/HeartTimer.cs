@@ -44,7 +44,7 @@ public class HeartTimer : MonoBehaviour
             // Ticks become milliseconds, then seconds left. With msToWait 5000 and 2000 ms gone, 3
             // s are left, shown as "0h 00m 03s".
             ulong diff = ((ulong)DateTime.Now.Ticks) - lastChestOpen;
-            ulong m = diff / (ulong)TimeSpan.TicksPerMillisecond;
+            ulong m = diff / TimeSpan.TicksPerMillisecond;
             float secondsLeft = (msToWait - (float)m) / 1000.0f;
 
             string timer = "";
@@ -52,7 +52,7 @@ public class HeartTimer : MonoBehaviour
             //hours
             timer += ((int)secondsLeft / 3600).ToString() + "h ";
             // Whole hours are removed first so the minutes below stay in 0-59.
-            secondsLeft -= (int)((int)secondsLeft / 3600) * 3600;
+            secondsLeft -= ((int)secondsLeft / 3600) * 3600;
             //minutes
             timer += ((int)secondsLeft / 60).ToString("00") + "m ";
             //seconds
@@ -74,7 +74,7 @@ public class HeartTimer : MonoBehaviour
         // Ready once more than msToWait milliseconds have passed. The label switches to "Ready!"
         // as a side effect.
         ulong diff = ((ulong)DateTime.Now.Ticks) - lastChestOpen;
-        ulong m = diff / (ulong)TimeSpan.TicksPerMillisecond;
+        ulong m = diff / TimeSpan.TicksPerMillisecond;
         float secondsLeft = (msToWait - (float)m) / 1000.0f;
         if (secondsLeft < 0)
         {

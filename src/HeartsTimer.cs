@@ -72,9 +72,9 @@ public class HeartsTimer : MonoBehaviour
 
                 // Whole hours are dropped, so only mm:ss shows; 5400 s left becomes 1800 s, shown
                 // as "30:00".
-                leftOverTime -= ((int)leftOverTime / (int)3600) * 3600;  //strip whole hours (60*60=3600)
+                leftOverTime -= ((int)leftOverTime / 3600) * 3600;  //strip whole hours (60*60=3600)
 
-                s += ((int)leftOverTime / (int)60).ToString("00") + ":";
+                s += ((int)leftOverTime / 60).ToString("00") + ":";
 
                 s += (leftOverTime % 60).ToString("00");
                 timerText.text = s;
