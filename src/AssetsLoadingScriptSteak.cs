@@ -116,9 +116,9 @@ public class AssetsLoadingScriptSteak : MonoBehaviour
                 // While the manifest request is pending and the device is offline, this looks only
                 // for a cached copy matching the hash saved at the last download. A null bundle
                 // means nothing matching is cached.
-                WWW Test = WWW.LoadFromCacheOrDownload(APPCONSTANTS.SERVER_URL + gp, Hash128.Parse(PlayerPrefs.GetString(APPCONSTANTS.AS_BUNDLE_HASH + KEY)));
-                yield return Test;
-                if (Test.assetBundle == null)
+                WWW cachedBundle = WWW.LoadFromCacheOrDownload(APPCONSTANTS.SERVER_URL + gp, Hash128.Parse(PlayerPrefs.GetString(APPCONSTANTS.AS_BUNDLE_HASH + KEY)));
+                yield return cachedBundle;
+                if (cachedBundle.assetBundle == null)
                 {
                     ShowText.text = APPCONSTANTS.NO_INTERNET_CONNECTION_MSG;
                     downloadProgressPanel.SetActive(false);
@@ -131,7 +131,7 @@ public class AssetsLoadingScriptSteak : MonoBehaviour
                 }
                 else
                 {
-                    assetBundleSteak = Test.assetBundle;
+                    assetBundleSteak = cachedBundle.assetBundle;
                     sceneNames.AddRange(assetBundleSteak.GetAllScenePaths());
 
                     DisableDownloadButton();

@@ -124,9 +124,9 @@ public class ValentineAssetLoadingScript : MonoBehaviour {
             {
                 // Cache lookup keyed by the hash saved at the last download start. With no
                 // matching cached file and no network, assetBundle is null.
-                WWW AssetBundel = WWW.LoadFromCacheOrDownload(APPCONSTANTS.CHRISTMAS_SERVER_URL + gp, Hash128.Parse(PlayerPrefs.GetString(APPCONSTANTS.AS_BUNDLE_HASH)));
-                yield return AssetBundel;
-                if (AssetBundel.assetBundle == null)
+                WWW cachedBundle = WWW.LoadFromCacheOrDownload(APPCONSTANTS.CHRISTMAS_SERVER_URL + gp, Hash128.Parse(PlayerPrefs.GetString(APPCONSTANTS.AS_BUNDLE_HASH)));
+                yield return cachedBundle;
+                if (cachedBundle.assetBundle == null)
                 {
                     ShowText.text = APPCONSTANTS.NO_INTERNET_CONNECTION_MSG;
                     downloadProgressPanel.SetActive(false);
@@ -135,7 +135,7 @@ public class ValentineAssetLoadingScript : MonoBehaviour {
                     StartCoroutine(DisableInternetPanel(gp));
                     yield break;
                 }
-                assetBundleValentine = AssetBundel.assetBundle;
+                assetBundleValentine = cachedBundle.assetBundle;
                 sceneNames.AddRange(assetBundleValentine.GetAllScenePaths());
                 DisableDownloadButton();
                 downloadProgressPanel.SetActive(false);
