@@ -54,19 +54,19 @@ public class StarterPackTimerScript : MonoBehaviour
                 // The difference is taken in ticks, where 10,000 ticks make one millisecond.
                 ulong diff = ((ulong)DateTime.Now.Ticks) - lastChestOpen;
                 ulong m = diff / TimeSpan.TicksPerMillisecond;
-                float t = (PlayerPrefs.GetFloat("TimerValueStarter") - (float)m) / 1000.0f;
+                float secondsLeft = (PlayerPrefs.GetFloat("TimerValueStarter") - (float)m) / 1000.0f;
 
-                string t_tmpl = string.Empty;
-                // Example: t = 3725 s gives "1h 02m 05s".
-                t_tmpl = t_tmpl + ((int)t / 3600).ToString() + "h ";
-                t -= ((int)t / 3600 * 3600);
+                string result = string.Empty;
+                // Example: secondsLeft = 3725 s gives "1h 02m 05s".
+                result = result + ((int)secondsLeft / 3600).ToString() + "h ";
+                secondsLeft -= ((int)secondsLeft / 3600 * 3600);
 
-                t_tmpl = t_tmpl + ((int)t / 60).ToString("00") + "m ";
+                result = result + ((int)secondsLeft / 60).ToString("00") + "m ";
 
                 // The fraction is cut off, so 59.6 s left shows 59s, not 60s.
-                t_tmpl = t_tmpl + ((int)t % 60).ToString("00") + "s";
+                result = result + ((int)secondsLeft % 60).ToString("00") + "s";
 
-                timerText.text = t_tmpl;
+                timerText.text = result;
 
             }
             else
@@ -117,10 +117,10 @@ public class StarterPackTimerScript : MonoBehaviour
 
         ulong diff = ((ulong)DateTime.Now.Ticks) - lastChestOpen;
         ulong m = diff / TimeSpan.TicksPerMillisecond;
-        float t = (PlayerPrefs.GetFloat("TimerValueStarter") - (float)m) / 1000.0f;
+        float secondsLeft = (PlayerPrefs.GetFloat("TimerValueStarter") - (float)m) / 1000.0f;
 
         // Once the timer expires, the button is hidden; Update stops drawing after that.
-        if (t < 0)
+        if (secondsLeft < 0)
         {
             
             GetComponent<Image>().enabled = false;
