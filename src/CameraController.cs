@@ -79,16 +79,16 @@ public class CameraController : MonoBehaviour
                     {
                         // Offset is measured from the press point, not the last frame, and scaled
                         // so 100 pixels of drag moves the root 5 units.
-                        Vector3 vector = (Input.mousePosition - mousePosOld) * 0.05f;
-                        Vector3 normalized = goCameraRoot.transform.up;
+                        Vector3 dragOffset = (Input.mousePosition - mousePosOld) * 0.05f;
+                        Vector3 rootUp = goCameraRoot.transform.up;
                         // Flattening z keeps the pan in the root's x/y plane even when the root is
                         // tilted.
-                        normalized.z = 0f;
-                        normalized.Normalize();
-                        Vector3 normalized2 = goCameraRoot.transform.right;
-                        normalized2.z = 0f;
-                        normalized2.Normalize();
-                        Vector3 panOffset = -normalized * vector.y + -normalized2 * vector.x;
+                        rootUp.z = 0f;
+                        rootUp.Normalize();
+                        Vector3 rootRight = goCameraRoot.transform.right;
+                        rootRight.z = 0f;
+                        rootRight.Normalize();
+                        Vector3 panOffset = -rootUp * dragOffset.y + -rootRight * dragOffset.x;
                         goCameraRoot.transform.position = vCamRootPosOld + panOffset;
                         // Bound names say z but they clamp y; z is always forced to zero.
                         goCameraRoot.transform.position = new Vector3(Mathf.Clamp(goCameraRoot.transform.position.x, camMin_x, camMax_x), Mathf.Clamp(goCameraRoot.transform.position.y, camMin_z, camMax_z), 0f);
@@ -125,16 +125,16 @@ public class CameraController : MonoBehaviour
                 isdoupleTouchOn = true;
                 Touch touch = Input.GetTouch(0);
                 Touch touch2 = Input.GetTouch(1);
-                Vector2 vector2 = touch.position - touch.deltaPosition;
-                Vector2 vector3 = touch2.position - touch2.deltaPosition;
-                float magnitude = (vector2 - vector3).magnitude;
-                float magnitude2 = (touch.position - touch2.position).magnitude;
+                Vector2 touchPrevPos = touch.position - touch.deltaPosition;
+                Vector2 touch2PrevPos = touch2.position - touch2.deltaPosition;
+                float prevTouchDistance = (touchPrevPos - touch2PrevPos).magnitude;
+                float touchDistance = (touch.position - touch2.position).magnitude;
                 // Positive when fingers move together: previous spread minus current spread, e.g.
                 // 300 - 250 = 50 widens the view by 25 at speed 0.5.
-                float num = magnitude - magnitude2;
+                float pinchDelta = prevTouchDistance - touchDistance;
                 if (!goCamera.GetComponent<Camera>().orthographic)
                 {
-                    goCamera.GetComponent<Camera>().fieldOfView += num * orthoZoomSpeed;
+                    goCamera.GetComponent<Camera>().fieldOfView += pinchDelta * orthoZoomSpeed;
                     // Result is held between zoomMin and zoomMax, assuming zoomMin is not above
                     // zoomMax.
                     if (goCamera.GetComponent<Camera>().fieldOfView >= zoomMin)
