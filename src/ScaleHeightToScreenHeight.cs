@@ -31,15 +31,15 @@ public class ScaleHeightToScreenHeight : MonoBehaviour
         }
         transform.localScale = new Vector3(1, 1, 1);
 
-        float width = sr.sprite.bounds.size.y;
+        float height = sr.sprite.bounds.size.y;
 
         float worldScreenHeight = Camera.main.orthographicSize * 2f;
         float worldScreenWidth = ((worldScreenHeight / Screen.height) * Screen.width);
 
-        Vector3 x = transform.localScale;
-        x.x = worldScreenWidth / width;
+        Vector3 scale = transform.localScale;
+        scale.x = worldScreenWidth / height;
 
-        transform.localScale = new Vector3(x.x, x.x, 0f);
+        transform.localScale = new Vector3(scale.x, scale.x, 0f);
 
     }
 }

@@ -36,9 +36,9 @@ public class ScaleWidthToScreenWidth : MonoBehaviour
         float worldScreenHeight = Camera.main.orthographicSize * 2f;
         float worldScreenWidth = ((worldScreenHeight / Screen.height) * Screen.width);
 
-        Vector3 x = transform.localScale;
-        x.x = worldScreenWidth / width;
+        Vector3 scale = transform.localScale;
+        scale.x = worldScreenWidth / width;
 
-        transform.localScale = new Vector3(x.x, x.x, 0f);
+        transform.localScale = new Vector3(scale.x, scale.x, 0f);
     }
 }
