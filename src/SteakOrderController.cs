@@ -46,7 +46,7 @@ public class SteakOrderController : MonoBehaviour
 		this.isClicked = true;
 		if (!CommonManager.gameIsFinished)
 		{
-			HolderInfo component = base.gameObject.GetComponent<HolderInfo>();
+			HolderInfo holderInfo = base.gameObject.GetComponent<HolderInfo>();
 			// In tutorial mode only the holder whose tutorialSTR matches the current step reacts,
 			// and double-tap trashing is not available.
 			if (GamePlayTutorialController.isSteakGPTutorialActive)
@@ -55,13 +55,13 @@ public class SteakOrderController : MonoBehaviour
 				if (GamePlayTutorialController.Instance.currentTutorial == this.tutorialSTR)
 				{
 					Debug.Log("Serve karo456");
-					if (this.CheckForOrderServing(component.deliveryQueueItemsContentOfHolder))
+					if (this.CheckForOrderServing(holderInfo.deliveryQueueItemsContentOfHolder))
 					{
 						Debug.Log("Serve karo789");
 						// currentCustomerPos is set inside CheckForOrderServing, so this must run
 						// after it. The item flies to 2 units above that customer.
-						Vector3 b = new Vector3(0f, 2f, 0f);
-						Vector3 vector = this.currentCustomerPos + b;
+						Vector3 offset = new Vector3(0f, 2f, 0f);
+						Vector3 dest = this.currentCustomerPos + offset;
 						if (!this.isSingleItem)
 						{
 							Debug.Log("BurgerTutorialFinish :::: 0000000");
@@ -85,7 +85,7 @@ public class SteakOrderController : MonoBehaviour
 							iTween.MoveTo(this.itemToDestroyOnServe.gameObject, iTween.Hash(new object[]
 							{
 								"position",
-								vector,
+								dest,
 								"time",
 								0.5f,
 								"easetype",
@@ -127,7 +127,7 @@ public class SteakOrderController : MonoBehaviour
 							iTween.MoveTo(this.itemToDestroyOnServe.gameObject, iTween.Hash(new object[]
 							{
 								"position",
-								vector,
+								dest,
 								"time",
 								0.5f,
 								"easetype",
@@ -162,15 +162,15 @@ public class SteakOrderController : MonoBehaviour
 						// The holder goes back to empty and stops taking taps; these four resets
 						// belong together.
 						base.gameObject.GetComponent<Collider2D>().enabled = false;
-						component.isOccupied = "empty";
-						component.deliveryQueueItemsOfHolder = 0;
-						component.deliveryQueueItemsContentOfHolder.Clear();
+						holderInfo.isOccupied = "empty";
+						holderInfo.deliveryQueueItemsOfHolder = 0;
+						holderInfo.deliveryQueueItemsContentOfHolder.Clear();
 					}
 					else
 					{
 						if (!this.isSingleItem)
 						{
-							Singleton<CommonManager>.Instance.ClickAnimation(component.GetComponent<SteakOrderController>().itemToDestroyOnServe.gameObject);
+							Singleton<CommonManager>.Instance.ClickAnimation(holderInfo.GetComponent<SteakOrderController>().itemToDestroyOnServe.gameObject);
 						}
 						// count is shared with CheckForOrderServing and is cleared after a miss,
 						// so the next tap starts from zero.
@@ -190,9 +190,9 @@ public class SteakOrderController : MonoBehaviour
 					UnityEngine.Object.Destroy(this.itemToDestroyOnServe.gameObject);
 					SoundController.Instance.BinSound();
 					base.gameObject.GetComponent<Collider2D>().enabled = false;
-					component.isOccupied = "empty";
-					component.deliveryQueueItemsOfHolder = 0;
-					component.deliveryQueueItemsContentOfHolder.Clear();
+					holderInfo.isOccupied = "empty";
+					holderInfo.deliveryQueueItemsOfHolder = 0;
+					holderInfo.deliveryQueueItemsContentOfHolder.Clear();
 					// A trashed dish still triggers the level completion check.
 					Singleton<CommonManager>.Instance.CheckForLevelCompletion("trash");
 					this.count = 0;
@@ -206,17 +206,17 @@ public class SteakOrderController : MonoBehaviour
 						GamePlayTutorialController.Instance.donutBin.enabled = true;
 					}
 				}
-				else if (this.CheckForOrderServing(component.deliveryQueueItemsContentOfHolder))
+				else if (this.CheckForOrderServing(holderInfo.deliveryQueueItemsContentOfHolder))
 				{
-					Vector3 b2 = new Vector3(0f, 2f, 0f);
-					Vector3 vector2 = this.currentCustomerPos + b2;
+					Vector3 offset = new Vector3(0f, 2f, 0f);
+					Vector3 dest = this.currentCustomerPos + offset;
 					if (!this.isSingleItem)
 					{
 						this.animator.GetComponent<Animator>().enabled = false;
 						iTween.MoveTo(this.itemToDestroyOnServe.gameObject, iTween.Hash(new object[]
 						{
 							"position",
-							vector2,
+							dest,
 							"time",
 							0.5f,
 							"easetype",
@@ -241,7 +241,7 @@ public class SteakOrderController : MonoBehaviour
 						iTween.MoveTo(this.itemToDestroyOnServe.gameObject, iTween.Hash(new object[]
 						{
 							"position",
-							vector2,
+							dest,
 							"time",
 							0.5f,
 							"easetype",
@@ -274,15 +274,15 @@ public class SteakOrderController : MonoBehaviour
 					}
 					this.ResetValues(this.itemToDestroyOnServe.gameObject);
 					base.gameObject.GetComponent<Collider2D>().enabled = false;
-					component.isOccupied = "empty";
-					component.deliveryQueueItemsOfHolder = 0;
-					component.deliveryQueueItemsContentOfHolder.Clear();
+					holderInfo.isOccupied = "empty";
+					holderInfo.deliveryQueueItemsOfHolder = 0;
+					holderInfo.deliveryQueueItemsContentOfHolder.Clear();
 				}
 				else
 				{
 					if (!this.isSingleItem)
 					{
-						Singleton<CommonManager>.Instance.ClickAnimation(component.GetComponent<SteakOrderController>().itemToDestroyOnServe.gameObject);
+						Singleton<CommonManager>.Instance.ClickAnimation(holderInfo.GetComponent<SteakOrderController>().itemToDestroyOnServe.gameObject);
 					}
 					this.count = 0;
 				}
@@ -340,24 +340,24 @@ public class SteakOrderController : MonoBehaviour
 				if (!currentlyAvailableCustomers[i].isLeaving)
 				{
 					Debug.Log("45");
-					int[] array = new int[10];
+					int[] orderedList = new int[10];
 					for (int j = 0; j < currentlyAvailableCustomers[i].orderItem.Count; j++)
 					{
 						this.count = 0;
-						array = currentlyAvailableCustomers[i].orderItem[j].GetComponent<ProductManager>().ingredientIDs;
+						orderedList = currentlyAvailableCustomers[i].orderItem[j].GetComponent<ProductManager>().ingredientIDs;
 						Debug.Log(string.Concat(new object[]
 						{
 							"order list ",
-							array.Length,
+							orderedList.Length,
 							"holder item ",
 							holderItems.Count
 						}));
-						if (holderItems.Count == array.Length)
+						if (holderItems.Count == orderedList.Length)
 						{
 							Debug.Log("556");
 							// Each holder item can match one order item only.
 							bool[] used = new bool[holderItems.Count];
-							for (int k = 0; k < array.Length; k++)
+							for (int k = 0; k < orderedList.Length; k++)
 							{
 								for (int l = 0; l < holderItems.Count; l++)
 								{
@@ -366,20 +366,20 @@ public class SteakOrderController : MonoBehaviour
 										"Before orderedList[",
 										k,
 										"]: ",
-										array[k],
+										orderedList[k],
 										" ---  Before holderItems[",
 										l,
 										"]: ",
 										holderItems[l]
 									}));
-									if (array[k] == holderItems[l] && !used[l])
+									if (orderedList[k] == holderItems[l] && !used[l])
 									{
 										Debug.Log(string.Concat(new object[]
 										{
 											"orderedList[",
 											k,
 											"]: ",
-											array[k],
+											orderedList[k],
 											" --- holderItems[",
 											l,
 											"]: ",
@@ -397,11 +397,11 @@ public class SteakOrderController : MonoBehaviour
 											"count ",
 											this.count,
 											"order list",
-											array.Length,
+											orderedList.Length,
 											"holder items ",
 											holderItems.Count
 										}));
-										if (this.count == holderItems.Count || this.count == array.Length)
+										if (this.count == holderItems.Count || this.count == orderedList.Length)
 										{
 											Debug.Log("6675");
 											this.ComboStuff(currentlyAvailableCustomers[i], j);
@@ -478,18 +478,18 @@ public class SteakOrderController : MonoBehaviour
 	/// </summary>
 	public int GetCost(GameObject obj)
 	{
-		IngredientController componentInChildren = obj.transform.GetComponentInChildren<IngredientController>();
-		int num = 0;
-		num += StoreController.Instance.StoreItemArray[componentInChildren._StoreItems.ID].FinalCoins;
-		for (int i = 0; i < componentInChildren.gameObject.transform.childCount; i++)
+		IngredientController ingredientController = obj.transform.GetComponentInChildren<IngredientController>();
+		int cost = 0;
+		cost += StoreController.Instance.StoreItemArray[ingredientController._StoreItems.ID].FinalCoins;
+		for (int i = 0; i < ingredientController.gameObject.transform.childCount; i++)
 		{
-			num += StoreController.Instance.StoreItemArray[componentInChildren.gameObject.transform.GetChild(i).GetComponent<IngredientController>()._StoreItems.ID].FinalCoins;
+			cost += StoreController.Instance.StoreItemArray[ingredientController.gameObject.transform.GetChild(i).GetComponent<IngredientController>()._StoreItems.ID].FinalCoins;
 		}
 		if (BoostController.isPriceDoublerActive)
 		{
-			return num * 2;
+			return cost * 2;
 		}
-		return num;
+		return cost;
 	}
 
 	public bool tapping;
