@@ -110,8 +110,8 @@ public class CroissantOrderController : MonoBehaviour
                     {
                         Debug.Log("Serve karo789");
                         // The item flies to a point 2 units above the served customer.
-                        Vector3 moveTo = new Vector3(0, 2, 0);
-                        Vector3 v = currentCustomerPos + moveTo;
+                        Vector3 offset = new Vector3(0, 2, 0);
+                        Vector3 dest = currentCustomerPos + offset;
                         if (!isSingleItem)
                         {
                             Debug.Log("BurgerTutorialFinish :::: 0000000");
@@ -132,13 +132,13 @@ public class CroissantOrderController : MonoBehaviour
                                 GamePlayTutorialController.Instance.ChangeToFinishToastTutorial(GamePlayTutorialController.Instance.serveOrderTutorial);
                             }
 
-                            iTween.MoveTo(itemToDestroyOnServe.gameObject, iTween.Hash("position", v, "time", 0.5f, "easetype", iTween.EaseType.easeInOutBack, "islocal", false));
+                            iTween.MoveTo(itemToDestroyOnServe.gameObject, iTween.Hash("position", dest, "time", 0.5f, "easetype", iTween.EaseType.easeInOutBack, "islocal", false));
                             iTween.ScaleTo(itemToDestroyOnServe.gameObject, iTween.Hash("scale", Vector3.zero, "time", 0.5f, "easetype", iTween.EaseType.easeInBack, "islocal", false));
                         }
                         else
                         {
                             GamePlayTutorialController.Instance.ChangeToFinishBreakfastTutorial(GamePlayTutorialController.Instance.serveOrderTutorial);
-                            iTween.MoveTo(itemToDestroyOnServe.gameObject, iTween.Hash("position", v, "time", 0.5f, "easetype", iTween.EaseType.easeInOutBack, "islocal", false));
+                            iTween.MoveTo(itemToDestroyOnServe.gameObject, iTween.Hash("position", dest, "time", 0.5f, "easetype", iTween.EaseType.easeInOutBack, "islocal", false));
                             iTween.ScaleTo(itemToDestroyOnServe.gameObject, iTween.Hash("scale", Vector3.zero, "time", 0.5f, "easetype", iTween.EaseType.easeInBack, "islocal", false));
                             _BreakfastIceCreamController.isMachineProcessing = false;
                             if (_BreakfastIceCreamController.isLiquidAnimation)
@@ -205,19 +205,19 @@ public class CroissantOrderController : MonoBehaviour
                 }
                 else if (CheckForOrderServing(holderInfo.deliveryQueueItemsContentOfHolder))
                 {
-                    Vector3 moveTo = new Vector3(0, 2, 0);
-                    Vector3 v = currentCustomerPos + moveTo;
+                    Vector3 offset = new Vector3(0, 2, 0);
+                    Vector3 dest = currentCustomerPos + offset;
                     if (!isSingleItem)
                     {
                         // The animator is switched off first so it stops driving the item while
                         // iTween moves and shrinks it.
                         animator.GetComponent<Animator>().enabled = false;
-                        iTween.MoveTo(itemToDestroyOnServe.gameObject, iTween.Hash("position", v, "time", 0.5f, "easetype", iTween.EaseType.easeInOutBack, "islocal", false));
+                        iTween.MoveTo(itemToDestroyOnServe.gameObject, iTween.Hash("position", dest, "time", 0.5f, "easetype", iTween.EaseType.easeInOutBack, "islocal", false));
                         iTween.ScaleTo(itemToDestroyOnServe.gameObject, iTween.Hash("scale", Vector3.zero, "time", 0.5f, "easetype", iTween.EaseType.easeInBack, "islocal", true));
                     }
                     else
                     {
-                        iTween.MoveTo(itemToDestroyOnServe.gameObject, iTween.Hash("position", v, "time", 0.5f, "easetype", iTween.EaseType.easeInOutBack, "islocal", false));
+                        iTween.MoveTo(itemToDestroyOnServe.gameObject, iTween.Hash("position", dest, "time", 0.5f, "easetype", iTween.EaseType.easeInOutBack, "islocal", false));
                         iTween.ScaleTo(itemToDestroyOnServe.gameObject, iTween.Hash("scale", Vector3.zero, "time", 0.5f, "easetype", iTween.EaseType.easeInBack, "islocal", true));
                         _BreakfastIceCreamController.isMachineProcessing = false;
                         // The machine is made tappable again only when it is tap-driven and its
@@ -299,37 +299,37 @@ public class CroissantOrderController : MonoBehaviour
                 {
                     Debug.Log("45");
 
-                    int[] DonutOrderList = new int[10];
+                    int[] orderedList = new int[10];
                     for (int j = 0; j < Avail_Customers[k].orderItem.Count; j++)
                     {
                         // count restarts for each order item, so partial matches never carry over
                         // to the next item.
                         count = 0;
 
-                        DonutOrderList = Avail_Customers[k].orderItem[j].GetComponent<ProductManager>().ingredientIDs;
+                        orderedList = Avail_Customers[k].orderItem[j].GetComponent<ProductManager>().ingredientIDs;
 
-                        Debug.Log("order list " + DonutOrderList.Length + "holder item " + holderItems.Count);
+                        Debug.Log("order list " + orderedList.Length + "holder item " + holderItems.Count);
 
-                        if (holderItems.Count == DonutOrderList.Length)
+                        if (holderItems.Count == orderedList.Length)
                         {
                             Debug.Log("556");
                             // Each holder item can match one order item only.
                             bool[] used = new bool[holderItems.Count];
-                            for (int i = 0; i < DonutOrderList.Length; i++)
+                            for (int i = 0; i < orderedList.Length; i++)
                             {
                                 for (int l = 0; l < holderItems.Count; l++)
                                 {
-                                    Debug.Log("Before orderedList[" + i + "]: " + DonutOrderList[i] + " ---  Before holderItems[" + l + "]: " + holderItems[l]);
+                                    Debug.Log("Before orderedList[" + i + "]: " + orderedList[i] + " ---  Before holderItems[" + l + "]: " + holderItems[l]);
 
-                                    if (DonutOrderList[i] == holderItems[l] && !used[l])
+                                    if (orderedList[i] == holderItems[l] && !used[l])
                                     {
-                                        Debug.Log("orderedList[" + i + "]: " + DonutOrderList[i] + " --- holderItems[" + l + "]: " + holderItems[l]);
+                                        Debug.Log("orderedList[" + i + "]: " + orderedList[i] + " --- holderItems[" + l + "]: " + holderItems[l]);
                                         used[l] = true;
                                         count += 1;
                                         Debug.Log("count: " + count);
-                                        Debug.Log("count " + count + "order list" + DonutOrderList.Length + "holder items " + holderItems.Count);
+                                        Debug.Log("count " + count + "order list" + orderedList.Length + "holder items " + holderItems.Count);
 
-                                        if (count == holderItems.Count || count == DonutOrderList.Length)
+                                        if (count == holderItems.Count || count == orderedList.Length)
                                         {
                                             Debug.Log("6675");
                                             // Called before RemoveAt, so index j still points at
