@@ -98,7 +98,7 @@ public class BreakfastOrderController : MonoBehaviour
                         Debug.Log("Serve karo789");
 
                         Vector3 offSet = new Vector3(0, 2f, 0);
-                        Vector3 sampleDepth = currentCustomerPos + offSet;
+                        Vector3 dest = currentCustomerPos + offSet;
                         // The tutorial branch picks the next step by which sub-tutorial is active:
                         // pancake, then egg, then toast.
                         if (!isSingleItem)
@@ -120,13 +120,13 @@ public class BreakfastOrderController : MonoBehaviour
                             // The tray flies to 2 units above the customer and shrinks to zero
                             // over 0.5 s. ResetValues destroys it after 0.6 s, so the destroy only
                             // happens once the tween has finished.
-                            iTween.MoveTo(itemToDestroyOnServe.gameObject, iTween.Hash("position", sampleDepth, "time", 0.5f, "easetype", iTween.EaseType.easeInOutBack, "islocal", false));
+                            iTween.MoveTo(itemToDestroyOnServe.gameObject, iTween.Hash("position", dest, "time", 0.5f, "easetype", iTween.EaseType.easeInOutBack, "islocal", false));
                             iTween.ScaleTo(itemToDestroyOnServe.gameObject, iTween.Hash("scale", Vector3.zero, "time", 0.5f, "easetype", iTween.EaseType.easeInBack, "islocal", false));
                         }
                         else
                         {
                             GamePlayTutorialController.Instance.ChangeToFinishBreakfastTutorial(GamePlayTutorialController.Instance.serveOrderTutorial);
-                            iTween.MoveTo(itemToDestroyOnServe.gameObject, iTween.Hash("position", sampleDepth, "time", 0.5f, "easetype", iTween.EaseType.easeInOutBack, "islocal", false));
+                            iTween.MoveTo(itemToDestroyOnServe.gameObject, iTween.Hash("position", dest, "time", 0.5f, "easetype", iTween.EaseType.easeInOutBack, "islocal", false));
                             iTween.ScaleTo(itemToDestroyOnServe.gameObject, iTween.Hash("scale", Vector3.zero, "time", 0.5f, "easetype", iTween.EaseType.easeInBack, "islocal", false));
                             // Frees the machine so it can produce again.
                             _BreakfastIceCreamController.isMachineProcessing = false;
@@ -201,18 +201,18 @@ public class BreakfastOrderController : MonoBehaviour
                     {
 
                         Vector3 offSet = new Vector3(0, 2f, 0);
-                        Vector3 sampleDepth = currentCustomerPos + offSet;
+                        Vector3 dest = currentCustomerPos + offSet;
                         if (!isSingleItem)
                         {
                             // Stops the tray's idle animation so it does not fight the iTween
                             // move.
                             animator.GetComponent<Animator>().enabled = false;
-                            iTween.MoveTo(itemToDestroyOnServe.gameObject, iTween.Hash("position", sampleDepth, "time", 0.5f, "easetype", iTween.EaseType.easeInOutBack, "islocal", false));
+                            iTween.MoveTo(itemToDestroyOnServe.gameObject, iTween.Hash("position", dest, "time", 0.5f, "easetype", iTween.EaseType.easeInOutBack, "islocal", false));
                             iTween.ScaleTo(itemToDestroyOnServe.gameObject, iTween.Hash("scale", Vector3.zero, "time", 0.5f, "easetype", iTween.EaseType.easeInBack, "islocal", true));
                         }
                         else
                         {
-                            iTween.MoveTo(itemToDestroyOnServe.gameObject, iTween.Hash("position", sampleDepth, "time", 0.5f, "easetype", iTween.EaseType.easeInOutBack, "islocal", false));
+                            iTween.MoveTo(itemToDestroyOnServe.gameObject, iTween.Hash("position", dest, "time", 0.5f, "easetype", iTween.EaseType.easeInOutBack, "islocal", false));
                             iTween.ScaleTo(itemToDestroyOnServe.gameObject, iTween.Hash("scale", Vector3.zero, "time", 0.5f, "easetype", iTween.EaseType.easeInBack, "islocal", true));
                             _BreakfastIceCreamController.isMachineProcessing = false;
                             // The ice cream machine's collider is enabled again only when it works

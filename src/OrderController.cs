@@ -99,8 +99,8 @@ void Awake ()
                           {
                               Debug.Log("Serve karo789");
                               // The food flies to a point two units above the customer.
-                              Vector3 temp = new Vector3(0, 2, 0);
-                              Vector3 dest = currentCustomerPos + temp;
+                              Vector3 offset = new Vector3(0, 2, 0);
+                              Vector3 dest = currentCustomerPos + offset;
 
                               if (!isSingleItem)
                               {
@@ -185,8 +185,8 @@ void Awake ()
                           if (CheckForOrderServing(holder.deliveryQueueItemsContentOfHolder))
                           {
                               Debug.Log("Serve karo789");
-                              Vector3 temp = new Vector3(0, 2, 0);
-                              Vector3 dest = currentCustomerPos + temp;
+                              Vector3 offset = new Vector3(0, 2, 0);
+                              Vector3 dest = currentCustomerPos + offset;
 
                               if (!isSingleItem)
                               {
@@ -263,8 +263,8 @@ void Awake ()
 							  // changes.
 							  if (CheckForOrderServing(holder.deliveryQueueItemsContentOfHolder))
 							  {
-								  Vector3 temp = new Vector3(0, 2, 0);
-								  Vector3 dest = currentCustomerPos + temp;
+								  Vector3 offset = new Vector3(0, 2, 0);
+								  Vector3 dest = currentCustomerPos + offset;
 
 								  if (!isSingleItem)
 								  {
@@ -323,8 +323,7 @@ void Awake ()
 	public bool CheckForOrderServing( List<int> holderItems)
 	{
         Debug.Log("oye huay!");
-        List<CustomerController> desample = CommonManager.Instance.CurrentlyAvailableCustomers;
-        List<CustomerController> sortedList = CommonManager.Instance.GetSortedCustomerList(desample);
+        List<CustomerController> sortedList = CommonManager.Instance.GetSortedCustomerList(CommonManager.Instance.CurrentlyAvailableCustomers);
 		int[] orderedList = new int[10];
 
 		for(int  i = 0 ; i < sortedList.Count ; i++){

@@ -75,8 +75,8 @@ public class SingleTapOrderController : Singleton<SingleTapOrderController>
             {
                 // The product ends 2 units above the served customer, using the position
                 // CheckForOrderServing just stored.
-                Vector3 v = new Vector3(0, 2, 0);
-                Vector3 endPos = currentCustomerPos + v;
+                Vector3 offset = new Vector3(0, 2, 0);
+                Vector3 endPos = currentCustomerPos + offset;
                 iTween.MoveTo(productList[0].gameObject, iTween.Hash(
                   "position", endPos,
                   "time", 0.5f,

@@ -128,8 +128,8 @@ public class ValentineOrderController : MonoBehaviour
 				{
 					// The served item flies to two units above the customer who was matched in
 					// CheckForOrderServing, which sets currentCustomerPos.
-					Vector3 spawnPos = new Vector3(0, 2, 0);
-					Vector3 finalPos = currentCustomerPos + spawnPos;
+					Vector3 offset = new Vector3(0, 2, 0);
+					Vector3 finalPos = currentCustomerPos + offset;
 					if (!isSingleItem)
 					{
 						if (animator != null)
