@@ -46,7 +46,7 @@ public class CroissantGPManager : Singleton<CroissantGPManager>
 
     public GameObject[] CocoaMachineGO;
 
-    private const float initialPattyCookingTime = 7f, initialSausageCookingTime = 7f;
+    private const float initialCroissantCookingTime = 7f, initialCustardCookingTime = 7f;
 
     public CroissantBinController[] TableBinGO;
 
@@ -188,7 +188,7 @@ public class CroissantGPManager : Singleton<CroissantGPManager>
         }
 
         int CroissantTimerCurrentUpgradeLevel = StoreController.Instance.StoreItemArray[UpdateCroissantTimerQuantityBurner.GetComponent<StoreItems>().ID].CurrentUpgradeLevel;
-        int CroissantStovesCurrentUpgradeLevel = StoreController.Instance.StoreItemArray[UpdateCustardTimerQuantityBurner.GetComponent<StoreItems>().ID].CurrentUpgradeLevel;
+        int CustardTimerCurrentUpgradeLevel = StoreController.Instance.StoreItemArray[UpdateCustardTimerQuantityBurner.GetComponent<StoreItems>().ID].CurrentUpgradeLevel;
 
         // Insta-cook sets both cooking times to 0 first; each branch below changes a time only
         // when the boost is off.
@@ -223,35 +223,34 @@ public class CroissantGPManager : Singleton<CroissantGPManager>
             {
                 // With no upgrade the cook time falls back to the 7-second constant and BurnTime
                 // keeps whatever it already holds.
-                UpdateCroissantTimer.GetComponent<CroissantCookingController>().TotalCookingTime = initialPattyCookingTime;
+                UpdateCroissantTimer.GetComponent<CroissantCookingController>().TotalCookingTime = initialCroissantCookingTime;
             }
         }
-        // Despite its name, this level comes from the custard upgrade item and drives the custard
-        // stoves.
-        if (CroissantStovesCurrentUpgradeLevel > 0)
+        // This level comes from the custard upgrade item and drives the custard stoves.
+        if (CustardTimerCurrentUpgradeLevel > 0)
         {
             if (!BoostController.isInstaCookActive)
             {
-                UpdateCustardTimer.GetComponent<CroissantCookingController>().TotalCookingTime = StoreController.Instance.StoreItemArray[UpdateCustardTimerQuantityBurner.GetComponent<StoreItems>().ID].upgrade[CroissantStovesCurrentUpgradeLevel - 1].subItem[0].amount;
+                UpdateCustardTimer.GetComponent<CroissantCookingController>().TotalCookingTime = StoreController.Instance.StoreItemArray[UpdateCustardTimerQuantityBurner.GetComponent<StoreItems>().ID].upgrade[CustardTimerCurrentUpgradeLevel - 1].subItem[0].amount;
             }
             Debug.Log("Stove Burn Time :::: ");
-            UpdateCustardTimer.GetComponent<CroissantCookingController>().BurnTime = StoreController.Instance.StoreItemArray[UpdateCustardTimerQuantityBurner.GetComponent<StoreItems>().ID].upgrade[CroissantStovesCurrentUpgradeLevel - 1].subItem[2].amount;
-            if (CroissantStovesCurrentUpgradeLevel == 1)
+            UpdateCustardTimer.GetComponent<CroissantCookingController>().BurnTime = StoreController.Instance.StoreItemArray[UpdateCustardTimerQuantityBurner.GetComponent<StoreItems>().ID].upgrade[CustardTimerCurrentUpgradeLevel - 1].subItem[2].amount;
+            if (CustardTimerCurrentUpgradeLevel == 1)
             {
-                UpdateCustardStovesQuantity[CroissantStovesCurrentUpgradeLevel - 1].SetActive(true);
+                UpdateCustardStovesQuantity[CustardTimerCurrentUpgradeLevel - 1].SetActive(true);
             }
-            else if (CroissantStovesCurrentUpgradeLevel == 2)
+            else if (CustardTimerCurrentUpgradeLevel == 2)
             {
-                UpdateCustardStovesQuantity[CroissantStovesCurrentUpgradeLevel - 1].SetActive(true);
-                UpdateCustardStovesQuantity[CroissantStovesCurrentUpgradeLevel - 2].SetActive(true);
+                UpdateCustardStovesQuantity[CustardTimerCurrentUpgradeLevel - 1].SetActive(true);
+                UpdateCustardStovesQuantity[CustardTimerCurrentUpgradeLevel - 2].SetActive(true);
 
             }
         }
-        else if (CroissantStovesCurrentUpgradeLevel == 0)
+        else if (CustardTimerCurrentUpgradeLevel == 0)
         {
             if (!BoostController.isInstaCookActive)
             {
-                UpdateCustardTimer.GetComponent<CroissantCookingController>().TotalCookingTime = initialSausageCookingTime;
+                UpdateCustardTimer.GetComponent<CroissantCookingController>().TotalCookingTime = initialCustardCookingTime;
             }
         }
 
