@@ -303,10 +303,10 @@ public class SteakGpManager : Singleton<SteakGpManager> {
         // GPTableItemUpgrade needs level + 1 entries, and level 0 keeps the scene sprite.
         for (int i = 0; i < SteakBinGO.Length; i++) {
             if(SteakBinGO[i]._StoreItems != null) {
-                int steakBun = StoreController.Instance.StoreItemArray[SteakBinGO[i]._StoreItems.ID].CurrentUpgradeLevel;
-                Debug.Log("STEAK BIN ITEMS ::: CURRENT UPGRADE LEVEL ::: " + steakBun);
-                if (steakBun > 0) {
-                    SteakBinGO[i].GetComponent<SpriteRenderer>().sprite = SteakBinGO[i]._StoreItems.GPTableItemUpgrade[steakBun];
+                int steakBinLevel = StoreController.Instance.StoreItemArray[SteakBinGO[i]._StoreItems.ID].CurrentUpgradeLevel;
+                Debug.Log("STEAK BIN ITEMS ::: CURRENT UPGRADE LEVEL ::: " + steakBinLevel);
+                if (steakBinLevel > 0) {
+                    SteakBinGO[i].GetComponent<SpriteRenderer>().sprite = SteakBinGO[i]._StoreItems.GPTableItemUpgrade[steakBinLevel];
                 }
             }
         }
