@@ -232,7 +232,7 @@ public class CommonManager:Singleton<CommonManager>
         float y=9;
 
 		//Create Customer
-        GameObject go = (GameObject)Instantiate(tempCustomer);
+        GameObject go = Instantiate(tempCustomer);
         // Setting parent without worldPositionStays keeps the world position, so the localPosition
         // set next is what places the customer on the table.
         go.transform.parent = TableBg.transform;
