@@ -561,7 +561,6 @@ public class Context : Singleton<Context>
 	Image timerFillImg;
 	IEnumerator TargetTimer()
 	{
-		var t = 1f;
 		var timerCount = TopBarController.Instance.CountDown;
 		timerFillImg = TopBarController.Instance.targetTypeIcon.transform.GetChild(0).GetComponent<Image>();
 		TopBarController.Instance.isTimer = false;
