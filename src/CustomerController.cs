@@ -526,8 +526,8 @@ public class CustomerController : MonoBehaviour
         // out, not when served.
         if (!isServed && currentCustomerPatience <= 0)
         {
-            if (MyConstants.CATEGORY == "Donut" || BonusLevelController.Instance.isBonusLevel ||
-                MyConstants.CATEGORY == "Burger" || MyConstants.CATEGORY == "Breakfast" || MyConstants.CATEGORY == "Steak" || MyConstants.CATEGORY == "Christmas")
+            if (MyConstants.CATEGORY == MyConstants.CATEGORY_DONUT || BonusLevelController.Instance.isBonusLevel ||
+                MyConstants.CATEGORY == MyConstants.CATEGORY_BURGER || MyConstants.CATEGORY == MyConstants.CATEGORY_BREAKFAST || MyConstants.CATEGORY == MyConstants.CATEGORY_STEAK || MyConstants.CATEGORY == MyConstants.CATEGORY_CHRISTMAS)
             {
                 Singleton<CommonManager>.Instance.CheckForLevelCompletion("customerLost");
             }
@@ -565,8 +565,8 @@ public class CustomerController : MonoBehaviour
                             Singleton<CommonManager>.Instance.CheckForLevelCompletion("nothing");
                         }
                     }
-                    if (MyConstants.CATEGORY == "Donut" || BonusLevelController.Instance.isBonusLevel ||
-                       MyConstants.CATEGORY == "Burger" || MyConstants.CATEGORY == "Breakfast" || MyConstants.CATEGORY == "Steak" || MyConstants.CATEGORY == "Christmas")
+                    if (MyConstants.CATEGORY == MyConstants.CATEGORY_DONUT || BonusLevelController.Instance.isBonusLevel ||
+                       MyConstants.CATEGORY == MyConstants.CATEGORY_BURGER || MyConstants.CATEGORY == MyConstants.CATEGORY_BREAKFAST || MyConstants.CATEGORY == MyConstants.CATEGORY_STEAK || MyConstants.CATEGORY == MyConstants.CATEGORY_CHRISTMAS)
                     {
                         // Release order matters: the seat is freed, the customer is dropped from
                         // the active list, its going-out layer is returned to the pool taken in
@@ -600,8 +600,8 @@ public class CustomerController : MonoBehaviour
                             Singleton<CommonManager>.Instance.CheckForLevelCompletion("nothing");
                         }
                     }
-                    if (MyConstants.CATEGORY == "Donut" || BonusLevelController.Instance.isBonusLevel ||
-                       MyConstants.CATEGORY == "Burger" || MyConstants.CATEGORY == "Breakfast" || MyConstants.CATEGORY == "Steak" || MyConstants.CATEGORY == "Christmas")
+                    if (MyConstants.CATEGORY == MyConstants.CATEGORY_DONUT || BonusLevelController.Instance.isBonusLevel ||
+                       MyConstants.CATEGORY == MyConstants.CATEGORY_BURGER || MyConstants.CATEGORY == MyConstants.CATEGORY_BREAKFAST || MyConstants.CATEGORY == MyConstants.CATEGORY_STEAK || MyConstants.CATEGORY == MyConstants.CATEGORY_CHRISTMAS)
                     {
                         Singleton<CommonManager>.Instance.availableSeatForCustomers[mySeat] = true;
                         Singleton<CommonManager>.Instance.CurrentlyAvailableCustomers.Remove(this);
