@@ -754,7 +754,7 @@ public class CommonManager:Singleton<CommonManager>
         Target = target;
         Singleton<CommonManager>.Instance.testTxt.text = Singleton<CommonManager>.Instance.testTxt.text + "D6";
         Debug.Log("Constraint Enum Value :::: " + MyConstants.TargetTypeConstraintsEnum);
-        if (MyConstants.TargetTypeConstraintsEnum != 0)
+        if (MyConstants.TargetTypeConstraintsEnum != Helper.TargetTypeConstraintsEnum.FALSE)
         {
             Context.CheckForLevelFail(MyConstants.TargetTypeConstraintsEnum, target, true);
         }

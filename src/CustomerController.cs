@@ -430,7 +430,7 @@ public class CustomerController : MonoBehaviour
         {
             patienceBarFillFG.enabled = false;
 
-            if (MyConstants.TargetTypeConstraintsEnum != 0)
+            if (MyConstants.TargetTypeConstraintsEnum != Helper.TargetTypeConstraintsEnum.FALSE)
             {
                 Context.ConstraintsLevelFail(MyConstants.TargetTypeConstraintsEnum);
             }
