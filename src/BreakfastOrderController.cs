@@ -344,7 +344,7 @@ public class BreakfastOrderController : MonoBehaviour
 
                                             // Target type 3 counts whole customers. Other target
                                             // types count each served item.
-                                            if (MyConstants.TargetTypeProgressUpdateEnum != 3)
+                                            if (MyConstants.TargetTypeProgressUpdateEnum != MyConstants.TargetTypeProgressUpdate.OnComboCompletion)
                                             {
                                                 Debug.Log("8867");
                                                 Context.ProgressUpdate(MyConstants.TargetTypeProgressUpdateEnum, this.gameObject, tempCustomers[i]);
@@ -356,7 +356,7 @@ public class BreakfastOrderController : MonoBehaviour
                                             tempCustomers[i].RefillCustomerPatienceBar();
                                             if (tempCustomers[i].orderServingCount == 0)
                                             {
-                                                if (MyConstants.TargetTypeProgressUpdateEnum == 3)
+                                                if (MyConstants.TargetTypeProgressUpdateEnum == MyConstants.TargetTypeProgressUpdate.OnComboCompletion)
                                                 {
                                                     Context.ProgressUpdate(MyConstants.TargetTypeProgressUpdateEnum, this.gameObject, tempCustomers[i]);
                                                 }

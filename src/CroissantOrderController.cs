@@ -347,7 +347,7 @@ public class CroissantOrderController : MonoBehaviour
                                             // Target type 3 counts progress once per fully served
                                             // customer. Every other type counts once per served
                                             // item.
-                                            if (MyConstants.TargetTypeProgressUpdateEnum != 3)
+                                            if (MyConstants.TargetTypeProgressUpdateEnum != MyConstants.TargetTypeProgressUpdate.OnComboCompletion)
                                             {
                                                 Debug.Log("8867");
                                                 Context.ProgressUpdate(MyConstants.TargetTypeProgressUpdateEnum, gameObject, Avail_Customers[k]);
@@ -357,7 +357,7 @@ public class CroissantOrderController : MonoBehaviour
                                             // made happy and settled.
                                             if (Avail_Customers[k].orderServingCount == 0)
                                             {
-                                                if (MyConstants.TargetTypeProgressUpdateEnum == 3)
+                                                if (MyConstants.TargetTypeProgressUpdateEnum == MyConstants.TargetTypeProgressUpdate.OnComboCompletion)
                                                 {
                                                     Context.ProgressUpdate(MyConstants.TargetTypeProgressUpdateEnum, gameObject, Avail_Customers[k]);
                                                 }

@@ -264,7 +264,7 @@ public class DrinkOrderController : MonoBehaviour
                             currentCustomerPos = currentlyAvailableCustomers[i].transform.position;
                             // Progress type 3 is counted per finished customer below; every other
                             // type counts each served item.
-                            if (MyConstants.TargetTypeProgressUpdateEnum != 3)
+                            if (MyConstants.TargetTypeProgressUpdateEnum != MyConstants.TargetTypeProgressUpdate.OnComboCompletion)
                             {
                                 Debug.Log("DC : 8867");
                                 Context.ProgressUpdate(MyConstants.TargetTypeProgressUpdateEnum, _HoldersDetails[0].holderNo[k].holderGO, currentlyAvailableCustomers[i]);
@@ -274,7 +274,7 @@ public class DrinkOrderController : MonoBehaviour
                             // customer is settled.
                             if (currentlyAvailableCustomers[i].orderServingCount == 0)
                             {
-                                if (MyConstants.TargetTypeProgressUpdateEnum == 3)
+                                if (MyConstants.TargetTypeProgressUpdateEnum == MyConstants.TargetTypeProgressUpdate.OnComboCompletion)
                                 {
                                     Context.ProgressUpdate(MyConstants.TargetTypeProgressUpdateEnum, _HoldersDetails[0].holderNo[k].holderGO, currentlyAvailableCustomers[i]);
                                 }

@@ -376,7 +376,7 @@ void Awake ()
 										// With TargetTypeProgressUpdateEnum 3, progress counts
 										// once per fully served customer. Any other value counts
 										// each served item.
-										if(MyConstants.TargetTypeProgressUpdateEnum != 3){
+										if(MyConstants.TargetTypeProgressUpdateEnum != MyConstants.TargetTypeProgressUpdate.OnComboCompletion){
 											Debug.Log("8867");
 											Context.ProgressUpdate(MyConstants.TargetTypeProgressUpdateEnum,gameObject,sortedList[i]);
 										}
@@ -386,7 +386,7 @@ void Awake ()
 										// leaves happy.
 										if(sortedList[i].orderServingCount == 0){
 										
-											if(MyConstants.TargetTypeProgressUpdateEnum == 3)
+											if(MyConstants.TargetTypeProgressUpdateEnum == MyConstants.TargetTypeProgressUpdate.OnComboCompletion)
 											{
 												Context.ProgressUpdate(MyConstants.TargetTypeProgressUpdateEnum,gameObject,sortedList[i]);
 											}

@@ -201,7 +201,7 @@ public class SingleTapOrderController : Singleton<SingleTapOrderController>
                                             // Target type 3 reports progress only when a
                                             // customer's whole order is done; every other type
                                             // reports each dish served.
-                                            if (MyConstants.TargetTypeProgressUpdateEnum != 3)
+                                            if (MyConstants.TargetTypeProgressUpdateEnum != MyConstants.TargetTypeProgressUpdate.OnComboCompletion)
                                             {
                                                 Debug.Log("8867");
 
@@ -210,7 +210,7 @@ public class SingleTapOrderController : Singleton<SingleTapOrderController>
                                             customerControllers[i].RefillCustomerPatienceBar();
                                             if (customerControllers[i].orderServingCount == 0)
                                             {
-                                                if (MyConstants.TargetTypeProgressUpdateEnum == 3)
+                                                if (MyConstants.TargetTypeProgressUpdateEnum == MyConstants.TargetTypeProgressUpdate.OnComboCompletion)
                                                 {
                                                     Context.ProgressUpdate(MyConstants.TargetTypeProgressUpdateEnum, this.gameObject, customerControllers[i]);
                                                 }

@@ -262,7 +262,7 @@ public class ValentineOrderController : MonoBehaviour
 											// Target type 3 counts whole customers and not single
 											// orders, so its progress is updated only when the
 											// customer's last order is served.
-											if (MyConstants.TargetTypeProgressUpdateEnum != 3)
+											if (MyConstants.TargetTypeProgressUpdateEnum != MyConstants.TargetTypeProgressUpdate.OnComboCompletion)
 											{
 												Debug.Log("8867");
 												Context.ProgressUpdate(MyConstants.TargetTypeProgressUpdateEnum, gameObject, allCustomers[i]);
@@ -270,7 +270,7 @@ public class ValentineOrderController : MonoBehaviour
 											allCustomers[i].RefillCustomerPatienceBar();
 											if (allCustomers[i].orderServingCount == 0)
 											{
-												if (MyConstants.TargetTypeProgressUpdateEnum == 3)
+												if (MyConstants.TargetTypeProgressUpdateEnum == MyConstants.TargetTypeProgressUpdate.OnComboCompletion)
 												{
 													Context.ProgressUpdate(MyConstants.TargetTypeProgressUpdateEnum, gameObject, allCustomers[i]);
 												}
