@@ -232,7 +232,7 @@ public class CommonManager:Singleton<CommonManager>
         float y=9;
 
 		//Create Customer
-        GameObject go = (GameObject)Instantiate(tempCustomer);
+        GameObject go = Instantiate(tempCustomer);
         // Setting parent without worldPositionStays keeps the world position, so the localPosition
         // set next is what places the customer on the table.
         go.transform.parent = TableBg.transform;
@@ -754,7 +754,7 @@ public class CommonManager:Singleton<CommonManager>
         Target = target;
         Singleton<CommonManager>.Instance.testTxt.text = Singleton<CommonManager>.Instance.testTxt.text + "D6";
         Debug.Log("Constraint Enum Value :::: " + MyConstants.TargetTypeConstraintsEnum);
-        if (MyConstants.TargetTypeConstraintsEnum != 0)
+        if (MyConstants.TargetTypeConstraintsEnum != Helper.TargetTypeConstraintsEnum.FALSE)
         {
             Context.CheckForLevelFail(MyConstants.TargetTypeConstraintsEnum, target, true);
         }

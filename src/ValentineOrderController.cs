@@ -128,8 +128,8 @@ public class ValentineOrderController : MonoBehaviour
 				{
 					// The served item flies to two units above the customer who was matched in
 					// CheckForOrderServing, which sets currentCustomerPos.
-					Vector3 spawnPos = new Vector3(0, 2, 0);
-					Vector3 finalPos = currentCustomerPos + spawnPos;
+					Vector3 offset = new Vector3(0, 2, 0);
+					Vector3 finalPos = currentCustomerPos + offset;
 					if (!isSingleItem)
 					{
 						if (animator != null)
@@ -262,7 +262,7 @@ public class ValentineOrderController : MonoBehaviour
 											// Target type 3 counts whole customers and not single
 											// orders, so its progress is updated only when the
 											// customer's last order is served.
-											if (MyConstants.TargetTypeProgressUpdateEnum != 3)
+											if (MyConstants.TargetTypeProgressUpdateEnum != MyConstants.TargetTypeProgressUpdate.OnComboCompletion)
 											{
 												Debug.Log("8867");
 												Context.ProgressUpdate(MyConstants.TargetTypeProgressUpdateEnum, gameObject, allCustomers[i]);
@@ -270,7 +270,7 @@ public class ValentineOrderController : MonoBehaviour
 											allCustomers[i].RefillCustomerPatienceBar();
 											if (allCustomers[i].orderServingCount == 0)
 											{
-												if (MyConstants.TargetTypeProgressUpdateEnum == 3)
+												if (MyConstants.TargetTypeProgressUpdateEnum == MyConstants.TargetTypeProgressUpdate.OnComboCompletion)
 												{
 													Context.ProgressUpdate(MyConstants.TargetTypeProgressUpdateEnum, gameObject, allCustomers[i]);
 												}
