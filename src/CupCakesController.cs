@@ -229,7 +229,7 @@ public class CupCakesController : Singleton<CupCakesController>
                 if (Count_ + 1 < _cupCakeDetails.Length)
                 {
                     Debug.Log("Cup Cakes Length ::: " + _cupCakeDetails.Length);
-                    ((Text)_cupCakeDetails[Count_ + 1].IncrementQuantityCountTxt).gameObject.SetActive(true);
+                    _cupCakeDetails[Count_ + 1].IncrementQuantityCountTxt.gameObject.SetActive(true);
                     // The current tier's spoons, which UpgradeCupCakeLayOut charges for the next tier.
                     SpoonsReqTxt.text = (_cupCakeDetails[Count_].SpoonCount).ToString();
                 }

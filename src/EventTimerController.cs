@@ -55,7 +55,7 @@ public class EventTimerController : MonoBehaviour
         }
         else if (bInit == true)
         {
-            PausedTime = (float)((TimeSpan)System.DateTime.Now.Subtract(pausedTime)).TotalSeconds;
+            PausedTime = (float)System.DateTime.Now.Subtract(pausedTime).TotalSeconds;
         }
     }
 }
