@@ -44,8 +44,7 @@ public class CoinController : MonoBehaviour
     {
         Vector3 position = Singleton<TopBarController>.Instance.topBarCoin.transform.position;
         // The coin counter's world position is already the target of the (non-local) move.
-        Vector3 position2 = position;
-        iTween.MoveTo(gameObject, iTween.Hash("position", position2, "time", 0.5f, "easetype", iTween.EaseType.easeInCubic, "islocal", false, "delay", 0f, "ignoretimescale", true));
+        iTween.MoveTo(gameObject, iTween.Hash("position", position, "time", 0.5f, "easetype", iTween.EaseType.easeInCubic, "islocal", false, "delay", 0f, "ignoretimescale", true));
         // ignoretimescale keeps the tweens running while the game is paused.
         iTween.ScaleTo(gameObject, iTween.Hash("scale", Vector3.zero, "time", 0.8f, "easetype", iTween.EaseType.easeInBack, "islocal", false, "delay", 0f, "ignoretimescale", true));
         // Destruction after 0.5 seconds matches the move time and cuts the 0.8 second shrink
