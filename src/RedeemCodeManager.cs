@@ -324,19 +324,19 @@ public class RedeemCodeManager : MonoBehaviour
         {
             //load from new yrk, currency config
             splitStr[1] = "CurrencyConfig";
-            splitStr[2] = "NewYorkConfigs";
+            splitStr[2] = NewYorkConfigName;
         }
         //LevelsConfig or Paris
         else if (firstCharString == "L" && parentFolder == "N1")
         {
             splitStr[1] = "LevelsConfig";
-            splitStr[2] = "NewYorkConfigs";
+            splitStr[2] = NewYorkConfigName;
         }
         else if (firstCharString == "S" && parentFolder == "N1")
         {
             //load store items config
             splitStr[1] = "StoreItemConfig";
-            splitStr[2] = "NewYorkConfigs";
+            splitStr[2] = NewYorkConfigName;
         }
 
         else if (firstCharString == "C" && parentFolder == "P2")
