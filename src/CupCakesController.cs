@@ -128,13 +128,13 @@ public class CupCakesController : Singleton<CupCakesController>
        
         Debug.Log("Upgrade Count ::: " + CurrencyController.Instance.CurrentCupCakeUpgradeCount);
         YouHaveTxt.text = "You Own : " + CurrencyController.Instance.CupCakeCount + "/25";
-        int Count_ = CurrencyController.Instance.CurrentCupCakeUpgradeCount;
-        // Compares against Length - 1 because the next tier is read at Count_ + 1; at the last
-        // tier the upgrade button is hidden.
-        if (Count_ < _cupCakeDetails.Length - 1)
+        int upgradeCount = CurrencyController.Instance.CurrentCupCakeUpgradeCount;
+        // Compares against Length - 1 because the next tier is read at upgradeCount + 1; at the
+        // last tier the upgrade button is hidden.
+        if (upgradeCount < _cupCakeDetails.Length - 1)
         {
-            BeforeUpgradeTxt.text = (_cupCakeDetails[Count_].IncrementQuantityCount).ToString();
-            AfterUpgradeTxt.text = (_cupCakeDetails[Count_ + 1].IncrementQuantityCount).ToString();
+            BeforeUpgradeTxt.text = (_cupCakeDetails[upgradeCount].IncrementQuantityCount).ToString();
+            AfterUpgradeTxt.text = (_cupCakeDetails[upgradeCount + 1].IncrementQuantityCount).ToString();
         }
         else
         {
@@ -166,48 +166,48 @@ public class CupCakesController : Singleton<CupCakesController>
 
     public void UpgradeCupCakeLayOut()
     {
-        int Count_ = CurrencyController.Instance.CurrentCupCakeUpgradeCount;
-        int CupCake_Delivery_Count = CurrencyController.Instance.CupCakeDeliveryCount;
-        Debug.Log("HERE::::" + Count_ + " ->" + _cupCakeDetails.Length);
+        int upgradeCount = CurrencyController.Instance.CurrentCupCakeUpgradeCount;
+        int deliveryCount = CurrencyController.Instance.CupCakeDeliveryCount;
+        Debug.Log("HERE::::" + upgradeCount + " ->" + _cupCakeDetails.Length);
 
-        // Count_ indexes the array before any bounds check, so the saved upgrade count must stay
-        // below _cupCakeDetails.Length.
-        if (CurrencyController.Instance.Spoons >= _cupCakeDetails[Count_].SpoonCount)
+        // upgradeCount indexes the array before any bounds check, so the saved upgrade count must
+        // stay below _cupCakeDetails.Length.
+        if (CurrencyController.Instance.Spoons >= _cupCakeDetails[upgradeCount].SpoonCount)
         {
-            if (Count_ < _cupCakeDetails.Length)
+            if (upgradeCount < _cupCakeDetails.Length)
             {
                 // Every pass writes the same text, so the loop result equals a single assignment
                 // of the next tier's cost.
-                for (int i = 0; i <= Count_; i++)
+                for (int i = 0; i <= upgradeCount; i++)
                 {
-                    if (Count_ + 1 < _cupCakeDetails.Length)
+                    if (upgradeCount + 1 < _cupCakeDetails.Length)
                     {
-                        SpoonsReqTxt.text = (_cupCakeDetails[Count_ + 1].SpoonCount).ToString();
+                        SpoonsReqTxt.text = (_cupCakeDetails[upgradeCount + 1].SpoonCount).ToString();
                     }
                 }
-                // The cost of the current tier is paid even at the last tier, where Count_ does
-                // not advance.
-                CurrencyController.Instance.SubtractSpoons(_cupCakeDetails[Count_].SpoonCount, true);
+                // The cost of the current tier is paid even at the last tier, where upgradeCount
+                // does not advance.
+                CurrencyController.Instance.SubtractSpoons(_cupCakeDetails[upgradeCount].SpoonCount, true);
                 
                 // At the last tier neither the tier nor the delivery count grows, capping delivery
                 // at the final tier.
-                if (Count_ < _cupCakeDetails.Length - 1)
+                if (upgradeCount < _cupCakeDetails.Length - 1)
                 {
-                    Count_ += 1;
-                    CupCake_Delivery_Count += 1;
-                    Debug.Log("Cup Cake Delivery Count :::: " + CupCake_Delivery_Count);
+                    upgradeCount += 1;
+                    deliveryCount += 1;
+                    Debug.Log("Cup Cake Delivery Count :::: " + deliveryCount);
                 }
-                Debug.Log("UPGRADE COUNT :::" + Count_);
+                Debug.Log("UPGRADE COUNT :::" + upgradeCount);
                 // Upgrade count is passed with false and delivery count with true; the second
                 // call's flag differs from the first.
-                CurrencyController.Instance.AddCupCakesUpgradeCount(Count_, false);
-                CurrencyController.Instance.AddCupCakesDeliveryCount(CupCake_Delivery_Count, true);
+                CurrencyController.Instance.AddCupCakesUpgradeCount(upgradeCount, false);
+                CurrencyController.Instance.AddCupCakesDeliveryCount(deliveryCount, true);
                 SelectionManager.Instance.UpdateSpoonsText();
                 UpdatePopUpLayOut();
             }
 
         }
-        else if (canCallShop && CurrencyController.Instance.Spoons < _cupCakeDetails[Count_].SpoonCount)
+        else if (canCallShop && CurrencyController.Instance.Spoons < _cupCakeDetails[upgradeCount].SpoonCount)
         {
             PopupAnimation.Instance.PopUpMoveIn(OutOfSpoonsPanel.transform.GetChild(0).gameObject);
         }
@@ -219,31 +219,31 @@ public class CupCakesController : Singleton<CupCakesController>
     /// </summary>
     public void LoadCupCakeLayOut()
     {
-        int Count_ = CurrencyController.Instance.CurrentCupCakeUpgradeCount;
-        if (Count_ < _cupCakeDetails.Length && Count_ > 0)
+        int upgradeCount = CurrencyController.Instance.CurrentCupCakeUpgradeCount;
+        if (upgradeCount < _cupCakeDetails.Length && upgradeCount > 0)
         {
             Debug.Log("HERE ::: 123");
-            for (int i = 0; i <= Count_; i++)
+            for (int i = 0; i <= upgradeCount; i++)
             {
                 Debug.Log("HERE ::: 456");
-                if (Count_ + 1 < _cupCakeDetails.Length)
+                if (upgradeCount + 1 < _cupCakeDetails.Length)
                 {
                     Debug.Log("Cup Cakes Length ::: " + _cupCakeDetails.Length);
-                    _cupCakeDetails[Count_ + 1].IncrementQuantityCountTxt.gameObject.SetActive(true);
+                    _cupCakeDetails[upgradeCount + 1].IncrementQuantityCountTxt.gameObject.SetActive(true);
                     // The current tier's spoons, which UpgradeCupCakeLayOut charges for the next tier.
-                    SpoonsReqTxt.text = (_cupCakeDetails[Count_].SpoonCount).ToString();
+                    SpoonsReqTxt.text = (_cupCakeDetails[upgradeCount].SpoonCount).ToString();
                 }
             }
-            ProductionCountTxt.text = "Every "+_cupCakeDetails[Count_].ProductionTime+" Hours";
-            _cupCakeDetails[Count_].UpgradeTicker.SetActive(true);
+            ProductionCountTxt.text = "Every "+_cupCakeDetails[upgradeCount].ProductionTime+" Hours";
+            _cupCakeDetails[upgradeCount].UpgradeTicker.SetActive(true);
             // Hides the previous tier's ticker so only the current tier shows one.
-            if (Count_ != 0)
+            if (upgradeCount != 0)
             {
-                _cupCakeDetails[Count_ - 1].UpgradeTicker.SetActive(false);
+                _cupCakeDetails[upgradeCount - 1].UpgradeTicker.SetActive(false);
             }
-            BoxImg.sprite = _cupCakeDetails[Count_].CupCakeBoxSPR;
+            BoxImg.sprite = _cupCakeDetails[upgradeCount].CupCakeBoxSPR;
             // At the final tier there is nothing to buy, so the upgrade button is hidden.
-            if (Count_ == _cupCakeDetails.Length - 1)
+            if (upgradeCount == _cupCakeDetails.Length - 1)
             {
                 IncreaseDeliveryAmountBtn.SetActive(false);
             }
