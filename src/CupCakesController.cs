@@ -100,7 +100,7 @@ public class CupCakesController : Singleton<CupCakesController>
     {
         int commentCardCount = CurrencyController.Instance.CommentCardCount;
         cardGotCountTxt.text = "You Have " + commentCardCount.ToString();
-        cardsGotCountCardsTxt.text = " /" + 18 + " Cards";
+        cardsGotCountCardsTxt.text = " /" + unlockCupCakeCardCount + " Cards";
         cardFindCountTxt.text = "Find";
     }
 
@@ -149,7 +149,7 @@ public class CupCakesController : Singleton<CupCakesController>
     {
         int commentCardCount = CurrencyController.Instance.CommentCardCount;
         cardGotCountTxt.text = "You Have " + commentCardCount.ToString();
-        cardsGotCountCardsTxt.text = " /"  + 18 + " Cards";
+        cardsGotCountCardsTxt.text = " /"  + unlockCupCakeCardCount + " Cards";
         cardFindCountTxt.text = "Find";
         CupCakesPanelParent.SetActive(true);
         CupCakesPanel.SetActive(true);
@@ -253,9 +253,8 @@ public class CupCakesController : Singleton<CupCakesController>
     public void CupCakesBuildingUpgrade()
     {
         Debug.Log("Comment Card Count ::: " + CurrencyController.Instance.CommentCardCount);
-        // 18 cards unlock the bakery; unlockCupCakeCardCount holds the same value but this check
-        // uses the literal.
-        if (CurrencyController.Instance.CommentCardCount >= 18)
+        // unlockCupCakeCardCount (18) cards unlock the bakery.
+        if (CurrencyController.Instance.CommentCardCount >= unlockCupCakeCardCount)
         {
             CupCakesTopBarGO.SetActive(true);
             CupCakesTopBarGOLock.SetActive(false);
