@@ -86,7 +86,7 @@ public class SelectionManager : Singleton<SelectionManager>
 
     public float TotalLevels = 110;
 
-    #region Validation
+    #region Event pop-up
 
     public int valentinEventMaxLevels;
     public static bool canBringEventPopUp;
@@ -97,7 +97,7 @@ public class SelectionManager : Singleton<SelectionManager>
     public bool checkForPop;
     #endregion
 
-    #region Validation
+    #region Rewarded video and in-app purchase
 
     public GameObject RewardedGO;
     public Text rewardedTestTxt;
@@ -113,7 +113,7 @@ public class SelectionManager : Singleton<SelectionManager>
     public int time = 0;
     #endregion
 
-    #region Validation
+    #region Level popup buttons and boost tutorials
 
     public GameObject UpgradeParent;
     public GameObject comingSoonPanel;
@@ -131,7 +131,7 @@ public class SelectionManager : Singleton<SelectionManager>
     public GameObject EventButtonGO;
     #endregion
 
-    #region Validation
+    #region Level popup cards
 
     public GameObject[] levelPopUpCardImages;
 
@@ -167,14 +167,14 @@ public class SelectionManager : Singleton<SelectionManager>
     }
 
 
-    #region Validation
+    #region Snap Scroll Rect
 
     [Header("Snap Scroll Rect")]
     public ScrollRect scroll;
 
     #endregion
 
-    #region Validation
+    #region Target Description
 
     [Header("Target Description")]
     bool isGoalDescriptionShown = false, isConstraintDescriptionShown = false;
@@ -224,7 +224,7 @@ public class SelectionManager : Singleton<SelectionManager>
 
     }
 
-    #region Validation
+    #region Event pop-up
 
     public GameObject ChristmasLoadingScreen;
 
