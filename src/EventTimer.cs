@@ -14,8 +14,7 @@ public class EventTimer : Singleton<HeartsController>
 
     private void Update()
     {
-        double deltaTime = EventTimerController.deltaTime;
-        timeRemaining -= deltaTime;
+        timeRemaining -= EventTimerController.deltaTime;
         // Zeroed after each frame's delta is subtracted.
         EventTimerController.timeAfterLastRun = 0;
         if (timeRemaining < 0)
