@@ -269,7 +269,6 @@ public class CookingController : MonoBehaviour
 
 				holderInfoo.gameObject.GetComponent<Collider2D>().enabled = true;
 
-				Transform CookingHolder = GetComponent<CookingController>().CookingHolderRef;
 				holderInfoo.deliveryQueueItemsOfHolder++;
 				// The served prefab needs an IngredientController; its factoryID goes into the
 				// holder's queue to be matched when the order is served.

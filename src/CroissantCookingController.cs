@@ -187,7 +187,6 @@ public class CroissantCookingController : MonoBehaviour
                     t.localRotation = Quaternion.identity;
                     CommonManager.Instance.JellyAnimation(t.transform.parent.gameObject);
                     holderInfoo.gameObject.GetComponent<Collider2D>().enabled = true;
-                    Transform t2 = this.GetComponent<CroissantCookingController>().CookingHolderRef;
 
                     // Counter and content list grow together; anything taking items off the queue
                     // should shrink both.

@@ -92,7 +92,6 @@ public class CupCakesController : Singleton<CupCakesController>
     }
     public void UpdateCupCakeScreen()
     {
-        int currentCount = CurrencyController.Instance.CupCakeCount;
         UpdateCardPopUp();
     }
 

@@ -29,7 +29,6 @@ public class DailyRewardTimer : MonoBehaviour
         // the panel.
         if (MyUtils.GetBool("CannotRunRewardTimer") == false) {
             Debug.Log ("CannotRunRewardTimer ::::: false");
-            float origTimeRemain = timeRemaining - dt;
             timeRemaining -= dt;
 
             Debug.Log("DAILY REWARD TIME REMAINING ::::: " + timeRemaining);

@@ -391,12 +391,6 @@ public class EventSelectionManager : Singleton<EventSelectionManager>
             videoResult = "rewardEnergy";
             GetAdReward("rewardEnergy");
         }
-
-        System.TimeSpan timinng = System.TimeSpan.FromSeconds(time);
-        string str = string.Format("{0:D2}:{1:D2}:{2:D2}",
-                        timinng.Hours,
-                        timinng.Minutes,
-                        timinng.Seconds);
     }
     public void GetAdReward(string videoResultSTR)
     {

@@ -39,7 +39,6 @@ public class InfiniteEnergy : Singleton<InfiniteEnergy>
             }
                 
 
-            float temp = timeRemaining - timePassed;
             timeRemaining -= timePassed;
             // Resetting this every frame while the mode is active keeps the shared event timer at
             // zero.

@@ -32,7 +32,6 @@ public class MyUtils : MonoBehaviour
         else
         {
             string path = Application.dataPath;
-            string path2 = Application.persistentDataPath;
             path = path.Substring(0, path.LastIndexOf('/'));
             return Path.Combine(path, filename);
         }

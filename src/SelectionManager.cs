@@ -565,13 +565,6 @@ public class SelectionManager : Singleton<SelectionManager>
             GetAdReward("rewardEnergy");
         }
 
-        
-        #region Remaining Time Lives Replenish
-
-        // The formatted string is built every frame but never used.
-        TimeSpan t = TimeSpan.FromSeconds(time);
-        string timeString = string.Format("{0:D2}:{1:D2}:{2:D2}", t.Hours, t.Minutes, t.Seconds);
-        #endregion
     }
 
     public void GetAdReward(string videoResultSTR)

@@ -275,7 +275,6 @@ public class SteakCookingController : MonoBehaviour {
                 // bounces.
                 Singleton<CommonManager>.Instance.JellyAnimation(temp.transform.parent.gameObject);
                 holderInfoo.gameObject.GetComponent<Collider2D>().enabled = true;
-                Transform temp2 = this.GetComponent<SteakCookingController>().CookingHolderRef;
                 // Count and id list are updated together; the prefab must carry an
                 // IngredientController.
                 holderInfoo.deliveryQueueItemsOfHolder++;
